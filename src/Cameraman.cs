@@ -449,7 +449,7 @@ public class Cameraman : CustomerController, ITFSMClient
 		TFSM.Instance.RegisterState<Cameraman.Done>(typeof(Cameraman));
 		TFSM.Instance.RegisterState<Cameraman.Outro>(typeof(Cameraman));
 		TFSM.Instance.SetState(this, typeof(Cameraman.Intro));
-		StartSafeCoroutine(ExecuteFSM());
+		this.StartSafeCoroutine(ExecuteFSM());
 	}
 
 	private IEnumerator ExecuteFSM()

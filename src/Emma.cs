@@ -375,7 +375,7 @@ public class Emma : CustomerController, ITFSMClient
 		TFSM.Instance.RegisterState<Emma.Done>(typeof(Emma));
 		TFSM.Instance.RegisterState<Emma.Outro>(typeof(Emma));
 		TFSM.Instance.SetState(this, typeof(Emma.Intro));
-		StartSafeCoroutine(ExecuteFSM());
+		this.StartSafeCoroutine(ExecuteFSM());
 	}
 
 	private IEnumerator ExecuteFSM()

@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 using Edelweiss.Coroutine;
 using System;
-using GallaRa;
 
 /// <summary>
 /// Customer type that pays three times the recipe revenue when served the right bowl. Behaviour is

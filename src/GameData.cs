@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System;
+using SecureMe;
 
 
 /// <summary>

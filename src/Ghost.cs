@@ -89,7 +89,7 @@ public class Ghost : CustomerController, ITFSMClient {
         TFSM.Instance.RegisterState<Ghost.Done>(typeof(Ghost));
         TFSM.Instance.RegisterState<Ghost.Outro>(typeof(Ghost));
         TFSM.Instance.SetState(this, typeof(Ghost.Intro));
-        StartSafeCoroutine(ExecuteFSM());
+        this.StartSafeCoroutine(ExecuteFSM());
     }
 
     /// <summary>

@@ -73,7 +73,7 @@ public class Idol : CustomerController, ITFSMClient {
         TFSM.Instance.RegisterState<Idol.Done>(typeof(Idol));
         TFSM.Instance.RegisterState<Idol.Outro>(typeof(Idol));
         TFSM.Instance.SetState(this, typeof(Idol.Intro));
-        StartSafeCoroutine(ExecuteFSM());
+        this.StartSafeCoroutine(ExecuteFSM());
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 using Edelweiss.Coroutine;
 using System;
-using GallaRa;
 
 /// <summary>
 /// Customer type that pays normal revenue and raises idol enter and exit events around its stay. It

@@ -459,7 +459,7 @@ public class KimJongUn : CustomerController, ITFSMClient
         // The initial state must be set before the execution loop starts ticking.
         TFSM.Instance.SetState(this, typeof(Intro));
         {
-            StartSafeCoroutine(ExecuteFSM());
+            this.StartSafeCoroutine(ExecuteFSM());
         }
     }
     /// <summary>

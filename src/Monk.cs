@@ -387,7 +387,7 @@ public class Monk : CustomerController, ITFSMClient
 		TFSM.Instance.RegisterState<Monk.Outro>(typeof(Monk));
 		
 		TFSM.Instance.SetState(this, typeof(Monk.Intro));
-		StartSafeCoroutine (this.ExecuteFSM ());
+		this.StartSafeCoroutine (this.ExecuteFSM ());
 	}
 	
 	/// <summary>

@@ -86,7 +86,7 @@ public class StarterPackController : MonoBehaviour
 		GameData.Instance.SaveProgress() ;
 		GameData.Instance.SaveOcha() ;
 		
-		EventsManager.PostNotification(EventType.OnCashUpdated,true) ;
+		EventsManager.PostNotification(2,true) ;
 		
 		DestroyObject (gameObject) ;
 		

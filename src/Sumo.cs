@@ -158,7 +158,7 @@ public class Sumo : CustomerController, ITFSMClient {
 			// recreateOrder, which Eating sets while bowls remain, and only if orders remain.
 			// eatingTime is set to 4 here so the next bowl gets its eating time before it is
 			// served.
-			if (customer.orderBaloon == null || !customer.orderBaloon.activeSelf) {
+			if (customer.orderBaloon == null || !customer.orderBaloon.gameObject.activeSelf) {
 				if (customer.recreateOrder) {
 					customer.recreateOrder = false;
 					if (customer.orderAmount != 0) {
@@ -196,7 +196,7 @@ public class Sumo : CustomerController, ITFSMClient {
 				}
 			}
 
-			if (customer.orderBaloon == null || !customer.orderBaloon.activeSelf) {
+			if (customer.orderBaloon == null || !customer.orderBaloon.gameObject.activeSelf) {
 				if (customer.hasOrdered && customer.orderAmount == 0) {
 					return typeof (Outro);
 				}
@@ -304,7 +304,7 @@ public class Sumo : CustomerController, ITFSMClient {
 		}
 		public override System.Type ExecuteStateLogic (ITFSMClient obj) {
 			Sumo customer=obj as Sumo;
-			if (!customer.orderBaloon.activeSelf) {
+			if (!customer.orderBaloon.gameObject.activeSelf) {
 				if (customer.orderAmount > 0) {
 					if (!customer.recreateOrder) {
 						customer.recreateOrder = true;
