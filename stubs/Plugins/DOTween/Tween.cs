@@ -82,7 +82,7 @@ namespace DG.Tweening
 			}
 			if (!SetPosition(loop, position)) return;
 			DOTween.Invoke(onUpdate);
-			if (finished) Complete();
+			if (finished && active) Complete();
 		}
 
 		/// <summary>Reads the start value; a failure (a target gone) kills the tween quietly, as DOTween's safe mode does.</summary>
