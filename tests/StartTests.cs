@@ -57,6 +57,25 @@ public class StartTests
 	}
 
 	[Fact]
+	public void UnreadableSaveDataIsReportedAndStopsTheLoad()
+	{
+		Host.Reset();
+		ES2.Save(3, "chapter0");
+		ES2.Save("lots", "money0");
+		ES2.Save(99, "diamond0");
+
+		EngineHost.LoadScene(SplashScene.Name);
+		EngineHost.RunSeconds(0.5f);
+
+		// Keys before the unreadable one are loaded, those after it keep the new-game values.
+		GameData data = GameData.Instance;
+		Assert.Equal(3, data.chapter);
+		Assert.Equal(10000, (int)data.money);
+		Assert.Equal(10, (int)data.diamond);
+		Assert.Contains(EngineHost.Errors, e => e.Contains("money0"));
+	}
+
+	[Fact]
 	public void SingletonsStayAcrossScenesAndAreGoneOnceDestroyed()
 	{
 		Host.Reset();

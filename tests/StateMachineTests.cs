@@ -14,40 +14,36 @@ public class StateMachineTests
 	/// <summary>The dish-washing scene, RCDishes, with what DishesController's path reads.</summary>
 	static DishesController BuildDishes()
 	{
-		DishesController dishes = null;
-		EngineHost.Build(() =>
-		{
-			GameObject camera = new GameObject("Main Camera");
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			new GameObject("EasyTouch").AddComponent<EasyTouch>();
-			new GameObject("Pause Button").AddComponent<tk2dUIItem>();
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		new GameObject("EasyTouch").AddComponent<EasyTouch>();
+		new GameObject("Pause Button").AddComponent<tk2dUIItem>();
 
-			GameObject root = new GameObject("Dishes");
-			dishes = root.AddComponent<DishesController>();
-			dishes.objCamera = camera;
-			dishes.summaryScreen = Child(root, "SummaryScreen");
-			dishes.summaryScreen.AddComponent<DishesSummaryScreen>();
-			dishes.summaryScreen.SetActive(false);
-			dishes.minigameText = Child(root, "MinigameText");
-			dishes.minigameText.AddComponent<tk2dTextMesh>();
-			dishes.cleanText = Child(root, "CleanText");
-			dishes.cleanText.AddComponent<tk2dTextMesh>();
-			dishes.textTime = Child(root, "Time");
-			dishes.textTime.AddComponent<tk2dTextMesh>();
-			dishes.readyText = Child(root, "Ready");
-			dishes.readyText.AddComponent<tk2dSprite>();
-			dishes.readyText.transform.localPosition = new Vector3(0, 500, 0);
-			dishes.faucetLeft = Child(root, "FaucetLeft");
-			dishes.faucetLeft.AddComponent<tk2dSprite>();
-			dishes.water = Child(root, "Water");
-			dishes.loadout = Child(root, "Loadout");
-			dishes.tutorial = Child(root, "Tutorial");
-			dishes.tutorial.SetActive(false);
-			dishes.nextButton = Child(root, "Next");
-			dishes.pauseScreen = Child(root, "Pause");
-			dishes.pauseScreen.SetActive(false);
-		});
+		GameObject root = new GameObject("Dishes");
+		DishesController dishes = root.AddComponent<DishesController>();
+		dishes.objCamera = camera;
+		dishes.summaryScreen = Child(root, "SummaryScreen");
+		dishes.summaryScreen.AddComponent<DishesSummaryScreen>();
+		dishes.summaryScreen.SetActive(false);
+		dishes.minigameText = Child(root, "MinigameText");
+		dishes.minigameText.AddComponent<tk2dTextMesh>();
+		dishes.cleanText = Child(root, "CleanText");
+		dishes.cleanText.AddComponent<tk2dTextMesh>();
+		dishes.textTime = Child(root, "Time");
+		dishes.textTime.AddComponent<tk2dTextMesh>();
+		dishes.readyText = Child(root, "Ready");
+		dishes.readyText.AddComponent<tk2dSprite>();
+		dishes.readyText.transform.localPosition = new Vector3(0, 500, 0);
+		dishes.faucetLeft = Child(root, "FaucetLeft");
+		dishes.faucetLeft.AddComponent<tk2dSprite>();
+		dishes.water = Child(root, "Water");
+		dishes.loadout = Child(root, "Loadout");
+		dishes.tutorial = Child(root, "Tutorial");
+		dishes.tutorial.SetActive(false);
+		dishes.nextButton = Child(root, "Next");
+		dishes.pauseScreen = Child(root, "Pause");
+		dishes.pauseScreen.SetActive(false);
 		return dishes;
 	}
 
@@ -57,13 +53,17 @@ public class StateMachineTests
 		Host.Reset();
 		EngineHost.LoadScene(SplashScene.Name);
 		EngineHost.RunFrames(2);
+		DishesController dishes = null;
+		EngineHost.SceneLoaded += scene => { if (scene == "RCDishes") dishes = BuildDishes(); };
 		Application.LoadLevel("RCDishes");
-		DishesController dishes = BuildDishes();
 		EngineHost.RunFrames(2);
 
 		Assert.IsType<DishesController.Loadout>(dishes.CurrentState);
 		Assert.False(dishes.water.activeSelf);
-		Assert.False(GameObject.Find("Pause Button") != null && GameObject.Find("Pause Button").GetComponent<tk2dUIItem>().enabled);
+		tk2dUIItem pauseButton = GameObject.Find("Pause Button").GetComponent<tk2dUIItem>();
+		GameObject gestures = dishes.gestureObj;
+		Assert.False(pauseButton.enabled);
+		Assert.False(gestures.activeSelf);
 
 		dishes.gameObject.SendMessage("OnNextButtonPressed");
 		EngineHost.RunSeconds(0.3f);
@@ -82,6 +82,8 @@ public class StateMachineTests
 		Assert.IsType<DishesController.Begin>(dishes.CurrentState);
 		Assert.False(dishes.readyText.activeSelf);
 		Assert.True(dishes.water.activeSelf);
+		Assert.True(pauseButton.enabled);
+		Assert.True(gestures.activeSelf);
 		Assert.Equal(dishes.faucetLeft.GetComponent<tk2dSprite>().GetSpriteIdByName("tap_1"), dishes.faucetLeft.GetComponent<tk2dSprite>().spriteId);
 
 		EngineHost.RunSeconds(2f);
