@@ -10,7 +10,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
-		public static bool isPlaying { get { return true; } }
 		/// <summary>The folder EngineHost.PersistentDataPath points at.</summary>
 		public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
@@ -48,10 +47,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float fixedDeltaTime { get { return deltaTime; } set { } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static int frameCount { get { return Runtime.frameCount; } }
 		/// <summary>0 stops scaled time: WaitForSeconds, tweens and Time.time hold still.</summary>
 		public static float timeScale { get; set; } = 1f;
 	}
@@ -61,7 +57,6 @@ namespace UnityEngine
 		readonly string _text;
 		public TextAsset(string text) { _text = text; }
 		public string text { get { return _text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(_text); } }
 	}
 
 	public static class Resources
@@ -87,12 +82,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object o = Load(path);
-			return systemTypeInstance.IsInstanceOfType(o) ? o : null;
-		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public static class Debug
@@ -122,32 +111,25 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	/// <summary>Keys, the mouse button and touches as the host sets them through EngineHost.</summary>
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static readonly HashSet<int> mouseHeld = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
+		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		internal static readonly HashSet<int> mouseDown = new HashSet<int>();
 		internal static readonly List<Touch> touchList = new List<Touch>();
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return mouseHeld.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		internal static void Clear()
 		{
-			held.Clear(); down.Clear(); up.Clear();
-			mouseHeld.Clear(); mouseDown.Clear(); mouseUp.Clear();
+			down.Clear(); up.Clear(); mouseDown.Clear();
 			touchList.Clear();
 			mousePosition = Vector3.zero;
 		}
@@ -155,7 +137,7 @@ namespace UnityEngine
 		/// <summary>After a frame, what went down or up is no longer new, and ended touches are gone.</summary>
 		internal static void EndFrame()
 		{
-			down.Clear(); up.Clear(); mouseDown.Clear(); mouseUp.Clear();
+			down.Clear(); up.Clear(); mouseDown.Clear();
 			touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < touchList.Count; i++)
 			{

@@ -19,10 +19,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return _gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return _gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() where T : Component { return _gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
@@ -55,7 +52,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutine(this, routine); }
 		public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutine(this, routine); }
 		public void StopAllCoroutines() { Runtime.StopAllCoroutines(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -93,14 +89,8 @@ namespace UnityEngine
 		static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void Rotate(Vector3 eulerAngles) { _localRotation = _localRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 translation) { position = position + translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		/// <summary>Setting the parent keeps the world position and scale, as in Unity.</summary>
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
@@ -130,8 +120,6 @@ namespace UnityEngine
 			else if (wasActive && !isActive) Runtime.DeactivateTree(gameObject);
 		}
 		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		/// <summary>A child by name, or by a path of child names separated by '/'.</summary>
 		public Transform Find(string name)
 		{

@@ -34,8 +34,6 @@ namespace UnityEngine
 	/// <summary>Resumes at the end of the frame, after LateUpdate.</summary>
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	/// <summary>A scene load started by Application.LoadLevelAsync.</summary>
 	public class AsyncOperation : YieldInstruction
 	{
@@ -43,6 +41,5 @@ namespace UnityEngine
 		/// <summary>Rises to 0.9 as frames pass, then waits for allowSceneActivation.</summary>
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 }

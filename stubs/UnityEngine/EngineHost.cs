@@ -121,25 +121,18 @@ namespace UnityEngine
 
 		// ---- input: what is set here is seen during the next frame ---------------------------------
 
-		public static void KeyDown(KeyCode key) { Input.held.Add(key); Input.down.Add(key); }
-		public static void KeyUp(KeyCode key) { Input.held.Remove(key); Input.up.Add(key); }
+		public static void KeyDown(KeyCode key) { Input.down.Add(key); }
+		public static void KeyUp(KeyCode key) { Input.up.Add(key); }
 		public static void MouseDown(Vector3 screenPosition, int button = 0)
 		{
 			Input.mousePosition = screenPosition;
-			Input.mouseHeld.Add(button);
 			Input.mouseDown.Add(button);
-		}
-		public static void MouseUp(Vector3 screenPosition, int button = 0)
-		{
-			Input.mousePosition = screenPosition;
-			Input.mouseHeld.Remove(button);
-			Input.mouseUp.Add(button);
 		}
 		/// <summary>A finger at a screen point: Began puts it down, Moved drags it, Ended lifts it.</summary>
 		public static void Touch(int fingerId, Vector2 screenPosition, TouchPhase phase)
 		{
 			int index = Input.touchList.FindIndex(t => t.fingerId == fingerId);
-			Touch touch = index >= 0 ? Input.touchList[index] : new Touch { fingerId = fingerId, position = screenPosition, tapCount = 1 };
+			Touch touch = index >= 0 ? Input.touchList[index] : new Touch { fingerId = fingerId, position = screenPosition };
 			touch.deltaPosition = screenPosition - touch.position;
 			touch.position = screenPosition;
 			touch.phase = phase;

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return _transform; } }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return activeSelfState; } }
@@ -71,29 +70,14 @@ namespace UnityEngine
 				if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in components) if (!c.destroyed && c is T) list.Add((T)c);
-			return list.ToArray();
-		}
+		/// <summary>The first T on this object or its active children, depth first.</summary>
 		public T GetComponentInChildren<T>() where T : Component
 		{
-			foreach (T c in GetComponentsInChildren<T>(false)) return c;
-			return null;
-		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			List<T> list = new List<T>();
-			Collect(this, includeInactive, list);
-			return list.ToArray();
-		}
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> list) where T : Component
-		{
-			if (!includeInactive && !go.activeInHierarchy && !go.isPrefab) return;
-			foreach (Component c in go.components) if (!c.destroyed && c is T) list.Add((T)c);
-			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, includeInactive, list);
+			if (!activeInHierarchy && !isPrefab) return null;
+			T found = GetComponent<T>();
+			foreach (Transform child in transform.children)
+				if (found == null) found = child.gameObject.GetComponentInChildren<T>();
+			return found;
 		}
 		public T GetComponentInParent<T>() where T : Component
 		{
@@ -110,11 +94,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { Runtime.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Runtime.SendMessage(this, methodName, value, true, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Runtime.SendMessage(this, methodName, null, false, options); }
-		public void BroadcastMessage(string methodName)
-		{
-			foreach (Transform t in transform.children.ToArray()) t.gameObject.BroadcastMessage(methodName);
-			Runtime.SendMessage(this, methodName, null, false, SendMessageOptions.DontRequireReceiver);
-		}
 
 		/// <summary>An active object by name, or by a path of names separated by '/'.</summary>
 		public static GameObject Find(string name)
@@ -134,11 +113,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Runtime.objects) if (go.activeInHierarchy && go.tag == tag) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Runtime.objects.FindAll(go => go.activeInHierarchy && go.tag == tag).ToArray();
 		}
 	}
 }

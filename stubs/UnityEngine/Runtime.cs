@@ -266,7 +266,6 @@ namespace UnityEngine
 			map[source] = go;
 			map[source.transform] = go.transform;
 			go.tag = source.tag;
-			go.layer = source.layer;
 			go.activeSelfState = source.activeSelfState;
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localRotation = source.transform.localRotation;
@@ -294,12 +293,12 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
-				if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
 			}
+			if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map)
@@ -324,7 +323,7 @@ namespace UnityEngine
 				foreach (object o in (IList)v) list.Add(CopyValue(o, map));
 				return list;
 			}
-			if (!type.IsValueType && type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null)
+			if (!type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object copy = Activator.CreateInstance(type);
 				CopyFields(v, copy, map);

@@ -47,23 +47,6 @@ namespace DG.Tweening
 			return killed;
 		}
 
-		/// <summary>Whether a tween with this target or id is alive and not yet complete (waiting out its delay counts).</summary>
-		public static bool IsTweening(object targetOrId)
-		{
-			if (targetOrId == null) return false;
-			foreach (Tween t in tweens)
-				if (t.IsPlaying && (Same(t.target, targetOrId) || Same(t.id, targetOrId))) return true;
-			return false;
-		}
-
-		/// <summary>How many tweens are alive and not yet complete.</summary>
-		public static int TotalPlayingTweens()
-		{
-			int n = 0;
-			foreach (Tween t in tweens) if (t.IsPlaying) n++;
-			return n;
-		}
-
 		/// <summary>Unity objects match only themselves; ids match by value (a string id matches an equal string).</summary>
 		static bool Same(object a, object b)
 		{

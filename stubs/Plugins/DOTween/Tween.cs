@@ -126,9 +126,6 @@ namespace DG.Tweening
 			completed = true;
 			DOTween.Invoke(onComplete);
 		}
-
-		/// <summary>Killed, or completed and left alive by SetAutoKill(false): no longer moving.</summary>
-		internal bool IsPlaying { get { return active && !completed; } }
 	}
 
 	public abstract class Tweener : Tween

@@ -21,6 +21,5 @@ namespace SecureMe
 		public static implicit operator SecureInt(int value) { return new SecureInt(value); }
 		public static implicit operator int(SecureInt value) { return value.Value; }
 		public override string ToString() { return Value.ToString(); }
-		public string ToString(string format) { return Value.ToString(format); }
 	}
 }

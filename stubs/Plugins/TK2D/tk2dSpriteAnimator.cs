@@ -86,15 +86,6 @@ internal sealed class tk2dBlankClipPlayer
 		playing = false;
 		if (resetFrame) time = 0f;
 	}
-
-	internal int Frame
-	{
-		get
-		{
-			if (current == null || current.frameCount <= 0) return 0;
-			return Math.Min(current.frameCount - 1, (int)(time * current.fps));
-		}
-	}
 }
 
 /// <summary>Plays named clips on the sprite beside it and says when a clip has ended.</summary>
@@ -142,9 +133,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public bool Playing { get { return player.playing; } }
 	/// <summary>The clip playing, or the last one played; null before any.</summary>
 	public tk2dSpriteAnimationClip CurrentClip { get { return player.current; } }
-	/// <summary>The frame of the current clip shown.</summary>
-	public int CurrentFrame { get { return player.Frame; } }
-	public bool IsPlaying(string name) { return player.playing && player.current != null && player.current.name == name; }
 
 	void Update()
 	{
@@ -176,17 +164,11 @@ public class tk2dAnimatedSprite : tk2dSprite
 		player.Play(name, clipFrameCount, clipFps, loopingClips);
 	}
 
-	public void Stop()
-	{
-		player.Stop(false);
-	}
-
 	public bool Playing { get { return player.playing; } }
 	/// <summary>The clip playing, or the last one played; null before any.</summary>
 	public tk2dSpriteAnimationClip CurrentClip { get { return player.current; } }
 	/// <summary>The id of the current clip (one table of clip names); -1 before any.</summary>
 	public int clipId { get { return player.current != null ? tk2dSpriteAnimationClip.IdOf(player.current.name) : -1; } }
-	public bool IsPlaying(string name) { return player.playing && player.current != null && player.current.name == name; }
 
 	void Update()
 	{

@@ -19,16 +19,10 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnUp;
 	public event Action OnClick;
 
-	bool pressed;
-
-	/// <summary>Whether the item is held down (between SimulateDown and SimulateUp).</summary>
-	public bool IsPressed { get { return pressed; } }
-
 	/// <summary>A finger goes down on the item: OnDown. False if the item takes no press (disabled or inactive).</summary>
 	public bool SimulateDown()
 	{
 		if (!isActiveAndEnabled) return false;
-		pressed = true;
 		if (OnDown != null) OnDown();
 		Send(SendMessageOnDownMethodName);
 		return true;
@@ -37,7 +31,6 @@ public class tk2dUIItem : MonoBehaviour
 	/// <summary>The finger lifts over the item: OnUp, then OnClick. False if the item takes no press.</summary>
 	public bool SimulateUp()
 	{
-		pressed = false;
 		if (!isActiveAndEnabled) return false;
 		if (OnUp != null) OnUp();
 		Send(SendMessageOnUpMethodName);
@@ -51,11 +44,6 @@ public class tk2dUIItem : MonoBehaviour
 	public bool SimulateClick()
 	{
 		return SimulateDown() && SimulateUp();
-	}
-
-	void OnDisable()
-	{
-		pressed = false;
 	}
 
 	void Send(string methodName)
