@@ -12,7 +12,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		EngineHost.PersistentDataPath = args.Length > 0 ? Path.GetFullPath(args[0]) : Path.Combine(AppContext.BaseDirectory, "save");
-		EngineHost.SceneLoaded += scene => { if (scene == SplashScene.Name) SplashScene.Build(); };
+		EngineHost.SceneLoaded += Scenes.Build;
 		EngineHost.LoadScene(SplashScene.Name);
 
 		SplashScreenController splash = UnityEngine.Object.FindObjectOfType<SplashScreenController>();

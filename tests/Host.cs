@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// What every test host does first: a clean engine, a fresh save folder, and the splash scene
-/// (the start) registered, so a test can load it the way the program does.
+/// and every scene play/ builds registered, so a test can load it the way the program does.
 /// </summary>
 public static class Host
 {
@@ -17,7 +17,7 @@ public static class Host
 		string save = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(save);
 		EngineHost.PersistentDataPath = save;
-		EngineHost.SceneLoaded += scene => { if (scene == SplashScene.Name) SplashScene.Build(); };
+		EngineHost.SceneLoaded += Scenes.Build;
 		return save;
 	}
 }
