@@ -98,7 +98,7 @@ public class DishesSummaryScreen : MonoBehaviour
         score2.GetComponent<tk2dTextMesh>().Commit();
 
         // Determine total number of stars.
-        if (DishesController.Instance.score > (float)goalScore) totalStars = 3;
+        if (DishesController.Instance.score >= (float)goalScore) totalStars = 3;
         else if (DishesController.Instance.score > ((float)goalScore / 3) * 2) totalStars = 2;
         else if (DishesController.Instance.score > ((float)goalScore / 3)) totalStars = 1;
         else totalStars = 0;
