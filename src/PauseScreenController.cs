@@ -46,12 +46,12 @@ public class PauseScreenController : MonoBehaviour {
 		if(LevelData.Instance.isCompetition){
 			
 			LevelData.Instance.TargetScene = "RCMainMenu";
-			Application.LoadLevel("RCloadingScreen");
+			Application.LoadLevel("RCLoadingScreen");
 			
 		}else{
 		
 			LevelData.Instance.TargetScene = "RCWorldMap";
-			Application.LoadLevel("RCloadingScreen");
+			Application.LoadLevel("RCLoadingScreen");
 			
 		}
 

@@ -84,6 +84,6 @@ public class SlotMachineInspector : SingletonMonoBehaviour<SlotMachineInspector>
 	{
 		AudioController.Play("button_back");
 		SingletonMonoBehaviour<LevelData>.Instance.TargetScene = "RCWorldMap";
-		Application.LoadLevel("RCloadingScreen");
+		Application.LoadLevel("RCLoadingScreen");
 	}
 }

@@ -332,7 +332,7 @@ public class SummaryScreenController : MonoBehaviour
         LevelData.Instance.previousLevel = "RCGame";
         Time.timeScale = 1;
         LevelData.Instance.TargetScene = "RCIngredientUpgrade";
-        Application.LoadLevel("RCloadingScreen");
+        Application.LoadLevel("RCLoadingScreen");
     }
     #endregion
 

@@ -475,7 +475,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			LevelData.Instance.TargetScene = "RCWorldMap";
 		}
 		
-		Application.LoadLevel ("RCloadingScreen");
+		Application.LoadLevel ("RCLoadingScreen");
 	}
 
 	/// <summary>
