@@ -62,7 +62,7 @@ public class GalleryButtonController : MonoBehaviour {
 				}
 				break;
 			case "ghost":
-				if (!gameDataInstance.MJIsAppeared) { 
+				if (!gameDataInstance.GhostIsAppeared) { 
 					isLocked = true; 
 				}
 				break;
