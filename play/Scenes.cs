@@ -9,6 +9,7 @@ public static class Scenes
 		switch (scene)
 		{
 			case SplashScene.Name: SplashScene.Build(); break;
+			case MainMenuScene.Name: MainMenuScene.Build(); break;
 			case LoadingScene.Name: LoadingScene.Build(); break;
 		}
 	}
