@@ -18,7 +18,9 @@ public static class SplashScene
 		GameObject managers = new GameObject("GameManagers");
 		LoadXmlData xml = Persistent<LoadXmlData>(managers);
 		xml.GameAsset = Resources.Load("DialogData") as TextAsset;
-		Persistent<GameData>(managers);
+		GameData data = Persistent<GameData>(managers);
+		// The inspector keeps the custom profile names empty, not null, until a player names one.
+		data.playerCustomName1 = data.playerCustomName2 = data.playerCustomName3 = "";
 		Persistent<LevelData>(managers);
 		Persistent<RecipeController>(managers);
 		Persistent<CustomerData>(managers);

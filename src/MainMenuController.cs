@@ -797,6 +797,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		AudioController.SetCategoryVolume("Music", volume);
 		
 		gameData.musicVolume = volume;
+		gameData.SaveVolume();
 	}
 	
 	/// On toggle sound
@@ -826,6 +827,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		
 		// Only the Sound level is stored; Voice is set from it here.
 		gameData.soundVolume = volume;
+		gameData.SaveVolume();
 	}
 	
 	/// On OnExitGame	
