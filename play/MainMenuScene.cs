@@ -29,7 +29,6 @@ public static class MainMenuScene
 		// Page 0, the menu itself, with its decorations.
 		menu.newGameButton = Child(panel, "New Game Button");
 		menu.continueButton = Child(panel, "Continue Button");
-		menu.profileButton = Child(panel, "Profile Button");
 		menu.socialPlatformButton = Child(panel, "Social Platform Button");
 		menu.socialPlatformButton.AddComponent<tk2dSprite>();
 		menu.musicButton = Child(panel, "Music Button").AddComponent<tk2dSprite>();
@@ -143,7 +142,7 @@ public static class MainMenuScene
 		book.normals = Gallery(book, "normal", Normals, 200, out book.peopleImage, out book.normalSelector);
 		book.specials = Gallery(book, "special", Specials, 100, out book.specialImage, out book.specialSelector);
 		book.shops = Gallery(book, "shop", Shops, 0, out book.shopImage, out book.shopSelector);
-		book.celebrities = Gallery(book, "celebrity", Celebrities, -100, out book.celebrityImage, out book.celebritySelector);
+		Gallery(book, "celebrity", Celebrities, -100, out book.celebrityImage, out book.celebritySelector);
 		book.peopleImageTransform = book.peopleImage.transform;
 		book.specialImageTransform = book.specialImage.transform;
 		book.shopImageTransform = book.shopImage.transform;

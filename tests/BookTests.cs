@@ -75,7 +75,7 @@ public class BookTests
 
 		// The dance king has his own flag, not yet set.
 		book.gameObject.SendMessage("OnCelebrityTab");
-		Tap(book.celebrities[8]);
+		Tap(GameObject.Find("celeb_MJ"));
 		Assert.False(book.nameText.activeSelf);
 		Assert.Empty(EngineHost.Errors);
 	}

@@ -233,7 +233,7 @@ public class MainMenuTests
 		Assert.Equal("sound-on-button", menu.soundButton.CurrentSpriteName);
 		Assert.Equal(1f, ES2.Load<float>("soundVolume0"));
 
-		// The next launch opens the menu with the saved music state.
+		// Back through the splash, the menu opens with the saved music state.
 		OpenMenu();
 		Assert.Equal(0f, AudioController.GetCategoryVolume("Music"));
 		Assert.Equal("music-off-button", MainMenuController.Instance.musicButton.CurrentSpriteName);
