@@ -10,6 +10,8 @@ public static class Scenes
 		{
 			case SplashScene.Name: SplashScene.Build(); break;
 			case DishesScene.Name: DishesScene.Build(); break;
+			case MainMenuScene.Name: MainMenuScene.Build(); break;
+			case LoadingScene.Name: LoadingScene.Build(); break;
 		}
 	}
 }
