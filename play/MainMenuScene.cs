@@ -58,7 +58,7 @@ public static class MainMenuScene
 	/// </summary>
 	static void ShopPrefabs(MainMenuController menu)
 	{
-		menu.dailyRewardsPrefab = EngineHost.Prefab("DailyRewards");
+		MenuShopPrefabs.Build(menu);
 	}
 
 	/// <summary>Page 1, slid to from x 1940: the boy and girl picks, the character card and Go.</summary>
