@@ -18,7 +18,9 @@ public static class SplashScene
 		GameObject managers = new GameObject("GameManagers");
 		LoadXmlData xml = Persistent<LoadXmlData>(managers);
 		xml.GameAsset = Resources.Load("DialogData") as TextAsset;
-		Persistent<GameData>(managers);
+		GameData data = Persistent<GameData>(managers);
+		data.isBonusAvailable = new bool[7];
+		data.isBonusClaimed = new bool[7];
 		Persistent<LevelData>(managers);
 		Persistent<RecipeController>(managers);
 		Persistent<CustomerData>(managers);

@@ -33,7 +33,15 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
-		public bool activeSelf { get { return activeSelfState; } }
+		/// <summary>Throws once the object is destroyed, as Unity does for a destroyed object's members.</summary>
+		public bool activeSelf
+		{
+			get
+			{
+				if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+				return activeSelfState;
+			}
+		}
 		public bool activeInHierarchy
 		{
 			get { return !destroyed && !isPrefab && activeSelfState && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }

@@ -67,4 +67,10 @@ namespace UnityEngine
 	public sealed class SerializeField : Attribute { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+	/// <summary>Thrown when a destroyed object is used.</summary>
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
 }
