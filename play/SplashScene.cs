@@ -19,6 +19,9 @@ public static class SplashScene
 		LoadXmlData xml = Persistent<LoadXmlData>(managers);
 		xml.GameAsset = Resources.Load("DialogData") as TextAsset;
 		GameData data = Persistent<GameData>(managers);
+		// The inspector keeps the custom profile names empty, not null, until a player names one.
+		data.playerCustomName1 = data.playerCustomName2 = data.playerCustomName3 = "";
+		// The daily-reward calendar's seven days, which DailyRewardController indexes.
 		data.isBonusAvailable = new bool[7];
 		data.isBonusClaimed = new bool[7];
 		Persistent<LevelData>(managers);
