@@ -52,12 +52,12 @@ public static class MainMenuScene
 	}
 
 	/// <summary>
-	/// The shop pages the menu opens (premium shop, free stuff, daily reward, Google Play UI). Start
-	/// opens the daily reward on a launch with a save, so it has a blank screen here.
+	/// The shop pages the menu opens (premium shop, free stuff, daily reward, Google Play UI),
+	/// built by MenuShopPrefabs.
 	/// </summary>
 	static void ShopPrefabs(MainMenuController menu)
 	{
-		menu.dailyRewardsPrefab = EngineHost.Prefab("DailyRewards");
+		MenuShopPrefabs.Build(menu);
 	}
 
 	/// <summary>Page 1, slid to from x 1940: the boy and girl picks, the character card and Go.</summary>

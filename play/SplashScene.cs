@@ -21,6 +21,9 @@ public static class SplashScene
 		GameData data = Persistent<GameData>(managers);
 		// The inspector keeps the custom profile names empty, not null, until a player names one.
 		data.playerCustomName1 = data.playerCustomName2 = data.playerCustomName3 = "";
+		// The daily-reward calendar's seven days, which DailyRewardController indexes.
+		data.isBonusAvailable = new bool[7];
+		data.isBonusClaimed = new bool[7];
 		Persistent<LevelData>(managers);
 		Persistent<RecipeController>(managers);
 		Persistent<CustomerData>(managers);
