@@ -10,6 +10,8 @@ public static class Scenes
 		{
 			case SplashScene.Name: SplashScene.Build(); break;
 			case LoadingScene.Name: LoadingScene.Build(); break;
+			case WorldMapScene.Name: WorldMapScene.Build(); break;
+			case SlotMachineScene.Name: SlotMachineScene.Build(); break;
 		}
 	}
 }

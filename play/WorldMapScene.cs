@@ -1,0 +1,116 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds RCWorldMap: the airport (extra chapters) and the casino buttons, and the dialogs the
+/// map's code loads: WorldMap/ExtraLevelDialog, WorldMap/LevelDialogNew, the casino dialog and
+/// UI/PopUpScreen. The chapter unlock dialog and the locked extra chapter dialog are built by
+/// ChapterDialog() and LockedExtraLevelDialog(): what opens them on the map is not in src.
+/// </summary>
+public static class WorldMapScene
+{
+	public const string Name = "RCWorldMap";
+
+	public static void Build()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+
+		new GameObject("Airport").AddComponent<AirportController>();
+
+		GameObject casino = new GameObject("Casino");
+		MapCasinoController mapCasino = casino.AddComponent<MapCasinoController>();
+		mapCasino.UIitem = casino.AddComponent<tk2dUIItem>();
+		mapCasino.CasinoDialog = EngineHost.Prefab("CasinoDialog");
+		mapCasino.CasinoDialog.AddComponent<CasinoDialogController>();
+
+		EngineHost.Register("WorldMap/ExtraLevelDialog", ExtraLevelDialog());
+		EngineHost.Register("WorldMap/LevelDialogNew", LevelDialog());
+		EngineHost.Register("UI/PopUpScreen", PopUpScreen());
+	}
+
+	/// <summary>The chapter unlock dialog for LevelData.chapter, as a chapter's house opens it.</summary>
+	public static GameObject ChapterDialog()
+	{
+		GameObject dialog = EngineHost.Prefab("ChapterDialog");
+		ChapterDialogController chapter = dialog.AddComponent<ChapterDialogController>();
+		chapter.box = Child(dialog, "Box");
+		chapter.postcard = Child(chapter.box, "Postcard");
+		chapter.postcard.AddComponent<tk2dSprite>();
+		chapter.selectedHouse = Child(chapter.box, "House");
+		chapter.selectedHouse.AddComponent<tk2dSprite>();
+		chapter.closeButton = Child(dialog, "Close");
+		chapter.closeButton.AddComponent<tk2dButton>();
+		chapter.buyButton = Child(chapter.box, "Buy");
+		chapter.buyButton.AddComponent<tk2dButton>();
+		chapter.unlockText = Child(chapter.buyButton, "UnlockText");
+		chapter.unlockText.AddComponent<tk2dTextMesh>();
+		chapter.requiredStarObj = Child(chapter.box, "RequiredStar");
+		chapter.requiredStarText = Child(chapter.requiredStarObj, "RequiredStarText");
+		chapter.requiredStarText.AddComponent<tk2dTextMesh>();
+		return dialog;
+	}
+
+	/// <summary>The extra chapter dialog in its locked form: it can only be closed.</summary>
+	public static GameObject LockedExtraLevelDialog()
+	{
+		GameObject dialog = EngineHost.Prefab("ExtraLevelDialogLocked");
+		dialog.AddComponent<ExtraLevelControllerLocked>();
+		return dialog;
+	}
+
+	static GameObject ExtraLevelDialog()
+	{
+		GameObject dialog = EngineHost.Prefab("ExtraLevelDialog");
+		ExtraLevelController extra = dialog.AddComponent<ExtraLevelController>();
+		extra.levelSG = Child(dialog, "LevelSG");
+		extra.levelSG.AddComponent<tk2dButton>();
+		extra.levelNY = Child(dialog, "LevelNY");
+		extra.levelNY.AddComponent<tk2dButton>();
+		extra.levelNYprice = Child(extra.levelNY, "Price");
+		extra.levelNYprice.AddComponent<tk2dTextMesh>();
+		extra.closeButton = Child(dialog, "Close");
+		extra.closeButton.AddComponent<tk2dButton>();
+		extra.processingPage = Child(dialog, "Processing");
+		return dialog;
+	}
+
+	static GameObject LevelDialog()
+	{
+		GameObject dialog = EngineHost.Prefab("LevelDialogNew");
+		LevelDialogController levels = dialog.AddComponent<LevelDialogController>();
+		levels.levelButtons = new tk2dUIItem[20];
+		for (int i = 0; i < levels.levelButtons.Length; i++)
+		{
+			GameObject day = Child(dialog, "Day" + (i + 1));
+			day.AddComponent<tk2dSprite>();
+			levels.levelButtons[i] = day.AddComponent<tk2dUIItem>();
+			levels.levelButtons[i].sendMessageTarget = dialog;
+			levels.levelButtons[i].SendMessageOnClickMethodName = "OnLevelPress";
+		}
+		levels.miniGameButton = Child(dialog, "MiniGame").AddComponent<tk2dSprite>();
+		return dialog;
+	}
+
+	static GameObject PopUpScreen()
+	{
+		GameObject popup = EngineHost.Prefab("PopUpScreen");
+		PopUpController controller = popup.AddComponent<PopUpController>();
+		controller.popupText = Child(popup, "Text");
+		controller.popupText.AddComponent<tk2dTextMesh>();
+		controller.buttons = new GameObject[3];
+		for (int i = 0; i < controller.buttons.Length; i++)
+		{
+			controller.buttons[i] = Child(popup, "Button" + i);
+			Child(controller.buttons[i], "Label").AddComponent<tk2dTextMesh>();
+		}
+		return popup;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+}
