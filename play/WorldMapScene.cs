@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Builds RCWorldMap: the airport (extra chapters) and the casino buttons, and the dialogs the
-/// map's code loads: WorldMap/ExtraLevelDialog, WorldMap/LevelDialogNew, the casino dialog and
-/// UI/PopUpScreen. The chapter unlock dialog and the locked extra chapter dialog are built by
-/// ChapterDialog() and LockedExtraLevelDialog(): what opens them on the map is not in src.
+/// map's code loads: WorldMap/ExtraLevelDialog, WorldMap/LevelDialogNew and the casino dialog
+/// (UI/PopUpScreen is registered by the main menu, which the game passes on its way here).
+/// ChapterDialog() and LockedExtraLevelDialog() build the chapter unlock dialog and the locked
+/// extra chapter dialog: what opens them on the map is not in src.
 /// </summary>
 public static class WorldMapScene
 {
@@ -26,7 +27,6 @@ public static class WorldMapScene
 
 		EngineHost.Register("WorldMap/ExtraLevelDialog", ExtraLevelDialog());
 		EngineHost.Register("WorldMap/LevelDialogNew", LevelDialog());
-		EngineHost.Register("UI/PopUpScreen", PopUpScreen());
 	}
 
 	/// <summary>The chapter unlock dialog for LevelData.chapter, as a chapter's house opens it.</summary>
@@ -90,21 +90,6 @@ public static class WorldMapScene
 		}
 		levels.miniGameButton = Child(dialog, "MiniGame").AddComponent<tk2dSprite>();
 		return dialog;
-	}
-
-	static GameObject PopUpScreen()
-	{
-		GameObject popup = EngineHost.Prefab("PopUpScreen");
-		PopUpController controller = popup.AddComponent<PopUpController>();
-		controller.popupText = Child(popup, "Text");
-		controller.popupText.AddComponent<tk2dTextMesh>();
-		controller.buttons = new GameObject[3];
-		for (int i = 0; i < controller.buttons.Length; i++)
-		{
-			controller.buttons[i] = Child(popup, "Button" + i);
-			Child(controller.buttons[i], "Label").AddComponent<tk2dTextMesh>();
-		}
-		return popup;
 	}
 
 	static GameObject Child(GameObject parent, string name)

@@ -4,12 +4,11 @@ using Xunit;
 /// <summary>The world map, RCWorldMap: chapters, extra chapters, the day-select dialog and the casino dialog.</summary>
 public class WorldMapTests
 {
+	/// <summary>The map as Continue on the main menu opens it.</summary>
 	static void OpenWorldMap()
 	{
 		Host.Reset();
-		EngineHost.LoadScene(SplashScene.Name);
-		EngineHost.RunFrames(2);
-		Application.LoadLevel(WorldMapScene.Name);
+		MainMenuTests.OpenMenu().gameObject.SendMessage("OnContinue");
 		EngineHost.RunFrames(2);
 	}
 
