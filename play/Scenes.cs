@@ -12,6 +12,8 @@ public static class Scenes
 			case DishesScene.Name: DishesScene.Build(); break;
 			case MainMenuScene.Name: MainMenuScene.Build(); break;
 			case LoadingScene.Name: LoadingScene.Build(); break;
+			case WorldMapScene.Name: WorldMapScene.Build(); break;
+			case SlotMachineScene.Name: SlotMachineScene.Build(); break;
 		}
 	}
 }
