@@ -10,6 +10,7 @@ public static class Scenes
 		{
 			case SplashScene.Name: SplashScene.Build(); break;
 			case LoadingScene.Name: LoadingScene.Build(); break;
+			case UpgradeScene.Name: UpgradeScene.Build(); break;
 		}
 	}
 }
