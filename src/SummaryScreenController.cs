@@ -152,8 +152,8 @@ public class SummaryScreenController : MonoBehaviour
 
         // This has to run before unlockedLevels is set below, otherwise the next level always
         // reads as unlocked and the first finish is never reported. It reads index levelIndex+1,
-        // so the array must have an entry past the last level.
-        if(!GameData.Instance.unlockedLevels[LevelData.Instance.levelIndex+1]){
+        // which the last level (levelIndex 139) lacks, so that level is not reported, like every day 20.
+        if(LevelData.Instance.levelIndex+1 < GameData.Instance.unlockedLevels.Length && !GameData.Instance.unlockedLevels[LevelData.Instance.levelIndex+1]){
             AnalyticsManager.Instance.OnAnalyticsFinishedLevels((LevelData.Instance.chapter+1), LevelData.Instance.level);
         }
         #endregion
