@@ -9,6 +9,7 @@ public static class Scenes
 		switch (scene)
 		{
 			case SplashScene.Name: SplashScene.Build(); break;
+			case GameScene.Name: GameScene.Build(); break;
 		}
 	}
 }
