@@ -11,6 +11,7 @@ public static class Scenes
 			case SplashScene.Name: SplashScene.Build(); break;
 			case LoadingScene.Name: LoadingScene.Build(); break;
 			case UpgradeScene.Name: UpgradeScene.Build(); break;
+			case GameScene.Name: GameScene.Build(); break;
 		}
 	}
 }
