@@ -428,7 +428,7 @@ public static class GameScene
 		EngineHost.Register("UI/Newspaper", newspaper);
 
 		EngineHost.Register("UI/SummaryScreen", SummaryScreenPrefab());
-		EngineHost.Register("UI/Prefab_RateUs", EngineHost.Prefab("Prefab_RateUs"));
+		EngineHost.Register("UI/Prefab_RateUs", EngineHost.Prefab("Prefab_RateUs").AddComponent<RateUsController>().gameObject);
 
 		GameObject starterPack = EngineHost.Prefab("StarterPack");
 		starterPack.AddComponent<StarterPackController>().currentSprite = Sprite(starterPack, "Pack").GetComponent<tk2dSprite>();
