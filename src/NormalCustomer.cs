@@ -459,6 +459,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 							float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[index];
 							
 							customer.Pay(amountToPay);
+							SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 							// The zero-length move serves as a 0.5 second delay before the tip is
 							// paid.
 							customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(()=> customer.PayTipsBonus(amountToPay)); // wait 0.5f in case the player splash the ramen randmoly and keep paying the customers

@@ -77,6 +77,7 @@ public class TrashCanController : MonoBehaviour
 			trashCanSprite.spriteId = trashCanSprite.GetSpriteIdByName("trashcan_" + LevelController.Instance.trashcanLevel + "_close");
 			
 			trashCanTouchedDown = false;
+			EventsManager.OnTrashCanPressed();
 			
 			if(LevelController.Instance.isTutorial)
 			{

@@ -299,6 +299,16 @@ namespace UnityEngine
 				}
 			}
 			if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
+			if (from is Collider)
+			{
+				((Collider)to).enabled = ((Collider)from).enabled;
+				((Collider)to).isTrigger = ((Collider)from).isTrigger;
+			}
+			if (from is BoxCollider)
+			{
+				((BoxCollider)to).size = ((BoxCollider)from).size;
+				((BoxCollider)to).center = ((BoxCollider)from).center;
+			}
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map)
