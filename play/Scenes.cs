@@ -14,6 +14,8 @@ public static class Scenes
 			case LoadingScene.Name: LoadingScene.Build(); break;
 			case WorldMapScene.Name: WorldMapScene.Build(); break;
 			case SlotMachineScene.Name: SlotMachineScene.Build(); break;
+			case UpgradeScene.Name: UpgradeScene.Build(); break;
+			case GameScene.Name: GameScene.Build(); break;
 		}
 	}
 }
