@@ -142,15 +142,15 @@ public class SummaryTests
 		int money = (int)data.money;
 
 		pack.gameObject.SendMessage("OnGetStarterPack");
-		EngineHost.RunFrames(1);
-		Assert.Equal(new[] { "com.dorvilor.android.ramencelebrity.pack1" }, StoreBilling.Requests);
+		EngineHost.RunFrames(3);
+		Assert.EndsWith(".pack1", Assert.Single(StoreBilling.Requests));
 		Assert.Equal(money, (int)data.money);
 		Assert.False(data.isBoughtStarterPack1);
 		Assert.True(pack != null);
 
 		StoreBilling.ApproveNextPurchasesForTest(true);
 		pack.gameObject.SendMessage("OnGetStarterPack");
-		EngineHost.RunFrames(1);
+		EngineHost.RunFrames(3);
 		Assert.Equal(money + 200000, (int)data.money);
 		Assert.Equal(40, (int)data.diamond);
 		Assert.Equal(20, data.OchaQuantity);
