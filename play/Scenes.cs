@@ -11,6 +11,8 @@ public static class Scenes
 			case SplashScene.Name: SplashScene.Build(); break;
 			case MainMenuScene.Name: MainMenuScene.Build(); break;
 			case LoadingScene.Name: LoadingScene.Build(); break;
+			case CutsceneScene.Name: CutsceneScene.Build(); break;
+			case EndingScene.Name: EndingScene.Build(); break;
 		}
 	}
 }
