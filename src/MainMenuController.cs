@@ -635,6 +635,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		// Competition entry goes through the same loading screen, with isCompetition set.
 		SingletonMonoBehaviour<LevelData>.Instance.levelIndex = 21;   
 		SingletonMonoBehaviour<LevelData>.Instance.isCompetition = true;
+		SingletonMonoBehaviour<LevelData>.Instance.TargetScene = "RCGame";
 		Application.LoadLevel("RCLoadingScreen");
 	}
 
@@ -644,6 +645,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		SingletonMonoBehaviour<LevelData>.Instance.level = 1; 
 		SingletonMonoBehaviour<LevelData>.Instance.levelIndex = 0;   
 		SingletonMonoBehaviour<LevelData>.Instance.isCompetition = true;
+		SingletonMonoBehaviour<LevelData>.Instance.TargetScene = "RCGame";
 		Application.LoadLevel("RCLoadingScreen");
 	}
 	
