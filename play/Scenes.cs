@@ -13,6 +13,7 @@ public static class Scenes
 			case LoadingScene.Name: LoadingScene.Build(); break;
 			case CutsceneScene.Name: CutsceneScene.Build(); break;
 			case EndingScene.Name: EndingScene.Build(); break;
+			case GameScene.Name: GameScene.Build(); break;
 		}
 	}
 }
