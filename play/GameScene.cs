@@ -86,6 +86,7 @@ public static class GameScene
 		BuildDrinkTray();
 		BuildShopTray(food);
 		BuildSpawner(root);
+		if (LevelData.Instance.levelIndex == 0) TutorialScene.Build(root);
 		return level;
 	}
 
@@ -366,7 +367,7 @@ public static class GameScene
 		{
 			GameObject ingredient = EngineHost.Prefab(ingredientName);
 			ingredient.tag = "Ingredient";
-			ingredient.AddComponent<tk2dSprite>();
+			ingredient.AddComponent<tk2dSprite>().SetSprite("ingredients_" + ingredientName.ToLower());
 			Box(ingredient, 40f, 40f);
 			ingredient.AddComponent<Ingredients>().ingredientName = ingredientName;
 			ingredients.Add(ingredient);

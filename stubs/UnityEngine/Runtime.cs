@@ -299,6 +299,7 @@ namespace UnityEngine
 				}
 			}
 			if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
+			if (from is BoxCollider) { ((BoxCollider)to).size = ((BoxCollider)from).size; ((BoxCollider)to).center = ((BoxCollider)from).center; }
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map)
