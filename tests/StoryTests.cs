@@ -30,8 +30,9 @@ public class StoryTests
 		Splash();
 		GameData.Instance.playerCustomName1 = "Aki";
 		GameData.Instance.charGender = "girl";
+		GameData.Instance.hasInputName = true;
 		LevelData.Instance.chapter = 0;
-		LevelData.Instance.levelIndex = 3;
+		LevelData.Instance.levelIndex = 2;
 		Application.LoadLevel(CutsceneScene.Name);
 		EngineHost.RunFrames(5);
 

@@ -5,16 +5,20 @@ using Xunit;
 /// <summary>The first day's tutorial in RCGame: each step waits for the player's action, then the day starts.</summary>
 public class TutorialTests
 {
+	/// <summary>A new game from the main menu: through the loading screen into the first day.</summary>
 	static TutorialController LoadFirstDay()
 	{
 		Host.Reset();
 		EngineHost.LoadScene(SplashScene.Name);
 		EngineHost.RunFrames(2);
-		LevelData.Instance.chapter = 0;
-		LevelData.Instance.level = 1;
-		LevelData.Instance.levelIndex = 0;
-		Application.LoadLevel(GameScene.Name);
+		Application.LoadLevel(MainMenuScene.Name);
 		EngineHost.RunFrames(2);
+		MainMenuController menu = MainMenuController.Instance;
+		menu.gameObject.SendMessage("OnNewGame");
+		EngineHost.RunSeconds(0.6f);
+		menu.gameObject.SendMessage("OnStartGame");
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == GameScene.Name, 200));
+		EngineHost.RunFrames(1);
 		return TutorialController.Instance;
 	}
 
