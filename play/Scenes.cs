@@ -15,6 +15,8 @@ public static class Scenes
 			case WorldMapScene.Name: WorldMapScene.Build(); break;
 			case SlotMachineScene.Name: SlotMachineScene.Build(); break;
 			case UpgradeScene.Name: UpgradeScene.Build(); break;
+			case CutsceneScene.Name: CutsceneScene.Build(); break;
+			case EndingScene.Name: EndingScene.Build(); break;
 			case GameScene.Name: GameScene.Build(); break;
 		}
 	}
