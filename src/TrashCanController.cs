@@ -33,8 +33,8 @@ public class TrashCanController : MonoBehaviour
 	
 	void OnFoodDragEnd()
 	{
-			// Pays out and despawns only when a bowl is over the can at drag end; otherwise the
-			// stored bowl reference is cleared.
+			// Pays out and despawns only when a bowl is over the can at drag end. The stored bowl
+			// reference is cleared either way: the pool hands the despawned bowl out again.
 			if(trashedItem && trashedItem.activeSelf)
 			{
 				AudioController.Play("newspaper-crunching");
@@ -53,6 +53,7 @@ public class TrashCanController : MonoBehaviour
 				}
 
 				EventsManager.HideBowlShadow();
+				trashedItem = null;
 			}
 
 		else

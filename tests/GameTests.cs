@@ -114,7 +114,8 @@ public class GameTests
 	[Fact]
 	public void ADayFromGoToTheSummary()
 	{
-		LevelController level = LoadDay(0, 3, 30);
+		// Day 7: the starter pack is offered at the end.
+		LevelController level = LoadDay(0, 7, 30);
 		UnityEngine.Object.FindObjectOfType<CustomerSpawner>().spawnDelay = 12f;
 		Assert.IsType<LevelController.Loadout>(level.CurrentState);
 		StartService(level);
@@ -149,9 +150,16 @@ public class GameTests
 		Assert.False(dirty.gameObject.activeSelf);
 		Assert.Equal(2, GameData.Instance.servedCustomerCounter);
 
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(level.moneyEarned.ToString(), GameObject.Find("Earnings").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("0:" + level.gameTimeInSecond.ToString("00"), GameObject.Find("Timer").GetComponent<tk2dTextMesh>().text);
+		Assert.True(level.backgroundDay.GetComponent<tk2dSprite>().color.a < 1f, "night falls");
+
 		Assert.True(EngineHost.RunUntil(() => level.CurrentState is LevelController.End, 3000));
 		Assert.True(level.isClosed);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<SummaryScreenController>());
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<StarterPackController>());
+		Assert.Contains("interstitial", VideoAds.Requests);
 		Assert.Equal(2, ES2.Load<int>("servedCustomerCounter0"));
 		foreach (string e in EngineHost.Errors) Console.WriteLine(e);
 		Assert.Empty(EngineHost.Errors);
@@ -212,8 +220,15 @@ public class GameTests
 		Assert.Equal(0f, level.moneyEarned);
 		Assert.Equal(50f - 33.35f / 2, level.reputation, 3);
 		Assert.NotNull(GameObject.Find("Cross(Clone)"));
-		// The bowl goes back to the table.
+		// The bowl goes back to the table; the trash can takes it.
 		Assert.True(UnityEngine.Object.FindObjectOfType<ServingTable>().theBowl.GetComponent<Bowl>().bowlOnTable);
+		Drag(BowlOnTable, GameScene.TrashCanPosition);
+
+		// The right bowl (and drink) next: the customer leaves happy and gives half a bar back.
+		Serve(customer);
+		if (customer.orderDrink.activeSelf) ServeDrink(customer);
+		Assert.True(EngineHost.RunUntil(() => customer == null, 900));
+		Assert.Equal(50f, level.reputation, 3);
 	}
 
 	[Fact]
