@@ -390,6 +390,15 @@ public class GameTests
 		Assert.Equal(2, coffee.ingredientQuantity);
 		Assert.Equal(100f - 33.35f / 2, level.reputation, 3);
 
+		// Out of tea: a tap opens the offer, 2 diamonds buy 10 more.
+		tea.ingredientQuantity = 0;
+		tea.gameObject.SendMessage("OchaClicked");
+		Assert.True(tea.PopUpOchaScreen.activeSelf && level.gameIsPaused);
+		tea.gameObject.SendMessage("BuyOcha");
+		Assert.Equal(10, tea.ingredientQuantity);
+		Assert.Equal(8, (int)GameData.Instance.diamond);
+		Assert.False(tea.PopUpOchaScreen.activeSelf || level.gameIsPaused);
+
 		// A tap queues the refill: a loading bar, and after 4 seconds the stock is full again.
 		Tap(coffee.transform.position);
 		EngineHost.RunSeconds(0.2f);
