@@ -10,6 +10,7 @@ public static class Scenes
 		{
 			case SplashScene.Name: SplashScene.Build(); break;
 			case GameScene.Name: GameScene.Build(); break;
+			case LoadingScene.Name: LoadingScene.Build(); break;
 		}
 	}
 }
