@@ -439,7 +439,8 @@ public class GameTests
 		LevelController.Instance.pauseScreen.SendMessage("OnReturnMenu");
 		EngineHost.RunFrames(2);
 		Assert.Equal("RCWorldMap", LevelData.Instance.TargetScene);
-		Assert.Equal("RCLoadingScreen", Application.loadedLevelName, true);
+		Assert.Equal(LoadingScene.Name, Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "RCWorldMap", 900));
 	}
 }
