@@ -160,7 +160,6 @@ public static class GameScene
 		GameObject health = Child(root, "Health");
 		HealthController controller = health.AddComponent<HealthController>();
 		controller.repBar = Sprite(health, "RepBar");
-		controller.repBarCover = Sprite(health, "RepBarCover");
 		controller.repChangeAnim = Child(health, "RepChange");
 		controller.repChangeAnim.AddComponent<tk2dAnimatedSprite>();
 		controller.repChangeAnim.SetActive(false);
@@ -444,7 +443,6 @@ public static class GameScene
 		{
 			GameObject gain = EngineHost.Prefab(coin);
 			CoinIndicatorController indicator = gain.AddComponent<CoinIndicatorController>();
-			indicator.coinAnim = Sprite(gain, "Coin");
 			indicator.coinAmount = Text(gain, "Amount");
 			EngineHost.Register("UI/" + coin, gain);
 		}
