@@ -18,7 +18,6 @@ public static class Scenes
 			case CutsceneScene.Name: CutsceneScene.Build(); break;
 			case EndingScene.Name: EndingScene.Build(); break;
 			case GameScene.Name: GameScene.Build(); break;
-			case LoadingScene.Name: LoadingScene.Build(); break;
 		}
 	}
 }
