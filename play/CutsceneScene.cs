@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds RCCutscene: the dialog controller with its background, two characters and their names,
@@ -11,9 +12,7 @@ public static class CutsceneScene
 
 	public static CutsceneController Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Scenes.MainCamera();
 
 		GameObject root = new GameObject("Cutscene");
 		CutsceneController cutscene = root.AddComponent<CutsceneController>();
@@ -48,12 +47,5 @@ public static class CutsceneScene
 		GameObject text = Child(parent, name);
 		text.AddComponent<tk2dTextMesh>();
 		return text;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

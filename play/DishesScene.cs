@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds the dish-washing mini-game scene, RCDishes: the camera, EasyTouch, the pause button, the
@@ -13,9 +14,7 @@ public static class DishesScene
 
 	public static DishesController Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		GameObject camera = Scenes.MainCamera();
 		new GameObject("EasyTouch").AddComponent<EasyTouch>();
 		new GameObject("Pause Button").AddComponent<tk2dUIItem>();
 
@@ -112,12 +111,5 @@ public static class DishesScene
 		GameObject text = Child(parent, name);
 		text.AddComponent<tk2dTextMesh>();
 		return text;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -10,9 +10,7 @@ public static class EndingScene
 
 	public static EndingController Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Scenes.MainCamera();
 
 		EndingController ending = new GameObject("Ending").AddComponent<EndingController>();
 		ending.mainChar = new GameObject("MainChar");

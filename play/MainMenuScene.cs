@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds RCMainMenu: the menu controller on its sliding panel (menu, new game, credits, profile,
@@ -11,9 +12,7 @@ public static class MainMenuScene
 
 	public static MainMenuController Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		GameObject camera = Scenes.MainCamera();
 		new GameObject("EasyTouch").AddComponent<EasyTouch>();
 
 		GameObject root = new GameObject("MainMenu");
@@ -213,12 +212,5 @@ public static class MainMenuScene
 		scrollBar.scrollbarMinY = -300;
 		scrollBar.scrollbarMaxY = 300;
 		return prefab;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

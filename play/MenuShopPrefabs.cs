@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// The shop and service pages RCMainMenu opens: the daily-reward calendar and the Google Play page
@@ -70,12 +71,5 @@ public static class MenuShopPrefabs
 		page.buttonLogin = Child(prefab, "Login Button");
 		page.buttonLogout = Child(prefab, "Logout Button");
 		return prefab;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The scene-loaded hook: builds the objects of the scene the game's code loaded, as Unity does
 /// with a scene file. Program and the tests hand it to EngineHost.SceneLoaded.
@@ -19,5 +21,22 @@ public static class Scenes
 			case EndingScene.Name: EndingScene.Build(); break;
 			case GameScene.Name: GameScene.Build(); break;
 		}
+	}
+
+	/// <summary>The camera tagged MainCamera that every scene has.</summary>
+	public static GameObject MainCamera()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		return camera;
+	}
+
+	/// <summary>A new object under parent.</summary>
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds RCSlotMachine: the slot machine with three lines of seven tiles (Tile001 to Tile007),
@@ -10,9 +11,7 @@ public static class SlotMachineScene
 
 	public static SlotMachineInspector Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Scenes.MainCamera();
 
 		GameObject machine = new GameObject("SlotMachine");
 		SlotMachine slotMachine = machine.AddComponent<SlotMachine>();
@@ -57,12 +56,5 @@ public static class SlotMachineScene
 		inspector.ResultCurrency = Child(result, "Currency").AddComponent<tk2dSprite>();
 		inspector.ResultAmount = Child(result, "Amount").AddComponent<tk2dTextMesh>();
 		return inspector;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds the first scene, RCSplashScreen, as Unity would load it: the camera, the animated logo,
@@ -11,9 +12,7 @@ public static class SplashScene
 
 	public static SplashScreenController Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Scenes.MainCamera();
 
 		GameObject managers = new GameObject("GameManagers");
 		LoadXmlData xml = Persistent<LoadXmlData>(managers);
@@ -70,12 +69,5 @@ public static class SplashScene
 		blink.alphaValue2 = 1f;
 		blink.animationTime = 0.5f;
 		blink.isPingPong = true;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

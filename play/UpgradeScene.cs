@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds RCIngredientUpgrade, the upgrade shop: the shop inspector with its two detail windows
@@ -12,9 +13,7 @@ public static class UpgradeScene
 
 	public static UpgradeInspector Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Scenes.MainCamera();
 
 		GameObject root = new GameObject("UpgradeShop");
 		UpgradeInspector shop = root.AddComponent<UpgradeInspector>();
@@ -123,12 +122,5 @@ public static class UpgradeScene
 	static tk2dTextMesh Text(GameObject parent, string name)
 	{
 		return Child(parent, name).AddComponent<tk2dTextMesh>();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

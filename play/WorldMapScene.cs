@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Scenes;
 
 /// <summary>
 /// Builds RCWorldMap: the airport (extra chapters) and the casino buttons, and the dialogs the
@@ -13,9 +14,7 @@ public static class WorldMapScene
 
 	public static void Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Scenes.MainCamera();
 
 		new GameObject("Airport").AddComponent<AirportController>();
 
@@ -90,12 +89,5 @@ public static class WorldMapScene
 		}
 		levels.miniGameButton = Child(dialog, "MiniGame").AddComponent<tk2dSprite>();
 		return dialog;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }
