@@ -296,7 +296,7 @@ public static class GameScene
 			seat.seatNumber = i;
 			spawner.seats[i] = seat;
 		}
-		spawner.customerPrefabs = OrdinaryCustomers().ToArray();
+		spawner.customerPrefabs = CustomerPrefabs.DayGuests(OrdinaryCustomers(), LevelData.Instance.chapter);
 		spawner.newspaperCustomer = NewspaperGuest(LevelData.Instance.chapter, LevelData.Instance.level);
 	}
 
@@ -320,7 +320,7 @@ public static class GameScene
 	{
 		switch (chapter * 100 + level)
 		{
-			default: return null;
+			default: return CustomerPrefabs.NewspaperGuest(chapter, level);
 		}
 	}
 

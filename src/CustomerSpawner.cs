@@ -60,11 +60,11 @@ public class CustomerSpawner : MonoBehaviour
 		return spawnDelay - LevelController.Instance.powerupRespawn;
 	}
 
-	void SeatCustomer(GameObject prefab)
+	GameObject SeatCustomer(GameObject prefab)
 	{
-		if (!isSpawning)
+		if (!isSpawning || prefab == null)
 		{
-			return;
+			return null;
 		}
 
 		bool twoSeats = prefab.GetComponent<Sumo>() != null || prefab.GetComponent<KimJongUn>() != null;
@@ -81,7 +81,7 @@ public class CustomerSpawner : MonoBehaviour
 
 		if (free == 0)
 		{
-			return;
+			return null;
 		}
 
 		CustomerSeat seat = seats[candidates[Random.Range(0, free)]];
@@ -106,6 +106,29 @@ public class CustomerSpawner : MonoBehaviour
 			customer.extraSumoSeat = extraSeat.gameObject;
 			customer.secondSeat = extraSeat.seatNumber;
 		}
+
+		// The idol's bodyguards and the star's cameramen come with her, each told whom it follows.
+		Idol idol = customerObj.GetComponent<Idol>();
+		if (idol != null)
+		{
+			idol.bodyguard1 = SeatCompanion(idol.bodyguard1, customerObj);
+			idol.bodyguard2 = SeatCompanion(idol.bodyguard2, customerObj);
+		}
+		Kardashian star = customerObj.GetComponent<Kardashian>();
+		if (star != null)
+		{
+			star.cameraman1 = SeatCompanion(star.cameraman1, customerObj);
+			star.cameraman2 = SeatCompanion(star.cameraman2, customerObj);
+		}
+		return customerObj;
+	}
+
+	GameObject SeatCompanion(GameObject prefab, GameObject followed)
+	{
+		GameObject companion = SeatCustomer(prefab);
+		if (companion != null && companion.GetComponent<Bodyguard>() != null) companion.GetComponent<Bodyguard>().idol = followed;
+		if (companion != null && companion.GetComponent<Cameraman>() != null) companion.GetComponent<Cameraman>().idol = followed;
+		return companion;
 	}
 
 	void OnRemoveCustomer(int seatNumber)
