@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The special and celebrity customers in a restaurant day (RCGame): each class's own rule.</summary>
+public class CustomerTests
+{
+	/// <summary>Splash, the chosen day loaded as the loading screen does, Go, the newspaper read: service has begun.</summary>
+	static LevelController StartDay(int chapter, int level, bool alone = false)
+	{
+		Host.Reset();
+		UnityEngine.Random.seed = 7;
+		EngineHost.LoadScene(SplashScene.Name);
+		EngineHost.RunFrames(2);
+		LevelData.Instance.chapter = chapter;
+		LevelData.Instance.level = level;
+		LevelData.Instance.levelIndex = chapter * 20 + level - 1;
+		Application.LoadLevel(GameScene.Name);
+		EngineHost.RunFrames(2);
+		LevelController day = LevelController.Instance;
+		if (alone) UnityEngine.Object.FindObjectOfType<CustomerSpawner>().spawnDelay = 1000f;
+		day.gameObject.SendMessage("OnGoPress");
+		EngineHost.RunSeconds(2f);
+		NewspaperController paper = UnityEngine.Object.FindObjectOfType<NewspaperController>();
+		if (paper != null && paper.gameObject.activeSelf) paper.gameObject.SendMessage("NewspaperClicked");
+		Assert.True(EngineHost.RunUntil(() => day.CurrentState is LevelController.Begin, 300));
+		return day;
+	}
+
+	static T Guest<T>() where T : CustomerController
+	{
+		T guest = null;
+		Assert.True(EngineHost.RunUntil(() => (guest = UnityEngine.Object.FindObjectOfType<T>()) != null, 600));
+		return guest;
+	}
+
+	static Vector2 ScreenPoint(Vector3 world)
+	{
+		return new Vector2(world.x + Screen.width / 2f, world.y + Screen.height / 2f);
+	}
+
+	static void Tap(Vector3 world)
+	{
+		EngineHost.Touch(0, ScreenPoint(world), TouchPhase.Began);
+		EngineHost.Step();
+		EngineHost.Touch(0, ScreenPoint(world), TouchPhase.Ended);
+		EngineHost.Step();
+	}
+
+	/// <summary>The ordinary customer seated next to the seats given, once there is one.</summary>
+	static NormalCustomer Neighbour(int left, int right)
+	{
+		NormalCustomer found = null;
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			foreach (NormalCustomer c in UnityEngine.Object.FindObjectsOfType(typeof(NormalCustomer)))
+				if ((c.seatNumber == left - 1 || c.seatNumber == right + 1) && !c.isFadingOut) { found = c; return true; }
+			return false;
+		}, 3000));
+		EngineHost.RunSeconds(0.2f);
+		return found;
+	}
+
+	/// <summary>Hands the menu and waits for the order.</summary>
+	static void TakeOrder(CustomerController customer)
+	{
+		Tap(customer.transform.position);
+		Assert.True(EngineHost.RunUntil(() => customer.hasOrdered, 600));
+	}
+
+	static void Drag(Vector3 from, Vector3 to)
+	{
+		EngineHost.Touch(0, ScreenPoint(from), TouchPhase.Began);
+		EngineHost.Step();
+		EngineHost.Touch(0, ScreenPoint(to), TouchPhase.Moved);
+		EngineHost.RunFrames(3);
+		EngineHost.Touch(0, ScreenPoint(to), TouchPhase.Ended);
+		EngineHost.RunSeconds(0.2f);
+	}
+
+	static readonly Vector3 BowlOnTable = GameScene.TablePosition + new Vector3(0f, 40f, 0f);
+
+	static Vector3 SlotOf(int ingredientId)
+	{
+		foreach (IngredientSlots slot in UnityEngine.Object.FindObjectsOfType(typeof(IngredientSlots)))
+			if (slot.ingredientID == ingredientId) return slot.transform.position;
+		throw new InvalidOperationException("No slot for ingredient " + ingredientId);
+	}
+
+	/// <summary>Cooks the bowl (a size, a 15-digit recipe: the broth last) on the table and drags it to the customer.</summary>
+	static void Serve(CustomerController customer, string size, string recipe)
+	{
+		Drag(GameObject.Find("BowlSlot_" + size).transform.position, BowlOnTable);
+		for (int i = 0; i < 12; i++)
+			for (int n = 0; n < recipe[i] - '0'; n++) Drag(SlotOf(i), BowlOnTable);
+		for (int i = 12; i < recipe.Length; i++)
+			if (recipe[i] != '0') Drag(SlotOf(i), BowlOnTable);
+		Drag(BowlOnTable, customer.transform.position);
+	}
+
+	static void Serve(CustomerController customer)
+	{
+		Serve(customer, customer.orderBowlSize, customer.customerOrder);
+	}
+
+	/// <summary>Opens the drink tray, drags that drink to the customer, closes the tray.</summary>
+	static void ServeDrink(CustomerController customer, int drink)
+	{
+		GameObject tray = GameObject.Find("DrinkTray");
+		tray.SendMessage("OnDrinkButtonPress");
+		EngineHost.RunSeconds(0.2f);
+		Drag(GameObject.Find("DrinkSlot" + drink).transform.position, customer.transform.position);
+		tray.SendMessage("OnDrinkButtonPress");
+		EngineHost.RunSeconds(0.2f);
+	}
+
+	/// <summary>Serves every bowl and drink the customer orders until it leaves.</summary>
+	static void ServeAll(CustomerController c)
+	{
+		for (int round = 0; round < 8 && c != null && !c.isFadingOut; round++)
+		{
+			EngineHost.RunUntil(() => c == null || c.isFadingOut || (c.orderFood.activeInHierarchy && c.patienceTimerIsRunning) || (c.orderDrink.activeInHierarchy && c.hasOrdered), 900);
+			if (c == null || c.isFadingOut) break;
+			if (c.orderDrink.activeInHierarchy) ServeDrink(c, c.drinkIndex);
+			if (c.orderFood.activeInHierarchy) Serve(c);
+			EngineHost.RunSeconds(0.5f);
+		}
+		Assert.True(EngineHost.RunUntil(() => c == null, 900));
+	}
+
+	[Theory]
+	[InlineData(0, 2, 2f, true)]
+	[InlineData(1, 1, 2f, true)]
+	[InlineData(2, 1, 2f, true)]
+	[InlineData(4, 1, 2f, true)]
+	[InlineData(3, 1, 3f, true)]
+	[InlineData(5, 2, 3f, false)]
+	public void CelebritiesPayMoreAndFillTheReputationWhenTheyLeaveHappy(int chapter, int level, float times, bool fills)
+	{
+		LevelController day = StartDay(chapter, level, true);
+		CustomerController star = Guest<CustomerController>();
+		TakeOrder(star);
+		float rep = day.reputation;
+		ServeDrink(star, star.drinkIndex == 1 ? 2 : 1);
+		Assert.True(day.reputation < rep, "a wrong drink costs reputation");
+
+		float before = day.moneyEarned;
+		Serve(star);
+		Assert.Equal(times * RecipeController.Instance.ramenRevenueArray[star.orderIndex], day.moneyEarned - before);
+		ServeAll(star);
+		Assert.Equal(fills, day.reputation == 100f);
+		Assert.Empty(EngineHost.Errors);
+	}
+}
