@@ -152,4 +152,60 @@ public class CustomerTests
 		Assert.Equal(fills, day.reputation == 100f);
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	/// <summary>The monk and the celebrities with his aura halve their neighbours' patience loss; the yakuza and Cage double it; the customer shows it.</summary>
+	[Theory]
+	[InlineData(0, 11, 0.5f, "time_up")]
+	[InlineData(1, 1, 0.5f, "time_up")]
+	[InlineData(4, 1, 0.5f, "time_up")]
+	[InlineData(2, 4, 2f, "time_down")]
+	[InlineData(2, 1, 2f, "time_down")]
+	public void AurasChangeTheNeighboursPatience(int chapter, int level, float rate, string effect)
+	{
+		StartDay(chapter, level);
+		CustomerController guest = Guest<CustomerController>();
+		NormalCustomer neighbour = Neighbour(guest.seatNumber, guest.seatNumber);
+		Assert.Equal(rate, neighbour.timeDeprecationRate);
+		tk2dSprite icon = neighbour.effects[0].GetComponent<tk2dSprite>();
+		Assert.True(neighbour.effects[0].activeSelf && icon.spriteId == icon.GetSpriteIdByName(effect));
+		foreach (NormalCustomer other in UnityEngine.Object.FindObjectsOfType(typeof(NormalCustomer)))
+			if (Math.Abs(other.seatNumber - guest.seatNumber) > 1) Assert.Equal(1f, other.timeDeprecationRate);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>The idol and the star come with two companions who follow them and calm every man in the restaurant.</summary>
+	[Theory]
+	[InlineData(4, 4)]
+	[InlineData(6, 2)]
+	public void TheIdolAndTheStarComeWithCompanionsAndCalmTheMen(int chapter, int level)
+	{
+		StartDay(chapter, level);
+		CustomerController star = Guest<CustomerController>();
+		EngineHost.RunSeconds(0.5f);
+		Idol idol = star as Idol;
+		Kardashian kim = star as Kardashian;
+		GameObject[] companions = idol != null ? new[] { idol.bodyguard1, idol.bodyguard2 } : new[] { kim.cameraman1, kim.cameraman2 };
+		foreach (GameObject c in companions)
+			Assert.Same(star.gameObject, idol != null ? c.GetComponent<Bodyguard>().idol : c.GetComponent<Cameraman>().idol);
+		Assert.NotEqual(companions[0].GetComponent<CustomerController>().seatNumber, companions[1].GetComponent<CustomerController>().seatNumber);
+
+		NormalCustomer man = null;
+		Assert.True(EngineHost.RunUntil(() => (man = Array.Find(Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(NormalCustomer)), o => (NormalCustomer)o), c => c.customerGender == "M")) != null, 3000));
+		EngineHost.RunSeconds(0.2f);
+		Assert.Equal(0.5f, man.timeDeprecationRate);
+		foreach (NormalCustomer woman in UnityEngine.Object.FindObjectsOfType(typeof(NormalCustomer)))
+			if (woman.customerGender == "F") Assert.Equal(1f, woman.timeDeprecationRate);
+
+		if (idol != null)
+		{
+			Bodyguard guard = companions[0].GetComponent<Bodyguard>();
+			TakeOrder(guard);
+			Assert.Equal(18, guard.orderIndex);
+			Assert.Equal(1, guard.drinkIndex);
+		}
+		TakeOrder(star);
+		ServeAll(star);
+		Assert.True(EngineHost.RunUntil(() => companions[0] == null && companions[1] == null, 300));
+		Assert.Empty(EngineHost.Errors);
+	}
 }
