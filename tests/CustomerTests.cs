@@ -7,7 +7,7 @@ using Xunit;
 public class CustomerTests
 {
 	/// <summary>Splash, the chosen day loaded as the loading screen does, Go, the newspaper read: service has begun.</summary>
-	static LevelController StartDay(int chapter, int level, bool alone = false)
+	static LevelController StartDay(int chapter, int level, bool alone = false, bool celebrityBought = false)
 	{
 		Host.Reset();
 		UnityEngine.Random.seed = 7;
@@ -16,6 +16,7 @@ public class CustomerTests
 		LevelData.Instance.chapter = chapter;
 		LevelData.Instance.level = level;
 		LevelData.Instance.levelIndex = chapter * 20 + level - 1;
+		GameData.Instance.PurchasedArtists[chapter] = celebrityBought;
 		Application.LoadLevel(GameScene.Name);
 		EngineHost.RunFrames(2);
 		LevelController day = LevelController.Instance;
@@ -31,7 +32,8 @@ public class CustomerTests
 	static T Guest<T>() where T : CustomerController
 	{
 		T guest = null;
-		Assert.True(EngineHost.RunUntil(() => (guest = UnityEngine.Object.FindObjectOfType<T>()) != null, 600));
+		Assert.True(EngineHost.RunUntil(() => (guest = UnityEngine.Object.FindObjectOfType<T>()) != null, 3000));
+		EngineHost.Step();
 		return guest;
 	}
 
@@ -115,18 +117,20 @@ public class CustomerTests
 		EngineHost.RunSeconds(0.2f);
 	}
 
-	/// <summary>Serves every bowl and drink the customer orders until it leaves.</summary>
-	static void ServeAll(CustomerController c)
+	/// <summary>Serves every bowl and drink the customer orders until it leaves; returns the bowls served.</summary>
+	static int ServeAll(CustomerController c)
 	{
+		int bowls = 0;
 		for (int round = 0; round < 8 && c != null && !c.isFadingOut; round++)
 		{
 			EngineHost.RunUntil(() => c == null || c.isFadingOut || (c.orderFood.activeInHierarchy && c.patienceTimerIsRunning) || (c.orderDrink.activeInHierarchy && c.hasOrdered), 900);
 			if (c == null || c.isFadingOut) break;
 			if (c.orderDrink.activeInHierarchy) ServeDrink(c, c.drinkIndex);
-			if (c.orderFood.activeInHierarchy) Serve(c);
+			if (c.orderFood.activeInHierarchy) { Serve(c); bowls++; }
 			EngineHost.RunSeconds(0.5f);
 		}
 		Assert.True(EngineHost.RunUntil(() => c == null, 900));
+		return bowls;
 	}
 
 	[Theory]
@@ -206,6 +210,101 @@ public class CustomerTests
 		TakeOrder(star);
 		ServeAll(star);
 		Assert.True(EngineHost.RunUntil(() => companions[0] == null && companions[1] == null, 300));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>The sumo and Kim take two seats; kept waiting too long they smash, their neighbours leave angry, and both seats are free.</summary>
+	[Theory]
+	[InlineData(3, 4)]
+	[InlineData(3, 1)]
+	public void TheTwoSeatGuestsSmashWhenKeptWaiting(int chapter, int level)
+	{
+		LevelController day = StartDay(chapter, level);
+		CustomerSeat[] seats = UnityEngine.Object.FindObjectOfType<CustomerSpawner>().seats;
+		CustomerController big = Guest<CustomerController>();
+		int first = big.seatNumber, second = big.secondSeat;
+		Assert.Equal(first + 1, second);
+		Assert.Equal(1, seats[second].customerInSeat);
+		NormalCustomer neighbour = Neighbour(first, second);
+		float rep = day.reputation;
+
+		big.currPatienceTime = 0.5f;
+		Assert.True(EngineHost.RunUntil(() => big.sumoHasSmashed, 600));
+		EngineHost.RunSeconds(0.3f);
+		Assert.True(neighbour.sumoHasSmashed && neighbour.isFadingOut);
+		Assert.True(EngineHost.RunUntil(() => big == null, 300));
+		Assert.Equal(0, seats[first].customerInSeat + seats[second].customerInSeat);
+		Assert.True(day.reputation < rep);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void KimJongUnImposesHisOrderOnTheOrdinaryCustomers()
+	{
+		StartDay(3, 1);
+		KimJongUn kim = Guest<KimJongUn>();
+		NormalCustomer other = Guest<NormalCustomer>();
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(other.hasOrdered);
+		TakeOrder(kim);
+		EngineHost.RunSeconds(0.2f);
+		Assert.True(other.hasOrdered);
+		Assert.Equal(kim.customerOrder, other.customerOrder);
+		Assert.Equal(kim.orderBowlSize, other.orderBowlSize);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TheGhostMarksItsAppearanceAndEatsThreeBowls()
+	{
+		StartDay(2, 2, true);
+		Ghost ghost = Guest<Ghost>();
+		Assert.True(GameData.Instance.GhostIsAppeared);
+		TakeOrder(ghost);
+		Assert.Equal(3, ServeAll(ghost));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>With the chapter's celebrity bought in the shop, the star and MJ come among the day's guests; MJ marks (and saves) that he came.</summary>
+	[Fact]
+	public void BoughtCelebritiesComeOnTheChaptersDaysAndMJMarksHisAppearance()
+	{
+		StartDay(6, 5, false, true);
+		Assert.False(GameData.Instance.MJIsAppeared);
+		MJ mj = Guest<MJ>();
+		Assert.True(GameData.Instance.MJIsAppeared);
+		Assert.True(ES2.Load<bool>("MJIsAppeared" + GameData.Instance.playerIndex));
+		TakeOrder(mj);
+		Assert.Equal(3, mj.orderAmount);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TheTouristPaysHalfTheBowlAgain()
+	{
+		LevelController day = StartDay(1, 4, true);
+		NormalCustomer tourist = Guest<NormalCustomer>();
+		Assert.Equal(15, tourist.customerCode);
+		TakeOrder(tourist);
+		float before = day.moneyEarned;
+		Serve(tourist);
+		EngineHost.RunSeconds(1.5f);
+		float bowl = RecipeController.Instance.ramenRevenueArray[tourist.orderIndex];
+		Assert.Equal(bowl + bowl * 0.5f + bowl / 2, day.moneyEarned - before);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TheDrinkOnlyGuestOrdersADrinkAndLeavesWithIt()
+	{
+		LevelController day = StartDay(6, 1, true);
+		NormalCustomer guest = Guest<NormalCustomer>();
+		TakeOrder(guest);
+		Assert.False(guest.orderFood.activeSelf);
+		Assert.True(guest.orderDrink.activeSelf);
+		ServeDrink(guest, guest.drinkIndex);
+		Assert.True(day.moneyEarned > 0);
+		Assert.True(EngineHost.RunUntil(() => guest == null, 300));
 		Assert.Empty(EngineHost.Errors);
 	}
 }
