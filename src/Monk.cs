@@ -155,11 +155,17 @@ public class Monk : CustomerController, ITFSMClient
 				}
 			}
 
-			// A ramen collision while the customer is selected counts as a wrong service here,
-			// because serving is only accepted in states other than Waiting. Clearing selected
-			// first keeps the penalty from repeating on the next FSM tick.
+			// A bowl dropped here is paid for and eaten when it is the ordered recipe and size;
+			// any other drop is a wrong service. Clearing selected first keeps the penalty from
+			// repeating on the next FSM tick.
 			if (customer.lastCollidingRamen && customer.selected) {
 				customer.selected = false;
+				if (customer.hasOrdered && customer.ramen && customer.customerOrder == customer.bowlOrder && customer.orderBowlSize == customer.lastCollidingRamen.GetComponent<Bowl>().size) {
+					float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[customer.ramen.GetComponent<Bowl>().recipeIndex];
+					customer.Pay(amountToPay);
+					customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));
+					return typeof(Monk.Eating);
+				}
 				customer.WrongAction();
 
 				EventsManager.OnReduceHalfHealth();

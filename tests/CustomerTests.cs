@@ -307,4 +307,18 @@ public class CustomerTests
 		Assert.True(EngineHost.RunUntil(() => guest == null, 300));
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	[Fact]
+	public void TheMonkEatsTheBowlHeOrderedAndLeavesContent()
+	{
+		LevelController day = StartDay(0, 11, true);
+		Monk monk = Guest<Monk>();
+		TakeOrder(monk);
+		float before = day.moneyEarned;
+		Serve(monk);
+		Assert.Equal(RecipeController.Instance.ramenRevenueArray[monk.orderIndex], day.moneyEarned - before);
+		ServeAll(monk);
+		Assert.Equal(100f, day.reputation);
+		Assert.Empty(EngineHost.Errors);
+	}
 }
