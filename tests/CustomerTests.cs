@@ -321,4 +321,26 @@ public class CustomerTests
 		Assert.Equal(100f, day.reputation);
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	/// <summary>Kept waiting until their patience runs out, the guests leave, cost a full bar of reputation and free their seat.</summary>
+	[Theory]
+	[InlineData(0, 11)]
+	[InlineData(2, 4)]
+	[InlineData(2, 2)]
+	[InlineData(1, 1)]
+	[InlineData(4, 4)]
+	[InlineData(1, 4)]
+	public void GuestsKeptWaitingLeaveAndCostReputation(int chapter, int level)
+	{
+		LevelController day = StartDay(chapter, level, true);
+		CustomerSeat[] seats = UnityEngine.Object.FindObjectOfType<CustomerSpawner>().seats;
+		CustomerController guest = Guest<CustomerController>();
+		int seat = guest.seatNumber;
+		float rep = day.reputation;
+		TakeOrder(guest);
+		Assert.True(EngineHost.RunUntil(() => guest == null, 30 * 200));
+		Assert.True(day.reputation < rep);
+		Assert.Equal(0, seats[seat].customerInSeat);
+		Assert.Empty(EngineHost.Errors);
+	}
 }
