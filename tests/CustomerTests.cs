@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -90,20 +89,16 @@ public class CustomerTests
 		throw new InvalidOperationException("No slot for ingredient " + ingredientId);
 	}
 
-	/// <summary>Cooks the bowl (a size, a 15-digit recipe: the broth last) on the table and drags it to the customer.</summary>
-	static void Serve(CustomerController customer, string size, string recipe)
+	/// <summary>Cooks the ordered bowl on the table (its 15-digit recipe, the broth last) and drags it to the customer.</summary>
+	static void Serve(CustomerController customer)
 	{
-		Drag(GameObject.Find("BowlSlot_" + size).transform.position, BowlOnTable);
+		string recipe = customer.customerOrder;
+		Drag(GameObject.Find("BowlSlot_" + customer.orderBowlSize).transform.position, BowlOnTable);
 		for (int i = 0; i < 12; i++)
 			for (int n = 0; n < recipe[i] - '0'; n++) Drag(SlotOf(i), BowlOnTable);
 		for (int i = 12; i < recipe.Length; i++)
 			if (recipe[i] != '0') Drag(SlotOf(i), BowlOnTable);
 		Drag(BowlOnTable, customer.transform.position);
-	}
-
-	static void Serve(CustomerController customer)
-	{
-		Serve(customer, customer.orderBowlSize, customer.customerOrder);
 	}
 
 	/// <summary>Opens the drink tray, drags that drink to the customer, closes the tray.</summary>
@@ -133,6 +128,7 @@ public class CustomerTests
 		return bowls;
 	}
 
+	/// <summary>The celebrities pay each bowl double (Kim and Freddie triple) and all but Freddie set the reputation to 100 when they leave content.</summary>
 	[Theory]
 	[InlineData(0, 2, 2f, true)]
 	[InlineData(1, 1, 2f, true)]
