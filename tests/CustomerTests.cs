@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Restaurant;
 
 /// <summary>The special and celebrity customers in a restaurant day (RCGame): each class's own rule.</summary>
 public class CustomerTests
@@ -8,17 +9,7 @@ public class CustomerTests
 	/// <summary>Splash, the chosen day loaded as the loading screen does, Go, the newspaper read: service has begun.</summary>
 	static LevelController StartDay(int chapter, int level, bool alone = false, bool celebrityBought = false)
 	{
-		Host.Reset();
-		UnityEngine.Random.seed = 7;
-		EngineHost.LoadScene(SplashScene.Name);
-		EngineHost.RunFrames(2);
-		LevelData.Instance.chapter = chapter;
-		LevelData.Instance.level = level;
-		LevelData.Instance.levelIndex = chapter * 20 + level - 1;
-		GameData.Instance.PurchasedArtists[chapter] = celebrityBought;
-		Application.LoadLevel(GameScene.Name);
-		EngineHost.RunFrames(2);
-		LevelController day = LevelController.Instance;
+		LevelController day = LoadDay(chapter, level, celebrityBought);
 		if (alone) UnityEngine.Object.FindObjectOfType<CustomerSpawner>().spawnDelay = 1000f;
 		day.gameObject.SendMessage("OnGoPress");
 		EngineHost.RunSeconds(2f);
@@ -34,19 +25,6 @@ public class CustomerTests
 		Assert.True(EngineHost.RunUntil(() => (guest = UnityEngine.Object.FindObjectOfType<T>()) != null, 3000));
 		EngineHost.Step();
 		return guest;
-	}
-
-	static Vector2 ScreenPoint(Vector3 world)
-	{
-		return new Vector2(world.x + Screen.width / 2f, world.y + Screen.height / 2f);
-	}
-
-	static void Tap(Vector3 world)
-	{
-		EngineHost.Touch(0, ScreenPoint(world), TouchPhase.Began);
-		EngineHost.Step();
-		EngineHost.Touch(0, ScreenPoint(world), TouchPhase.Ended);
-		EngineHost.Step();
 	}
 
 	/// <summary>The ordinary customer seated next to the seats given, once there is one.</summary>
@@ -68,25 +46,6 @@ public class CustomerTests
 	{
 		Tap(customer.transform.position);
 		Assert.True(EngineHost.RunUntil(() => customer.hasOrdered, 600));
-	}
-
-	static void Drag(Vector3 from, Vector3 to)
-	{
-		EngineHost.Touch(0, ScreenPoint(from), TouchPhase.Began);
-		EngineHost.Step();
-		EngineHost.Touch(0, ScreenPoint(to), TouchPhase.Moved);
-		EngineHost.RunFrames(3);
-		EngineHost.Touch(0, ScreenPoint(to), TouchPhase.Ended);
-		EngineHost.RunSeconds(0.2f);
-	}
-
-	static readonly Vector3 BowlOnTable = GameScene.TablePosition + new Vector3(0f, 40f, 0f);
-
-	static Vector3 SlotOf(int ingredientId)
-	{
-		foreach (IngredientSlots slot in UnityEngine.Object.FindObjectsOfType(typeof(IngredientSlots)))
-			if (slot.ingredientID == ingredientId) return slot.transform.position;
-		throw new InvalidOperationException("No slot for ingredient " + ingredientId);
 	}
 
 	/// <summary>Cooks the ordered bowl on the table (its 15-digit recipe, the broth last) and drags it to the customer.</summary>

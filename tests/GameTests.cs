@@ -2,23 +2,15 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Restaurant;
 
 /// <summary>A restaurant day in RCGame: loadout, service, customers, cooking, drinks, the day's end.</summary>
 public class GameTests
 {
-	/// <summary>Splash, then the chosen day loaded as the loading screen does; the day lasts the given seconds.</summary>
+	/// <summary>The chosen day, lasting the given seconds.</summary>
 	static LevelController LoadDay(int chapter, int level, int seconds = 120)
 	{
-		Host.Reset();
-		UnityEngine.Random.seed = 7;
-		EngineHost.LoadScene(SplashScene.Name);
-		EngineHost.RunFrames(2);
-		LevelData.Instance.chapter = chapter;
-		LevelData.Instance.level = level;
-		LevelData.Instance.levelIndex = chapter * 20 + level - 1;
-		Application.LoadLevel(GameScene.Name);
-		EngineHost.RunFrames(2);
-		LevelController.Instance.gameTimeInSecond = seconds;
+		Restaurant.LoadDay(chapter, level).gameTimeInSecond = seconds;
 		return LevelController.Instance;
 	}
 
@@ -27,38 +19,6 @@ public class GameTests
 	{
 		level.gameObject.SendMessage("OnGoPress");
 		Assert.True(EngineHost.RunUntil(() => level.CurrentState is LevelController.Begin, 300));
-	}
-
-	static Vector2 ScreenPoint(Vector3 world)
-	{
-		return new Vector2(world.x + Screen.width / 2f, world.y + Screen.height / 2f);
-	}
-
-	static void Tap(Vector3 world)
-	{
-		EngineHost.Touch(0, ScreenPoint(world), TouchPhase.Began);
-		EngineHost.Step();
-		EngineHost.Touch(0, ScreenPoint(world), TouchPhase.Ended);
-		EngineHost.Step();
-	}
-
-	static void Drag(Vector3 from, Vector3 to)
-	{
-		EngineHost.Touch(0, ScreenPoint(from), TouchPhase.Began);
-		EngineHost.Step();
-		EngineHost.Touch(0, ScreenPoint(to), TouchPhase.Moved);
-		EngineHost.RunFrames(3);
-		EngineHost.Touch(0, ScreenPoint(to), TouchPhase.Ended);
-		EngineHost.RunSeconds(0.2f);
-	}
-
-	static readonly Vector3 BowlOnTable = GameScene.TablePosition + new Vector3(0f, 40f, 0f);
-
-	static Vector3 SlotOf(int ingredientId)
-	{
-		foreach (IngredientSlots slot in UnityEngine.Object.FindObjectsOfType(typeof(IngredientSlots)))
-			if (slot.ingredientID == ingredientId) return slot.transform.position;
-		throw new InvalidOperationException("No slot for ingredient " + ingredientId);
 	}
 
 	/// <summary>A bowl of that size on the table with the recipe's ingredients, the broth last.</summary>
@@ -161,7 +121,6 @@ public class GameTests
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<StarterPackController>());
 		Assert.Contains("interstitial", VideoAds.Requests);
 		Assert.Equal(2, ES2.Load<int>("servedCustomerCounter0"));
-		foreach (string e in EngineHost.Errors) Console.WriteLine(e);
 		Assert.Empty(EngineHost.Errors);
 	}
 

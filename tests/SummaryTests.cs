@@ -1,24 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Restaurant;
 
 /// <summary>A day's end in RCGame: the summary (stars, savings, the next scene), the starter pack and the rate-us prompt.</summary>
 public class SummaryTests
 {
-	/// <summary>Splash, then the chosen day loaded as the loading screen does.</summary>
-	static LevelController LoadDay(int chapter, int level)
-	{
-		Host.Reset();
-		EngineHost.LoadScene(SplashScene.Name);
-		EngineHost.RunFrames(2);
-		LevelData.Instance.chapter = chapter;
-		LevelData.Instance.level = level;
-		LevelData.Instance.levelIndex = chapter * 20 + level - 1;
-		Application.LoadLevel(GameScene.Name);
-		EngineHost.RunFrames(2);
-		return LevelController.Instance;
-	}
-
 	/// <summary>Ends the day with these takings and tea left, as the day's last state does, and lets the stars appear.</summary>
 	static SummaryScreenController EndDay(float earned, float expenses, bool repStar, int tea)
 	{
