@@ -284,6 +284,7 @@ public class Bodyguard : CustomerController, ITFSMClient
                         int recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
                         float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
                         customer.Pay(amountToPay);
+                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
                         // A zero-distance move used as a half-second delay before paying the tip.
                         customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() =>
                             customer.PayTipsBonus(amountToPay));

@@ -226,6 +226,7 @@ public class Cage : CustomerController, ITFSMClient {
 						// Pays twice the recipe revenue. The zero-distance DOMoveX tween only
 						// delays the tip bonus by 0.5s.
 						customer.Pay(2*amountToPay);
+						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 						customer.transform.DOMoveX(customer.transform.position.x,0.5f).OnComplete(() => customer.PayTipsBonus(2*amountToPay));
 						return typeof(Eating);
 					} else {

@@ -161,6 +161,7 @@ public class Cameraman : CustomerController, ITFSMClient
 							int recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
 							float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
 							customer.Pay(amountToPay);
+							SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 							// Tweening X to its own value is a 0.5 s delay, so the tip is paid
 							// after the base payment.
 							TweenSettingsExtensions.OnComplete(ShortcutExtensions.DOMoveX(customer.transform, customer.transform.position.x, 0.5f), delegate

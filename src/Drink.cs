@@ -4,7 +4,8 @@ using PathologicalGames;
 /// <summary>
 /// A drink dragged from a DrinkSlots or the Ocha slot (pool "drinks"). While it is over a customer
 /// it marks that customer as the one to receive it; when it is dropped (OnDrinkDragEnd) a marked
-/// customer takes it and the slot's stock goes down, then it goes back to its pool.
+/// customer takes it and the slot's stock goes down (the tea boost's stock is unlimited), then it
+/// goes back to its pool.
 /// </summary>
 public class Drink : MonoBehaviour
 {
@@ -50,10 +51,7 @@ public class Drink : MonoBehaviour
 		{
 			if (drinkSlot.GetComponent<Ocha>() != null)
 			{
-				if (!LevelController.Instance.ochaBoostEnabled)
-				{
-					drinkSlot.GetComponent<Ocha>().ReduceOchaQuantity();
-				}
+				drinkSlot.GetComponent<Ocha>().ReduceOchaQuantity();
 			}
 			else
 			{

@@ -125,6 +125,7 @@ public class Emma : CustomerController, ITFSMClient
 						// Pays twice the recipe revenue, and the delayed tip is based on that
 						// doubled amount too.
 						customer.Pay(2f * amountToPay);
+						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 						TweenSettingsExtensions.OnComplete(ShortcutExtensions.DOMoveX(customer.transform, customer.transform.position.x, 0.5f), delegate
 						{
 							customer.PayTipsBonus(2f * amountToPay);

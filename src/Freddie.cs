@@ -286,6 +286,7 @@ public class Freddie : CustomerController, ITFSMClient
 						int currentRecipe = customer.ramen.GetComponent<Bowl>().recipeIndex;
 						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[currentRecipe];
 						customer.Pay(3.0f*amountToPay);
+						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 						// DOMoveX to the current x is a 0.5 s no-op move, used only to delay the
 						// tip payment.
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(()=>

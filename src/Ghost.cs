@@ -294,6 +294,7 @@ public class Ghost : CustomerController, ITFSMClient {
                         var recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
                         float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
                         customer.Pay(amountToPay);
+                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
                         // The tween moves to the current x, so it does not move the ghost; it only
                         // delays the tip payment by 0.5 s.
                         customer.gameObject.transform.DOMoveX(customer.gameObject.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));

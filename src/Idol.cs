@@ -254,6 +254,7 @@ public class Idol : CustomerController, ITFSMClient {
                         var recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
                         float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
                         customer.Pay(amountToPay);
+                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
                         // The tween does not move the idol; it only delays the tip payment.
                         customer.gameObject.transform.DOMoveX(customer.gameObject.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));
 

@@ -265,6 +265,7 @@ public class Kardashian : CustomerController, ITFSMClient
 						int currentRecipe = customer.ramen.GetComponent<Bowl>().recipeIndex;
 						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[currentRecipe];
 						customer.Pay(amountToPay);
+						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(()=>
 							{
 								customer.PayTipsBonus(amountToPay);

@@ -139,6 +139,7 @@ public class KimJongUn : CustomerController, ITFSMClient
                         // A correct bowl pays three times the recipe revenue. For example, a
                         // revenue of 10 pays 30, and the tip is then computed from 30.
                         customer.Pay(3 * amountToPay);
+                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
                         // DOMoveX to the current x is a 0.5 second tween that moves nothing. It
                         // only delays the tip payout after the base payment.
                         customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(3 * amountToPay));

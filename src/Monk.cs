@@ -163,6 +163,7 @@ public class Monk : CustomerController, ITFSMClient
 				if (customer.hasOrdered && customer.ramen && customer.customerOrder == customer.bowlOrder && customer.orderBowlSize == customer.lastCollidingRamen.GetComponent<Bowl>().size) {
 					float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[customer.ramen.GetComponent<Bowl>().recipeIndex];
 					customer.Pay(amountToPay);
+					SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 					customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));
 					return typeof(Monk.Eating);
 				}

@@ -297,6 +297,7 @@ public class Ramsey : CustomerController, ITFSMClient
                         // The bowl's revenue is doubled for this customer, and the tip uses the
                         // same doubled amount.
                         customer.Pay(temp * 2);
+                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 
                         // Moving to the current X is a half-second delay before the tip is paid.
                         customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(temp * 2));

@@ -230,6 +230,7 @@ public class Sumo : CustomerController, ITFSMClient {
 						int indexToSend = customer.ramen.GetComponent<Bowl> ().recipeIndex;
 						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray [indexToSend];
 						customer.Pay (amountToPay);
+						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 						// The tween moves to the current x, so nothing moves. It acts as a 0.5s
 						// delay, so the tip is paid after the base payment.
 						customer.transform.DOMoveX (customer.transform.position.x, 0.5f).OnComplete (() => {customer.PayTipsBonus (amountToPay);});

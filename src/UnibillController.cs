@@ -1,12 +1,10 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// The game's in-app purchase wrapper: asks the store's billing for a product and reports the
 /// answer through EventsManager (IAPSuccessful with the product's number, or IAPFail; a restore
 /// through RestoreFinished or RestoreFail). Products 1 to 3 are the diamond packs, 4 to 6 the coin
-/// packs, 7 and 8 the starter packs and 9 the New York chapter. The store answers after its own
-/// dialog (two frames here), never within the call that asked.
+/// packs, 7 and 8 the starter packs and 9 the New York chapter.
 /// </summary>
 public class UnibillController : SingletonMonoBehaviour<UnibillController>
 {
@@ -25,25 +23,11 @@ public class UnibillController : SingletonMonoBehaviour<UnibillController>
 
 	public void PurchaseItem(string productId)
 	{
-		StartCoroutine(Purchase(productId));
+		StoreBilling.Purchase(productId, OnPurchaseSucceeded, EventsManager.IAPFail);
 	}
 
 	public void RestorePurchase()
 	{
-		StartCoroutine(Restore());
-	}
-
-	IEnumerator Purchase(string productId)
-	{
-		yield return null;
-		yield return null;
-		StoreBilling.Purchase(productId, OnPurchaseSucceeded, EventsManager.IAPFail);
-	}
-
-	IEnumerator Restore()
-	{
-		yield return null;
-		yield return null;
 		StoreBilling.Restore(OnRestored, EventsManager.RestoreFail);
 	}
 

@@ -87,15 +87,15 @@ public class CustomerTests
 		return bowls;
 	}
 
-	/// <summary>The celebrities pay each bowl double (Kim and Freddie triple) and all but Freddie set the reputation to 100 when they leave content.</summary>
+	/// <summary>The celebrities pay each bowl double (Kim and Freddie triple), each bowl served counts, and all but Freddie set the reputation to 100 when they leave content.</summary>
 	[Theory]
-	[InlineData(0, 2, 2f, true)]
-	[InlineData(1, 1, 2f, true)]
-	[InlineData(2, 1, 2f, true)]
-	[InlineData(4, 1, 2f, true)]
-	[InlineData(3, 1, 3f, true)]
-	[InlineData(5, 2, 3f, false)]
-	public void CelebritiesPayMoreAndFillTheReputationWhenTheyLeaveHappy(int chapter, int level, float times, bool fills)
+	[InlineData(0, 2, 2f, 2, true)]
+	[InlineData(1, 1, 2f, 1, true)]
+	[InlineData(2, 1, 2f, 1, true)]
+	[InlineData(4, 1, 2f, 1, true)]
+	[InlineData(3, 1, 3f, 2, true)]
+	[InlineData(5, 2, 3f, 1, false)]
+	public void CelebritiesPayMoreAndFillTheReputationWhenTheyLeaveHappy(int chapter, int level, float times, int bowls, bool fills)
 	{
 		LevelController day = StartDay(chapter, level, true);
 		CustomerController star = Guest<CustomerController>();
@@ -107,7 +107,8 @@ public class CustomerTests
 		float before = day.moneyEarned;
 		Serve(star);
 		Assert.Equal(times * RecipeController.Instance.ramenRevenueArray[star.orderIndex], day.moneyEarned - before);
-		ServeAll(star);
+		Assert.Equal(bowls, 1 + ServeAll(star));
+		Assert.Equal(bowls, GameData.Instance.servedCustomerCounter);
 		Assert.Equal(fills, day.reputation == 100f);
 		Assert.Empty(EngineHost.Errors);
 	}

@@ -331,8 +331,18 @@ public class GameTests
 		Assert.Equal(3, coffee.ingredientQuantity);
 		Assert.Equal(10, tea.ingredientQuantity);
 
-		// Dropped where no customer is, the drink goes back: the stock stays.
-		Drag(coffee.transform.position, new Vector3(0f, 0f, 0f));
+		// Over a customer the drink marks it; moved away it clears the mark; dropped where no
+		// customer is, it goes back and the stock stays.
+		EngineHost.Touch(0, ScreenPoint(coffee.transform.position), TouchPhase.Began);
+		EngineHost.Step();
+		EngineHost.Touch(0, ScreenPoint(customer.transform.position), TouchPhase.Moved);
+		EngineHost.RunFrames(3);
+		Assert.True(customer.drinkHighlight);
+		EngineHost.Touch(0, ScreenPoint(Vector3.zero), TouchPhase.Moved);
+		EngineHost.RunFrames(3);
+		Assert.False(customer.drinkHighlight);
+		EngineHost.Touch(0, ScreenPoint(Vector3.zero), TouchPhase.Ended);
+		EngineHost.RunSeconds(0.2f);
 		Assert.Equal(3, coffee.ingredientQuantity);
 
 		// Tea refills a customer's patience and comes out of the saved stock.

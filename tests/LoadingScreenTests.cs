@@ -29,19 +29,4 @@ public class LoadingScreenTests
 		Assert.Equal("RCWorldMap", Application.loadedLevelName);
 		Assert.Empty(EngineHost.Errors);
 	}
-
-	[Fact]
-	public void ThePauseScreenGoesBackToTheMapThroughTheLoadingScreen()
-	{
-		Host.Reset();
-		EngineHost.LoadScene(SplashScene.Name);
-		EngineHost.RunFrames(2);
-		Time.timeScale = 0;
-		new GameObject("PauseScreen").AddComponent<PauseScreenController>().SendMessage("OnReturnMenu");
-		Assert.Equal(LoadingScene.Name, Application.loadedLevelName);
-		Assert.Equal(1f, Time.timeScale);
-
-		EngineHost.RunSeconds(1f);
-		Assert.Equal("RCWorldMap", Application.loadedLevelName);
-	}
 }

@@ -218,6 +218,7 @@ public class MainMenuTests
 		Host.Reset();
 		MainMenuController menu = OpenMenu();
 		menu.gameObject.SendMessage("OnToggleMusic");
+		Assert.Equal(0f, ES2.Load<float>("musicVolume0"));
 		menu.gameObject.SendMessage("OnToggleSound");
 		Assert.Equal(0f, AudioController.GetCategoryVolume("Music"));
 		Assert.Equal(0f, AudioController.GetCategoryVolume("Sound"));
@@ -246,22 +247,22 @@ public class MainMenuTests
 		ES2.Save(0f, "musicVolume0");
 		EngineHost.LoadScene(SplashScene.Name);
 		EngineHost.RunSeconds(0.5f);
-		GameObject pause = new GameObject("PauseScreen");
-		pause.SetActive(false);
-		PauseScreenController screen = pause.AddComponent<PauseScreenController>();
-		screen.musicButton = new GameObject("Music").AddComponent<tk2dSprite>().gameObject;
-		screen.soundButton = new GameObject("Sound").AddComponent<tk2dSprite>().gameObject;
-		pause.SetActive(true);
+		LevelData.Instance.levelIndex = 2;
+		Application.LoadLevel(GameScene.Name);
+		EngineHost.RunFrames(2);
+		LevelController.Instance.gameObject.SendMessage("OnPause");
 		EngineHost.RunFrames(1);
+		GameObject pause = LevelController.Instance.pauseScreen;
+		PauseScreenController screen = pause.GetComponent<PauseScreenController>();
 		Assert.Equal("music-off-button", screen.musicButton.GetComponent<tk2dSprite>().CurrentSpriteName);
 		Assert.Equal("sound-on-button", screen.soundButton.GetComponent<tk2dSprite>().CurrentSpriteName);
 
 		pause.SendMessage("OnToggleMusic");
+		Assert.Equal(1f, ES2.Load<float>("musicVolume0"));
 		pause.SendMessage("OnToggleSound");
 		Assert.Equal(1f, AudioController.GetCategoryVolume("Music"));
 		Assert.Equal(0f, AudioController.GetCategoryVolume("Voice"));
 		Assert.Equal("music-on-button", screen.musicButton.GetComponent<tk2dSprite>().CurrentSpriteName);
-		Assert.Equal(1f, ES2.Load<float>("musicVolume0"));
 		Assert.Equal(0f, ES2.Load<float>("soundVolume0"));
 	}
 }

@@ -72,10 +72,10 @@ public class UpgradeShopTests
 	[Fact]
 	public void APurchaseWithoutEnoughCoinsOrDiamondsIsRefused()
 	{
-		UpgradeInspector shop = OpenShop(0);
+		UpgradeInspector shop = OpenShop(1);
 		GameData data = GameData.Instance;
 		data.money = 500;
-		data.diamond = 0;
+		data.diamond = 2;
 
 		// The first drink's level 1 is bought from the start, so level 2 is offered.
 		Open(CategoryButton(1, 0), "IngredientsButtonPressed");
@@ -86,12 +86,12 @@ public class UpgradeShopTests
 
 		Open(GameObject.Find("Celebrity"), "CelebrityButtonPressed");
 		Assert.Equal(0f, shop.currentCelebrityUpgradeDetailsWindow.transform.position.y);
-		Assert.Equal("1", shop.PriceTextDiamondCelebrity.text);
+		Assert.Equal("3", shop.PriceTextDiamondCelebrity.text);
 		shop.gameObject.SendMessage("PurchaseButtonDiamondPressed");
 		EngineHost.RunFrames(2);
 
 		Assert.Equal(500, (int)data.money);
-		Assert.Equal(0, (int)data.diamond);
+		Assert.Equal(2, (int)data.diamond);
 		Assert.Empty(data.UpgradeKeys);
 		Assert.Contains("wrong_sound", AudioController.Played);
 		Assert.True(shop.CelebrityDiamondPurchaseButton.activeSelf);
@@ -157,7 +157,7 @@ public class UpgradeShopTests
 
 	[Theory]
 	[InlineData("RCGame", 0, 1, 0, "RCGame", 2)]
-	[InlineData("RCGame", 0, 1, 1, "RCCutscene", 2)]
+	[InlineData("RCGame", 0, 2, 1, "RCCutscene", 3)]
 	[InlineData("RCGame", 0, 10, 9, "RCDishes", 10)]
 	[InlineData("RCGame", 1, 20, 39, "RCWorldMap", 20)]
 	[InlineData("RCGame", 4, 20, 99, "RCEnding", 20)]

@@ -6,16 +6,22 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The app store's billing: every purchase fails as unpaid, unless a test approves it.</summary>
+/// <summary>
+/// The app store's billing: every purchase fails as unpaid, unless a test approves it. Like a store,
+/// it answers later, not within the call: at the second frame after the request.
+/// </summary>
 public static class StoreBilling
 {
 	/// <summary>Product ids asked for since the last reset.</summary>
 	public static readonly List<string> Requests = new List<string>();
 	static bool approveForTest;
+	static readonly List<Action> waiting = new List<Action>();
+	static readonly List<Action> due = new List<Action>();
+	static GameObject driver;
 
 	static StoreBilling()
 	{
-		EngineHost.Resetting += () => { Requests.Clear(); approveForTest = false; };
+		EngineHost.Resetting += () => { Requests.Clear(); approveForTest = false; waiting.Clear(); due.Clear(); driver = null; };
 	}
 
 	/// <summary>Only a test calls this: the next purchases are answered as paid.</summary>
@@ -24,16 +30,41 @@ public static class StoreBilling
 	public static void Purchase(string productId, Action<string> onPaid, Action<string> onFailed)
 	{
 		Requests.Add(productId);
-		if (approveForTest) onPaid(productId);
-		else onFailed("Payment for " + productId + " was not made.");
+		bool paid = approveForTest;
+		AnswerLater(() => { if (paid) onPaid(productId); else onFailed("Payment for " + productId + " was not made."); });
 	}
 
-	/// <summary>Nothing was ever paid, so the store has nothing to restore.</summary>
+	/// <summary>The store keeps no purchase for this player, so it has nothing to restore.</summary>
 	public static void Restore(Action<string[]> onRestored, Action<string> onFailed)
 	{
 		Requests.Add("restore");
-		onFailed("No purchases to restore.");
+		AnswerLater(() => onFailed("No purchases to restore."));
 	}
+
+	static void AnswerLater(Action answer)
+	{
+		waiting.Add(answer);
+		if (driver != null) return;
+		driver = new GameObject("StoreBillingStub");
+		UnityEngine.Object.DontDestroyOnLoad(driver);
+		driver.AddComponent<StoreBillingDriver>();
+	}
+
+	/// <summary>Each frame: gives the answers that waited a frame, and lets the newer ones wait.</summary>
+	internal static void Answer()
+	{
+		Action[] answers = due.ToArray();
+		due.Clear();
+		due.AddRange(waiting);
+		waiting.Clear();
+		foreach (Action answer in answers) answer();
+	}
+}
+
+/// <summary>The hidden object whose Update gives the billing's answers.</summary>
+internal sealed class StoreBillingDriver : MonoBehaviour
+{
+	void Update() { StoreBilling.Answer(); }
 }
 
 /// <summary>Video and interstitial ads: no ad is ever ready, and a show request ends unwatched.</summary>
