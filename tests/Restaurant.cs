@@ -7,18 +7,20 @@ using UnityEngine;
 /// </summary>
 public static class Restaurant
 {
-	/// <summary>Splash, then the chosen day loaded as the loading screen does.</summary>
+	/// <summary>Splash, then the chosen day, as a day chosen on the world map: through the loading screen.</summary>
 	public static LevelController LoadDay(int chapter, int level, bool celebrityBought = false)
 	{
 		Host.Reset();
-		UnityEngine.Random.seed = 7;
 		EngineHost.LoadScene(SplashScene.Name);
 		EngineHost.RunFrames(2);
 		LevelData.Instance.chapter = chapter;
 		LevelData.Instance.level = level;
 		LevelData.Instance.levelIndex = chapter * 20 + level - 1;
 		GameData.Instance.PurchasedArtists[chapter] = celebrityBought;
-		Application.LoadLevel(GameScene.Name);
+		LevelData.Instance.TargetScene = GameScene.Name;
+		Application.LoadLevel(LoadingScene.Name);
+		EngineHost.RunUntil(() => Application.loadedLevelName == GameScene.Name, 300);
+		UnityEngine.Random.seed = 7;
 		EngineHost.RunFrames(2);
 		return LevelController.Instance;
 	}
