@@ -6,14 +6,15 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// What every test host does first: a clean engine, a fresh save folder, and the splash scene
-/// and every scene play/ builds registered, so a test can load it the way the program does.
+/// What every test host does first: a clean engine with a seeded random generator, a fresh save
+/// folder, and every scene play/ builds registered, so a test can load it the way the program does.
 /// </summary>
 public static class Host
 {
 	public static string Reset()
 	{
 		EngineHost.Reset();
+		UnityEngine.Random.seed = 1;
 		string save = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(save);
 		EngineHost.PersistentDataPath = save;
