@@ -34,18 +34,4 @@ public static class CutsceneScene
 		cutscene.inputNamePrefab = prefab;
 		return cutscene;
 	}
-
-	static GameObject Sprite(GameObject parent, string name)
-	{
-		GameObject sprite = Child(parent, name);
-		sprite.AddComponent<tk2dSprite>();
-		return sprite;
-	}
-
-	static GameObject Text(GameObject parent, string name)
-	{
-		GameObject text = Child(parent, name);
-		text.AddComponent<tk2dTextMesh>();
-		return text;
-	}
 }

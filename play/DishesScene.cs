@@ -29,13 +29,10 @@ public static class DishesScene
 		dishes.cleanText = Text(root, "CleanText");
 		dishes.textTime = Text(root, "Time");
 		dishes.textScore = Text(root, "Score");
-		dishes.textScoreBar = Child(root, "ScoreBar");
-		dishes.textScoreBar.AddComponent<tk2dSprite>();
-		dishes.readyText = Child(root, "Ready");
-		dishes.readyText.AddComponent<tk2dSprite>();
+		dishes.textScoreBar = Sprite(root, "ScoreBar");
+		dishes.readyText = Sprite(root, "Ready");
 		dishes.readyText.transform.localPosition = new Vector3(0, 500, 0);
-		dishes.faucetLeft = Child(root, "FaucetLeft");
-		dishes.faucetLeft.AddComponent<tk2dSprite>();
+		dishes.faucetLeft = Sprite(root, "FaucetLeft");
 		dishes.loadout = Child(root, "Loadout");
 		dishes.tutorial = Child(root, "Tutorial");
 		dishes.tutorial.SetActive(false);
@@ -87,12 +84,9 @@ public static class DishesScene
 		summary.totalMoney = Text(screen, "TotalMoney");
 		summary.totalDiamond = Text(screen, "TotalDiamond");
 		summary.scoreBar = Child(screen, "ScoreBar");
-		summary.starBar = Child(screen, "StarBar");
-		summary.starBar.AddComponent<tk2dSprite>();
-		summary.topText = Child(screen, "TopText");
-		summary.topText.AddComponent<tk2dSprite>();
-		summary.videoButton = Child(screen, "VideoButton");
-		summary.videoButton.AddComponent<tk2dSprite>();
+		summary.starBar = Sprite(screen, "StarBar");
+		summary.topText = Sprite(screen, "TopText");
+		summary.videoButton = Sprite(screen, "VideoButton");
 		summary.videoButton.AddComponent<tk2dButton>();
 		summary.notificationObject = Child(screen, "Notification");
 		summary.notificationText = Text(summary.notificationObject, "NotificationText").GetComponent<tk2dTextMesh>();
@@ -104,12 +98,5 @@ public static class DishesScene
 		go.transform.position = position;
 		go.AddComponent<BoxCollider>().size = size;
 		return go;
-	}
-
-	static GameObject Text(GameObject parent, string name)
-	{
-		GameObject text = Child(parent, name);
-		text.AddComponent<tk2dTextMesh>();
-		return text;
 	}
 }

@@ -28,8 +28,7 @@ public static class MainMenuScene
 		// Page 0, the menu itself, with its decorations.
 		menu.newGameButton = Child(panel, "New Game Button");
 		menu.continueButton = Child(panel, "Continue Button");
-		menu.socialPlatformButton = Child(panel, "Social Platform Button");
-		menu.socialPlatformButton.AddComponent<tk2dSprite>();
+		menu.socialPlatformButton = Sprite(panel, "Social Platform Button");
 		menu.musicButton = Child(panel, "Music Button").AddComponent<tk2dSprite>();
 		menu.musicButton.SetSprite("music-on-button");
 		menu.soundButton = Child(panel, "Sound Button").AddComponent<tk2dSprite>();
@@ -100,8 +99,7 @@ public static class MainMenuScene
 	{
 		GameObject prefab = EngineHost.Prefab("PopUpScreen");
 		PopUpController popup = prefab.AddComponent<PopUpController>();
-		popup.popupText = Child(prefab, "Text");
-		popup.popupText.AddComponent<tk2dTextMesh>();
+		popup.popupText = Text(prefab, "Text");
 		popup.buttons = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
@@ -124,10 +122,8 @@ public static class MainMenuScene
 	{
 		GameObject prefab = EngineHost.Prefab("PhotoBook");
 		PhotoBookController book = prefab.AddComponent<PhotoBookController>();
-		book.descriptionText = Child(prefab, "Description");
-		book.descriptionText.AddComponent<tk2dTextMesh>();
-		book.nameText = Child(prefab, "Name");
-		book.nameText.AddComponent<tk2dTextMesh>();
+		book.descriptionText = Text(prefab, "Description");
+		book.nameText = Text(prefab, "Name");
 
 		book.peopleTab = Child(prefab, "PeopleTab");
 		book.shopsTab = Child(prefab, "ShopsTab");
@@ -151,8 +147,7 @@ public static class MainMenuScene
 
 	static GameObject[] Gallery(PhotoBookController book, string category, string[] names, float y, out GameObject image, out GameObject selector)
 	{
-		image = Child(book.gameObject, category + "Image");
-		image.AddComponent<tk2dSprite>();
+		image = Sprite(book.gameObject, category + "Image");
 		selector = Child(book.gameObject, category + "Selector");
 		GameObject[] buttons = new GameObject[names.Length];
 		for (int i = 0; i < names.Length; i++)
@@ -195,8 +190,7 @@ public static class MainMenuScene
 			RamenRecipeButton button = Child(prefab, "Recipe" + i).AddComponent<RamenRecipeButton>();
 			button.transform.localPosition = new Vector3(-300 + 150 * (i % 5), 300 - 120 * (i / 5), 0);
 			button.index = i;
-			button.thumbnail = Child(button.gameObject, "Thumbnail");
-			button.thumbnail.AddComponent<tk2dSprite>();
+			button.thumbnail = Sprite(button.gameObject, "Thumbnail");
 			button.selector = selector;
 			button.bowl = bowl;
 			button.ramen = ramen;

@@ -47,8 +47,7 @@ public static class MenuShopPrefabs
 		shop.processingPage = Child(prefab, "Processing");
 		shop.purchasedOverlay = Child(prefab, "RemoveAdsPurchased");
 		shop.converterWindow = Child(prefab, "Converter");
-		shop.convertText = Child(shop.converterWindow, "Text");
-		shop.convertText.AddComponent<tk2dTextMesh>();
+		shop.convertText = Text(shop.converterWindow, "Text");
 		return prefab;
 	}
 

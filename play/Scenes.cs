@@ -39,4 +39,20 @@ public static class Scenes
 		child.transform.parent = parent.transform;
 		return child;
 	}
+
+	/// <summary>A new object under parent with a tk2d sprite.</summary>
+	public static GameObject Sprite(GameObject parent, string name)
+	{
+		GameObject sprite = Child(parent, name);
+		sprite.AddComponent<tk2dSprite>();
+		return sprite;
+	}
+
+	/// <summary>A new object under parent with a tk2d text mesh.</summary>
+	public static GameObject Text(GameObject parent, string name)
+	{
+		GameObject text = Child(parent, name);
+		text.AddComponent<tk2dTextMesh>();
+		return text;
+	}
 }

@@ -34,19 +34,15 @@ public static class WorldMapScene
 		GameObject dialog = EngineHost.Prefab("ChapterDialog");
 		ChapterDialogController chapter = dialog.AddComponent<ChapterDialogController>();
 		chapter.box = Child(dialog, "Box");
-		chapter.postcard = Child(chapter.box, "Postcard");
-		chapter.postcard.AddComponent<tk2dSprite>();
-		chapter.selectedHouse = Child(chapter.box, "House");
-		chapter.selectedHouse.AddComponent<tk2dSprite>();
+		chapter.postcard = Sprite(chapter.box, "Postcard");
+		chapter.selectedHouse = Sprite(chapter.box, "House");
 		chapter.closeButton = Child(dialog, "Close");
 		chapter.closeButton.AddComponent<tk2dButton>();
 		chapter.buyButton = Child(chapter.box, "Buy");
 		chapter.buyButton.AddComponent<tk2dButton>();
-		chapter.unlockText = Child(chapter.buyButton, "UnlockText");
-		chapter.unlockText.AddComponent<tk2dTextMesh>();
+		chapter.unlockText = Text(chapter.buyButton, "UnlockText");
 		chapter.requiredStarObj = Child(chapter.box, "RequiredStar");
-		chapter.requiredStarText = Child(chapter.requiredStarObj, "RequiredStarText");
-		chapter.requiredStarText.AddComponent<tk2dTextMesh>();
+		chapter.requiredStarText = Text(chapter.requiredStarObj, "RequiredStarText");
 		return dialog;
 	}
 
@@ -66,8 +62,7 @@ public static class WorldMapScene
 		extra.levelSG.AddComponent<tk2dButton>();
 		extra.levelNY = Child(dialog, "LevelNY");
 		extra.levelNY.AddComponent<tk2dButton>();
-		extra.levelNYprice = Child(extra.levelNY, "Price");
-		extra.levelNYprice.AddComponent<tk2dTextMesh>();
+		extra.levelNYprice = Text(extra.levelNY, "Price");
 		extra.closeButton = Child(dialog, "Close");
 		extra.closeButton.AddComponent<tk2dButton>();
 		extra.processingPage = Child(dialog, "Processing");
