@@ -8,6 +8,8 @@ using DG.Tweening;
 /// OnNotificationAction by their action string.
 /// </summary>
 public class PremiumShopController : UnityEngine.MonoBehaviour {
+
+	public const string STOREURL = "market://details?id=com.Fentaza.RamenChain";
 	
 	public UnityEngine.GameObject rotatingLight;
 	public UnityEngine.GameObject rotatingLight2;
@@ -363,7 +365,7 @@ public class PremiumShopController : UnityEngine.MonoBehaviour {
 	private void OnRatePress(){
 		if(!this.disableAllButtons){
 			
-			UnityEngine.Application.OpenURL("market://details?id=com.Fentaza.RamenChain");
+			UnityEngine.Application.OpenURL(STOREURL);
 			
 			// Give user Diamond if never received bonus
 			if(!SingletonMonoBehaviour<GameData>.Instance.hasReceivedRateBonus){

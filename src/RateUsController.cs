@@ -9,7 +9,7 @@ public class RateUsController : MonoBehaviour
 {
 	void OnRatePress ()
 	{
-		Application.OpenURL("market://details?id=com.Fentaza.RamenChain");
+		Application.OpenURL(PremiumShopController.STOREURL);
 		GameData.Instance.isAlreadyRateUs = true;
 		GameData.Instance.SaveProgress();
 		Destroy(gameObject);

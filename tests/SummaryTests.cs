@@ -169,7 +169,7 @@ public class SummaryTests
 		prompt.gameObject.SendMessage("OnRatePress");
 		EngineHost.RunFrames(1);
 		Assert.True(prompt == null);
-		Assert.Equal(new[] { "market://details?id=com.Fentaza.RamenChain" }, EngineHost.OpenedUrls);
+		Assert.Equal(new[] { PremiumShopController.STOREURL }, EngineHost.OpenedUrls);
 		Assert.True(ES2.Load<bool>("isAlreadyRateUs0"));
 
 		summary.gameObject.SendMessage("OnRetry");
