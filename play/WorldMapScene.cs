@@ -2,11 +2,11 @@ using UnityEngine;
 using static Scenes;
 
 /// <summary>
-/// Builds RCWorldMap: the airport (extra chapters) and the casino buttons, and the dialogs the
-/// map's code loads: WorldMap/ExtraLevelDialog, WorldMap/LevelDialogNew and the casino dialog
-/// (UI/PopUpScreen is registered by the main menu, which the game passes on its way here).
-/// ChapterDialog() and LockedExtraLevelDialog() build the chapter unlock dialog and the locked
-/// extra chapter dialog: what opens them on the map is not in src.
+/// Builds RCWorldMap: the houses of chapters 0 to 4 with their chapter dialog, the airport (extra
+/// chapters) and the casino buttons, and the dialogs the map's code loads:
+/// WorldMap/ExtraLevelDialog, WorldMap/LevelDialogNew and the casino dialog (UI/PopUpScreen is
+/// registered by the main menu, which the game passes on its way here). LockedExtraLevelDialog()
+/// builds the locked extra chapter dialog: what opens it on the map is not in src.
 /// </summary>
 public static class WorldMapScene
 {
@@ -15,6 +15,16 @@ public static class WorldMapScene
 	public static void Build()
 	{
 		Scenes.MainCamera();
+
+		GameObject chapterDialog = ChapterDialog();
+		for (int chapter = 0; chapter < 5; chapter++)
+		{
+			GameObject house = new GameObject("House" + chapter);
+			MapHouseController controller = house.AddComponent<MapHouseController>();
+			controller.UIitem = house.AddComponent<tk2dUIItem>();
+			controller.ChapterDialog = chapterDialog;
+			controller.chapter = chapter;
+		}
 
 		new GameObject("Airport").AddComponent<AirportController>();
 
@@ -28,8 +38,7 @@ public static class WorldMapScene
 		EngineHost.Register("WorldMap/LevelDialogNew", LevelDialog());
 	}
 
-	/// <summary>The chapter unlock dialog for LevelData.chapter, as a chapter's house opens it.</summary>
-	public static GameObject ChapterDialog()
+	static GameObject ChapterDialog()
 	{
 		GameObject dialog = EngineHost.Prefab("ChapterDialog");
 		ChapterDialogController chapter = dialog.AddComponent<ChapterDialogController>();

@@ -12,14 +12,13 @@ public class WorldMapTests
 		EngineHost.RunFrames(2);
 	}
 
-	/// <summary>The chapter dialog for a chapter, opened as the chapter's house on the map does.</summary>
+	/// <summary>The chapter dialog for a chapter, opened by a click on the chapter's house on the map.</summary>
 	static ChapterDialogController OpenChapterDialog(int chapter, int stars)
 	{
 		GameData.Instance.star = stars;
-		LevelData.Instance.chapter = chapter;
-		GameObject dialog = (GameObject)Object.Instantiate(WorldMapScene.ChapterDialog());
+		GameObject.Find("House" + chapter).GetComponent<tk2dUIItem>().SimulateClick();
 		EngineHost.RunFrames(1);
-		return dialog.GetComponent<ChapterDialogController>();
+		return Object.FindObjectOfType<ChapterDialogController>();
 	}
 
 	static LevelDialogController OpenLevelDialog(int chapter)
@@ -51,15 +50,25 @@ public class WorldMapTests
 		Assert.Equal(2, data.chapter);
 		Assert.True(ES2.LoadArray<bool>("unlockedChapters0")[2]);
 		Assert.Null(Object.FindObjectOfType<ChapterDialogController>());
-		Assert.NotNull(Object.FindObjectOfType<LevelDialogController>());
+
+		// The chapter's days open, and a day starts through the loading screen.
+		Object.FindObjectOfType<LevelDialogController>().levelButtons[0].SimulateClick();
+		EngineHost.RunFrames(1);
+		Assert.Equal(LoadingScene.Name, Application.loadedLevelName);
+		Assert.Equal(40, LevelData.Instance.levelIndex);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "RCGame", 300));
 		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]
-	public void TooFewStarsKeepTheChapterLocked()
+	public void AHouseOpensOneDialogForItsChapterAndTooFewStarsKeepItLocked()
 	{
 		OpenWorldMap();
+		GameObject.Find("House1").GetComponent<tk2dUIItem>().SimulateClick();
 		ChapterDialogController dialog = OpenChapterDialog(1, 30);
+		Assert.Single(Object.FindObjectsOfType(typeof(ChapterDialogController)));
+		Assert.Equal(1, dialog.chapterNum);
+		Assert.Equal("building_kitakata", dialog.selectedHouse.GetComponent<tk2dSprite>().CurrentSpriteName);
 
 		Assert.False(dialog.buyButton.activeSelf);
 		Assert.Equal("You need 31 stars to open this shop.", dialog.requiredStarText.GetComponent<tk2dTextMesh>().text);
@@ -67,6 +76,9 @@ public class WorldMapTests
 		EngineHost.RunFrames(1);
 		Assert.Null(Object.FindObjectOfType<ChapterDialogController>());
 		Assert.False(GameData.Instance.unlockedChapters[1]);
+
+		// Closed, the house opens its dialog again.
+		Assert.NotNull(OpenChapterDialog(1, 30));
 	}
 
 	[Fact]
