@@ -29,8 +29,7 @@ public GameObject endingText;
 	}
 	
 	void FixedUpdate(){
-		// Time.time counts from application start, not from this scene's load.
-		if(Time.time>5.0){
+		if(Time.timeSinceLevelLoad>5.0){
 			canSkipEnding = true;
 			endingText.SetActive(true);
 		}

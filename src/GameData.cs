@@ -410,6 +410,7 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 		ES2.Save(hasReceivedFBFentazaBonus, "hasFBFentazaBonus"+playerIndex);
 		ES2.Save(hasReceivedTwitterFentazaBonus, "hasTwitterFentazaBonus"+playerIndex);
 		ES2.Save(hasReceivedInstagramFentazaBonus, "hasInstagramFentazaBonus"+playerIndex);
+		ES2.Save(hasReceivedRateBonus, "hasRateBonus"+playerIndex);
 
 		ES2.Save (hasInputName, "hasInputName" + playerIndex);
 
@@ -572,6 +573,9 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 			}
 			if (ES2.Exists ("hasInstagramFentazaBonus" + playerIndex)) {
 				this.hasReceivedInstagramFentazaBonus = ES2.Load<bool> ("hasInstagramFentazaBonus" + playerIndex);
+			}
+			if (ES2.Exists ("hasRateBonus" + playerIndex)) {
+				this.hasReceivedRateBonus = ES2.Load<bool> ("hasRateBonus" + playerIndex);
 			}
 			if (ES2.Exists ("hasInputName" + playerIndex)) {
 				this.hasInputName = ES2.Load<bool> ("hasInputName" + playerIndex);
@@ -1000,6 +1004,9 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 			}
 			if (ES2.Exists ("hasInstagramFentazaBonus" + idx)) {
 				ES2.Delete ("hasInstagramFentazaBonus" + idx);
+			}
+			if (ES2.Exists ("hasRateBonus" + idx)) {
+				ES2.Delete ("hasRateBonus" + idx);
 			}
 			if (ES2.Exists ("hasInputName" + idx)) {
 				ES2.Delete ("hasInputName" + idx);

@@ -86,6 +86,9 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		versionText.text = "v1.0.8";
 		versionText.Commit();
 
+		// Back in the main menu, a competition day is over.
+		SingletonMonoBehaviour<LevelData>.Instance.isCompetition = false;
+
 		//CREATE THE 2 DAYS NOTIFICATIONS
 		notifController.CreateNotifEvery2Days();
 

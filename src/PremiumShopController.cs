@@ -239,12 +239,19 @@ public class PremiumShopController : UnityEngine.MonoBehaviour {
 				UnibillController.Instance.PurchaseItem("com.dorvilor.android.ramencelebrity.coins3");
 				this.processingPage.SetActive(true);
 			break;
+			
+			case "removeAds":
+				UnityEngine.Object.Destroy(this.popupScreen);
+			
+				UnibillController.Instance.PurchaseItem("com.dorvilor.android.ramencelebrity.removeads");
+				this.processingPage.SetActive(true);
+			break;
 		}
 	}
 	
 	/// <summary>
 	/// Grants by productEnum: 1 to 3 give diamonds (50/100/300), 4 to 6 give coins
-	/// (100,000/300,000/500,000). Any other value grants nothing but still saves and shows the
+	/// (100,000/300,000/500,000), 10 removes the ads. Any other value grants nothing but still saves and shows the
 	/// success popup.
 	/// </summary>
 	private void OnIAPSuccessful(string productID, int productEnum){
@@ -275,6 +282,10 @@ public class PremiumShopController : UnityEngine.MonoBehaviour {
 		} else if(productEnum == 6){
 			// 500,000 coin
 			SingletonMonoBehaviour<GameData>.Instance.AddMoney(500000);
+			
+		} else if(productEnum == 10){
+			// Remove ads
+			SingletonMonoBehaviour<GameData>.Instance.hasRemovedAds = true;
 		}
 		
 		// Saves right after the grant so a paid item is not lost if the app closes before the next
@@ -394,8 +405,8 @@ public class PremiumShopController : UnityEngine.MonoBehaviour {
 	
 	private void OnDailyBonusPress(){
 		if(!this.disableAllButtons){
-			SingletonMonoBehaviour<MainMenuController>.Instance.OnDailyReward();
 			EventsManager.OnPremiumShopClose();
+			SingletonMonoBehaviour<MainMenuController>.Instance.OnDailyReward();
 			Destroy(this.gameObject);
 		}
 	}
@@ -542,7 +553,6 @@ public class PremiumShopController : UnityEngine.MonoBehaviour {
 				this.popupScreen = UnityEngine.Object.Instantiate(popupObj, popupScreenPosition, this.gameObject.transform.rotation) as UnityEngine.GameObject;
 				
 				Dictionary<string, string> buttonDictionary = new Dictionary<string, string>();
-				// No case in OnNotificationAction handles "removeAds".
 				buttonDictionary.Add("OK", "removeAds");
 				buttonDictionary.Add("Close", "closePopup");
 				string purchaseString = Localization.Get("popupConfirm").Replace("\\n", "\n");

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The game's in-app purchase wrapper: asks the store's billing for a product and reports the
 /// answer through EventsManager (IAPSuccessful with the product's number, or IAPFail; a restore
 /// through RestoreFinished or RestoreFail). Products 1 to 3 are the diamond packs, 4 to 6 the coin
-/// packs, 7 and 8 the starter packs and 9 the New York chapter.
+/// packs, 7 and 8 the starter packs, 9 the New York chapter and 10 the removal of ads.
 /// </summary>
 public class UnibillController : SingletonMonoBehaviour<UnibillController>
 {
@@ -18,7 +18,8 @@ public class UnibillController : SingletonMonoBehaviour<UnibillController>
 		"com.dorvilor.android.ramencelebrity.coins3",
 		"com.dorvilor.android.ramencelebrity.pack1",
 		"com.dorvilor.android.ramencelebrity.pack2",
-		"com.example.app.newyorkchapter"
+		"com.example.app.newyorkchapter",
+		"com.dorvilor.android.ramencelebrity.removeads"
 	};
 
 	public void PurchaseItem(string productId)

@@ -56,6 +56,8 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 		// ItemIndex.
 		thisItemCategory =  objectData[0];
 		thisItemType =  objectData[1];
+		// Selected again by CheckItemSelected only while the new item is an unbought celebrity.
+		isSelected = false;
 
 		// gets the item info
 		ingredients = UpgradeItemData.Instance.GetItemByCategoryAndId(currentChapter, thisItemCategory, thisItemType, itemId);

@@ -53,6 +53,17 @@ public class CompetitionTests
 		EngineHost.RunFrames(1);
 		Assert.Equal(LoadingScene.Name, Application.loadedLevelName);
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == MainMenuScene.Name, 200));
+
+		// Back in the main menu the competition is over: a story day chosen next opens its loadout.
+		EngineHost.RunFrames(2);
+		LevelData.Instance.chapter = 0;
+		LevelData.Instance.level = 2;
+		LevelData.Instance.levelIndex = 1;
+		LevelData.Instance.TargetScene = GameScene.Name;
+		Application.LoadLevel(LoadingScene.Name);
+		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == GameScene.Name, 200));
+		EngineHost.RunFrames(2);
+		Assert.IsType<LevelController.Loadout>(LevelController.Instance.CurrentState);
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -411,5 +411,6 @@ public class GameTests
 		Assert.Equal(LoadingScene.Name, Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "RCWorldMap", 900));
+		Assert.Empty(EngineHost.Errors);
 	}
 }

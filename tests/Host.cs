@@ -11,11 +11,12 @@ using Xunit;
 /// </summary>
 public static class Host
 {
-	public static string Reset()
+	/// <summary>Given the save folder of an earlier run, the game starts again on that save.</summary>
+	public static string Reset(string save = null)
 	{
 		EngineHost.Reset();
 		UnityEngine.Random.seed = 1;
-		string save = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		save = save ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(save);
 		EngineHost.PersistentDataPath = save;
 		EngineHost.SceneLoaded += Scenes.Build;

@@ -135,10 +135,15 @@ public class MenuShopTests
 		Press(Popup(), "OnButton1Press");
 		Assert.Equal(diamonds, (int)GameData.Instance.diamond);
 
-		// The shop's links: the daily reward and free stuff pages take its place.
+		// The shop's links: the daily reward and free stuff pages take its place; the back key
+		// closes the calendar.
 		Press(shop, "OnDailyBonusPress");
 		Assert.NotNull(Object.FindObjectOfType<DailyRewardController>());
 		Assert.Null(Object.FindObjectOfType<PremiumShopController>());
+		EngineHost.KeyUp(KeyCode.Escape);
+		EngineHost.RunFrames(1);
+		Assert.Null(Object.FindObjectOfType<DailyRewardController>());
+		Assert.Empty(Object.FindObjectsOfType(typeof(PopUpController)));
 		Press(MainMenuController.Instance, "OnPremium");
 		Press(Object.FindObjectOfType<PremiumShopController>(), "OnFreeStuff");
 		Assert.NotNull(Object.FindObjectOfType<FreeStuffController>());
@@ -161,11 +166,17 @@ public class MenuShopTests
 		Press(Popup(), "OnButton1Press");
 		Press(shop, "OnBuyIAP6");
 		Press(Popup(), "OnButton0Press");
+		Press(Popup(), "OnButton1Press");
+		Press(shop, "OnRemoveAds");
+		Press(Popup(), "OnButton0Press");
 
 		Assert.Equal(diamonds + 100, (int)GameData.Instance.diamond);
 		Assert.Equal(money + 500000, (int)GameData.Instance.money);
 		Assert.Equal(diamonds + 100, ES2.Load<int>("diamond0"));
 		Assert.Equal(money + 500000, ES2.Load<int>("money0"));
+		Assert.EndsWith(".removeads", StoreBilling.Requests.Last());
+		Assert.True(GameData.Instance.hasRemovedAds);
+		Assert.True(ES2.Load<bool>("removedAds0"));
 	}
 
 	[Fact]
@@ -187,9 +198,9 @@ public class MenuShopTests
 	}
 
 	[Fact]
-	public void TheRateBonusIsPaidOnce()
+	public void TheRateBonusIsPaidOnceAlsoAfterARestart()
 	{
-		Host.Reset();
+		string save = Host.Reset();
 		PremiumShopController shop = OpenPremiumShop();
 		int diamonds = (int)GameData.Instance.diamond;
 
@@ -200,6 +211,11 @@ public class MenuShopTests
 
 		Assert.Equal(diamonds + 1, (int)GameData.Instance.diamond);
 		Assert.Equal(2, EngineHost.OpenedUrls.Count);
+		Assert.Empty(Object.FindObjectsOfType(typeof(PopUpController)));
+
+		Host.Reset(save);
+		Press(OpenPremiumShop(), "OnRatePress");
+		Assert.Equal(diamonds + 1, (int)GameData.Instance.diamond);
 		Assert.Empty(Object.FindObjectsOfType(typeof(PopUpController)));
 	}
 

@@ -102,6 +102,8 @@ public class StoryTests
 		Host.Reset();
 		Splash();
 		GameData.Instance.charGender = "girl";
+		// The wait counts from the ending's load, not from the game's start.
+		EngineHost.RunSeconds(6f);
 		Application.LoadLevel(EndingScene.Name);
 		EngineHost.RunFrames(2);
 

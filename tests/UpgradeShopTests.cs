@@ -98,6 +98,24 @@ public class UpgradeShopTests
 	}
 
 	[Fact]
+	public void AfterTheCelebrityWindowADrinkCostsOnlyItsOwnPrice()
+	{
+		UpgradeInspector shop = OpenShop(1);
+		GameData data = GameData.Instance;
+		data.money = 10000;
+		Open(GameObject.Find("Celebrity"), "CelebrityButtonPressed");
+		shop.gameObject.SendMessage("CloseCelebrityUpgradeWindow");
+		EngineHost.RunSeconds(0.6f);
+
+		Open(CategoryButton(1, 0), "IngredientsButtonPressed");
+		int price = int.Parse(shop.PriceTextGold.text);
+		shop.gameObject.SendMessage("PurchaseButtonGoldPressed");
+		EngineHost.RunFrames(2);
+		Assert.Equal(10000 - price, (int)data.money);
+		Assert.Single(data.UpgradeKeys);
+	}
+
+	[Fact]
 	public void ADecorationWhoseTimerHasRunOutIsCompletedOnceByThePoll()
 	{
 		UpgradeInspector shop = OpenShop(0);

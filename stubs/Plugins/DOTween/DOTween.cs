@@ -88,12 +88,12 @@ namespace DG.Tweening
 			}
 		}
 
-		/// <summary>Calls a tween callback; an exception in it is logged and the tweens go on.</summary>
+		/// <summary>Calls a tween callback; an exception in it is logged as a warning and the tweens go on, as DOTween's safe mode does.</summary>
 		internal static void Invoke(TweenCallback callback)
 		{
 			if (callback == null) return;
 			try { callback(); }
-			catch (Exception e) { Debug.LogException(e); }
+			catch (Exception e) { Debug.LogWarning("DOTween: an error inside a tween callback was taken care of > " + e.Message); }
 		}
 	}
 
