@@ -251,8 +251,8 @@ public class PremiumShopController : UnityEngine.MonoBehaviour {
 	
 	/// <summary>
 	/// Grants by productEnum: 1 to 3 give diamonds (50/100/300), 4 to 6 give coins
-	/// (100,000/300,000/500,000), 10 removes the ads. Any other value grants nothing but still saves and shows the
-	/// success popup.
+	/// (100,000/300,000/500,000), 10 removes the ads. Any other value grants nothing but still
+	/// saves and shows the success popup.
 	/// </summary>
 	private void OnIAPSuccessful(string productID, int productEnum){
 		UnityEngine.Debug.Log("IAP Success");
