@@ -201,7 +201,7 @@ public class Cage : CustomerController, ITFSMClient {
 			}
 
 			if(customer.hasDoneEating){
-				if(!customer.orderDrink.activeSelf || customer.orderDrink == null)
+				if(customer.orderDrink == null || !customer.orderDrink.activeSelf)
 				return typeof(Outro);
 			}
 

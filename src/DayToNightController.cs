@@ -20,11 +20,17 @@ public class DayToNightController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fades the sprite from fully opaque to transparent over 120 seconds once spawning starts.
+	/// Fades the sprite from fully opaque to transparent over 120 seconds once spawning starts,
+	/// or until the sprite is destroyed.
 	/// </summary>
 	void OnStartGame(){
 		DOTween.To(()=> DayNightValue, (alpha) => DayNightValue = alpha, 0, 120)
+			.SetId(this)
 			.OnUpdate(()=> Fading(DayNightValue));
+	}
+
+	void OnDestroy(){
+		DOTween.Kill(this);
 	}
 	
 	void Fading(float newAlpha){

@@ -262,7 +262,7 @@ public class Ghost : CustomerController, ITFSMClient {
             // Leave after eating
             if (customer.hasDoneEating)
             {
-                if (!customer.orderDrink.activeSelf || customer.orderDrink == null)
+                if (customer.orderDrink == null || !customer.orderDrink.activeSelf)
                 {
                     if (customer.orderAmount == 0)
                     {

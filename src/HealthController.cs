@@ -17,7 +17,6 @@ public class HealthController : SingletonMonoBehaviour<HealthController> {
 
 	// Use this for initialization
 	void Start () {
-		this.StartSafeCoroutine(CheckRep());
 		// Chapter 0 starts the comparison baseline full at 1.0, while other chapters start it at
 		// 0.5.
 		if(SingletonMonoBehaviour<LevelData>.Instance.chapter == 0){
@@ -26,6 +25,7 @@ public class HealthController : SingletonMonoBehaviour<HealthController> {
 		else{
 			currentRep = 0.5f;
 		}
+		this.StartSafeCoroutine(CheckRep());
 		goalText.GetComponent<tk2dTextMesh>().text = SingletonMonoBehaviour<LevelData>.Instance.levelProfitRequirement[SingletonMonoBehaviour<LevelData>.Instance.levelIndex].ToString();
 		goalText.GetComponent<tk2dTextMesh>().Commit();
 		lastUpdate = Time.time;

@@ -322,7 +322,7 @@ public class Idol : CustomerController, ITFSMClient {
             customer.orderFood.SetActive(false);
 
             // The balloon is removed only when the drink is also no longer wanted.
-            if (!customer.orderFood.activeSelf && !customer.orderDrink.activeSelf)
+            if (!customer.orderFood.activeSelf && (customer.orderDrink == null || !customer.orderDrink.activeSelf))
             {
                 customer.DestroyBaloon();
             }

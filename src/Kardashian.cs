@@ -239,7 +239,7 @@ public class Kardashian : CustomerController, ITFSMClient
 			{
 				// activeSelf is read before the null check, so orderDrink has to exist when
 				// hasDoneEating is true.
-				if(!customer.orderDrink.activeSelf || !customer.orderDrink)
+				if(!customer.orderDrink || !customer.orderDrink.activeSelf)
 				{
 					return typeof(Outro);
 				}

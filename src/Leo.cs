@@ -129,7 +129,7 @@ public class Leo : CustomerController, ITFSMClient
 
 			if(customer.hasDoneEating)
 			{
-				if(!customer.orderDrink.activeSelf || !customer.orderDrink)
+				if(!customer.orderDrink || !customer.orderDrink.activeSelf)
 				{
 					return (typeof(Outro));
 				}

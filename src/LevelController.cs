@@ -723,7 +723,8 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
 
     /// <summary>
     /// Runs one state step per frame. Reputation is also checked here after each frame as a
-    /// backstop to the checks inside the reputation handlers.
+    /// backstop to the checks inside the reputation handlers, unless one of them already ended
+    /// the game during that frame.
     /// </summary>
     private IEnumerator ExecuteFSM()
     {
@@ -732,7 +733,7 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
         {
             TFSM.Instance.Execute(this);
             yield return new WaitForEndOfFrame();
-            if (reputation <= 0)
+            if (fsmIsRunning && reputation <= 0)
             {
                 Debug.Log("FSM - GameOver");
                 OnGameOver();
@@ -868,7 +869,7 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
             reputation -= repAddition;
         }
 
-        // The clamp runs before the delayed bonus lands, so that bonus is added after this clamp.
+        // The clamp runs before the delayed bonus lands, so AddReputationBonus clamps again.
         reputation = Mathf.Clamp(reputation, 0, 100);
 
         if (reputation <= 0)
@@ -886,6 +887,7 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
         if (LevelController.Instance.powerupReputation > 0)
         {
             reputation += bonus * LevelController.Instance.powerupReputation;
+            reputation = Mathf.Clamp(reputation, 0, 100);
         }
     }
 

@@ -134,7 +134,7 @@ public class MJ : CustomerController, ITFSMClient
 
 			if(customer.hasDoneEating)
 			{
-				if(!customer.orderDrink.activeSelf || !customer.orderDrink)
+				if(!customer.orderDrink || !customer.orderDrink.activeSelf)
 				{
 					// Even after eating and the drink, the customer stays until all three bowls
 					// are done.

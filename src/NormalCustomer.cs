@@ -210,7 +210,8 @@ public class NormalCustomer : CustomerController, ITFSMClient
 
 
 			// Monk and idol both show "time_up", and ShowEffect will not activate a second slot
-			// for a sprite already displayed, so one icon stands for both.
+			// for a sprite already displayed, so one icon stands for both and stays while either
+			// is near.
 			if (theSeat.GetComponent<CustomerSeat>().monkIsNear && !isNearMonk)
 			{
 				isNearMonk = true;
@@ -220,7 +221,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 			else if (!theSeat.GetComponent<CustomerSeat>().monkIsNear && isNearMonk)
 			{
 				isNearMonk = false;
-				HideEffect("time_up");
+				if (!isNearIdol) HideEffect("time_up");
 				timeDeprecationRate *= 2f;
 			}
 
@@ -245,7 +246,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 			else if (!theSeat.GetComponent<CustomerSeat>().idolIsNear && isNearIdol && customerGender == "M")
 			{
 				isNearIdol = false;
-				HideEffect("time_up");
+				if (!isNearMonk) HideEffect("time_up");
 				timeDeprecationRate *= 2f;
 			}
 
@@ -312,15 +313,15 @@ public class NormalCustomer : CustomerController, ITFSMClient
 	}
 	
 	/// <summary>
-	/// The first loop finds whether any slot already shows this sprite; only then is the first
-	/// inactive slot used, so the same effect never occupies two slots.
+	/// The first loop finds whether any shown slot already has this sprite; only if none does is
+	/// the first inactive slot used, so the same effect never occupies two slots.
 	/// </summary>
 	private void ShowEffect(string effectName)
 	{
 		bool shown = false;
 		for (int i=0; i<effects.Length; i++)
 		{
-			if (effects[i].GetComponent<tk2dSprite>().spriteId == effects[i].GetComponent<tk2dSprite>().GetSpriteIdByName(effectName))
+			if (effects[i].activeSelf && effects[i].GetComponent<tk2dSprite>().spriteId == effects[i].GetComponent<tk2dSprite>().GetSpriteIdByName(effectName))
 			{
 				shown = true;
 			}

@@ -41,13 +41,13 @@ public class Ocha : MonoBehaviour
 
 	void Awake()
 	{
+		GameData.Instance.LoadOcha ();
         // The buy button is hidden while stock remains, so a refill can only be bought after the
         // stock runs out.
         if (GameData.Instance.OchaQuantity > 0)
         {
             BuyButton.SetActive(false);
         }
-		GameData.Instance.LoadOcha ();
 	}
 
 	void Start () 
@@ -79,6 +79,10 @@ public class Ocha : MonoBehaviour
 		EasyTouch.On_DragEnd += On_DragEnd;
 		EventsManager.onUpdateOchaE += UpdateOcha;
         EventsManager.onDrinkFinishProcessingE += OnDrinkFinish;
+
+		// OnDisable stops the label loop; Start runs only once, so a re-enabled slot starts it here.
+		if (quantityTextMesh != null)
+			this.StartSafeCoroutine (UpdateDrinkQuantity ());
 	}
 
 	void OnDisable()
@@ -118,7 +122,7 @@ public class Ocha : MonoBehaviour
 			}
 
 			// Runs even when no drink was spawned; ObjToCursor skips the move while drinkObj is
-			// null.
+			// null, as it is again once a drag ends.
 			ObjToCursor (gesture);
 
 			// Remember which finger started the drag so other fingers cannot move or drop the
@@ -159,6 +163,7 @@ public class Ocha : MonoBehaviour
 				this.StartSafeCoroutine (DragEnded ());
 				isDraggingIngredient = false;
 				ingredientDragIndex = -1;
+				drinkObj = null;
 		}
 
 	}
@@ -246,11 +251,13 @@ public class Ocha : MonoBehaviour
 
     /// <summary>
     /// Decrements with no lower bound; the buy button reappears once the count reaches 0 or below.
+    /// The boost's unlimited stock is kept out of game data.
     /// </summary>
     public void ReduceOchaQuantity()
     {
         ingredientQuantity--;
-        GameData.Instance.OchaQuantity = ingredientQuantity;
+		if(!LevelController.Instance.ochaBoostEnabled)
+        	GameData.Instance.OchaQuantity = ingredientQuantity;
 
         if (ingredientQuantity <= 0)
         {

@@ -3,7 +3,7 @@ using DG.Tweening;
 
 /// <summary>
 /// Fades the smoke alpha between 0.2 and 1 over 5 s each way, looping forever, with each tween's
-/// completion starting the other.
+/// completion starting the other, until the smoke is destroyed.
 /// </summary>
 public class RamenSmokeController : MonoBehaviour 
 {
@@ -23,7 +23,7 @@ public class RamenSmokeController : MonoBehaviour
 
     void FadeOut()
     {
-        DOTween.To(() => SpriteColorAlpha, x => SpriteColorAlpha = x, 0.2f, 5f).OnUpdate(() =>
+        DOTween.To(() => SpriteColorAlpha, x => SpriteColorAlpha = x, 0.2f, 5f).SetId(this).OnUpdate(() =>
         {
             Fading(SpriteColorAlpha);
         }).OnComplete(FadeIn);
@@ -31,10 +31,15 @@ public class RamenSmokeController : MonoBehaviour
 
     void FadeIn()
     {
-        DOTween.To(() => SpriteColorAlpha, x => SpriteColorAlpha = x, 1f, 5f).OnUpdate(() =>
+        DOTween.To(() => SpriteColorAlpha, x => SpriteColorAlpha = x, 1f, 5f).SetId(this).OnUpdate(() =>
         {
             Fading(SpriteColorAlpha);
         }).OnComplete(FadeOut);
+    }
+
+    void OnDestroy()
+    {
+        DOTween.Kill(this);
     }
 
     void Fading(float newAlpha)

@@ -138,10 +138,13 @@ public class ShopController : MonoBehaviour
 			EventsManager.OnUnselectShopItem ();
 		}
 
-		// The order total is reset whether or not the purchase went through, including when the
-		// game is paused.
-		totalOrder = 0;
-		UpdateOrderText ();
+		// The order total is reset whether or not the purchase went through; a press while the
+		// game is paused leaves the order as it is.
+		if (!LevelController.Instance.gameIsPaused)
+		{
+			totalOrder = 0;
+			UpdateOrderText ();
+		}
 	}
 
 	private void OnExpressDeliveryPress()
@@ -170,8 +173,11 @@ public class ShopController : MonoBehaviour
 			EventsManager.OnUnselectShopItem ();
 		}
 
-		totalOrder = 0;
-		UpdateOrderText ();
+		if (!LevelController.Instance.gameIsPaused)
+		{
+			totalOrder = 0;
+			UpdateOrderText ();
+		}
 	}
 	
 

@@ -233,9 +233,10 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>, IT
 			TutorialController _this = obj as TutorialController;
 			_this.bowls[2].collider.enabled = true;
 			_this.servingTable.collider.enabled = true;
-			// Re-shows instruction 0 while the bowl steps run; DragRamen hides it again.
-			_this.tutorialInstructions[0].SetActive(true);
 			_this.NextTutorial();
+			// Re-shows instruction 0, which NextTutorial just hid, while the bowl steps run;
+			// DragRamen hides it again.
+			_this.tutorialInstructions[0].SetActive(true);
 		}
 		
 		public override System.Type ExecuteStateLogic(ITFSMClient obj){

@@ -133,6 +133,22 @@ public class CustomerTests
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	/// <summary>A yakuza who leaves and comes near again shows his icon again.</summary>
+	[Fact]
+	public void TheAuraIconComesBackWithTheYakuza()
+	{
+		StartDay(2, 4);
+		Yakuza yakuza = Guest<Yakuza>();
+		NormalCustomer neighbour = Neighbour(yakuza.seatNumber, yakuza.seatNumber);
+		EventsManager.OnYakuzaExit(yakuza.seatNumber);
+		EngineHost.RunFrames(2);
+		Assert.False(neighbour.effects[0].activeSelf);
+		EventsManager.OnYakuzaEnter(yakuza.seatNumber);
+		EngineHost.RunFrames(2);
+		Assert.True(neighbour.effects[0].activeSelf);
+		Assert.Equal(2f, neighbour.timeDeprecationRate);
+	}
+
 	/// <summary>The idol and the star come with two companions who follow them and calm every man in the restaurant.</summary>
 	[Theory]
 	[InlineData(4, 4)]

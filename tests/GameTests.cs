@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 using Xunit;
 using static Restaurant;
@@ -148,7 +149,18 @@ public class GameTests
 		// Go: the loadout goes, the tea is unlimited for the day.
 		StartService(level);
 		Assert.True(loadout == null);
-		Assert.Equal(99999, UnityEngine.Object.FindObjectOfType<Ocha>().ingredientQuantity);
+		Ocha tea = UnityEngine.Object.FindObjectOfType<Ocha>();
+		Assert.Equal(99999, tea.ingredientQuantity);
+
+		// A tea served under the boost leaves the stock as it was for the next day.
+		CustomerController customer = NextCustomer(new List<CustomerController>());
+		GameObject.Find("DrinkTray").SendMessage("OnDrinkButtonPress");
+		EngineHost.RunSeconds(0.2f);
+		Drag(tea.transform.position, customer.transform.position);
+		Assert.Equal(99998, tea.ingredientQuantity);
+		level.gameObject.SendMessage("OnReset");
+		EngineHost.RunFrames(2);
+		Assert.Equal(10, UnityEngine.Object.FindObjectOfType<Ocha>().ingredientQuantity);
 	}
 
 	[Fact]
@@ -200,6 +212,8 @@ public class GameTests
 		Assert.False(level.gameOverScreen.activeSelf);
 
 		Assert.True(EngineHost.RunUntil(() => level.gameOverScreen.activeSelf, 600));
+		EngineHost.RunFrames(2);
+		Assert.Equal(1, LevelData.Instance.numGameover);
 		Assert.Equal(0f, level.reputation);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(level.gestureObj.activeSelf);
@@ -248,6 +262,16 @@ public class GameTests
 		tray.SendMessage("OnExpressDeliveryPress");
 		Assert.Equal(200f, level.moneyEarned);
 		Assert.Equal(0, tray.GetComponent<ShopController>().totalOrder);
+
+		// A press during the pause leaves the order; after it the order is paid.
+		GameObject.Find("ShopItem0").SendMessage("IngredientsClicked");
+		level.gameObject.SendMessage("OnPause");
+		tray.SendMessage("OnNormalDeliveryPress");
+		Assert.Equal(200, tray.GetComponent<ShopController>().totalOrder);
+		EngineHost.KeyDown(KeyCode.Escape);
+		EngineHost.RunSeconds(0.5f);
+		tray.SendMessage("OnNormalDeliveryPress");
+		Assert.Equal(0f, level.moneyEarned);
 	}
 
 	[Fact]
@@ -359,8 +383,14 @@ public class GameTests
 		Assert.Equal(2, coffee.ingredientQuantity);
 		Assert.Equal(100f - 33.35f / 2, level.reputation, 3);
 
-		// Out of tea: a tap opens the offer, 2 diamonds buy 10 more.
+		// Out of tea: a drag moves no drink, not even the one served last; a tap opens the
+		// offer, 2 diamonds buy 10 more.
 		tea.ingredientQuantity = 0;
+		Transform served = null;
+		foreach (Transform drink in PoolManager.Pools["drinks"].transform) served = drink;
+		Vector3 at = served.position;
+		Drag(tea.transform.position, Vector3.zero);
+		Assert.Equal(at, served.position);
 		tea.gameObject.SendMessage("OchaClicked");
 		Assert.True(tea.PopUpOchaScreen.activeSelf && level.gameIsPaused);
 		tea.gameObject.SendMessage("BuyOcha");
@@ -397,8 +427,16 @@ public class GameTests
 		Assert.False(level.pauseScreen.activeSelf);
 		Assert.True(level.gameTimeInSecond < left);
 
+		// A finished bowl smokes until the scene it is in goes.
+		CustomerController customer = NextCustomer(new List<CustomerController>());
+		TakeOrder(customer);
+		tk2dSprite smoke = MakeBowl(customer.orderBowlSize, customer.customerOrder).ramenSmoke.GetComponent<tk2dSprite>();
+
 		level.gameObject.SendMessage("OnReset");
 		EngineHost.RunFrames(2);
+		Color faded = smoke.color;
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(faded, smoke.color);
 		Assert.Equal(GameScene.Name, Application.loadedLevelName);
 		Assert.NotSame(level, LevelController.Instance);
 		Assert.IsType<LevelController.Loadout>(LevelController.Instance.CurrentState);
