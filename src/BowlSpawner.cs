@@ -44,7 +44,9 @@ public class BowlSpawner : MonoBehaviour {
 		}
 	}
 	void On_TouchUp(Gesture gesture){
-		// A touch that ends outside the sink puts the bowl back at the origin and hides it.
+		// Only the touch that began on this slot ends here; if it ends outside the sink, the bowl
+		// goes back to the origin and is hidden.
+		if(gesture.pickedObject != gameObject){ return; }
 		if(!SingletonMonoBehaviour<SinkController>.Instance.bowlEnteredSink){
 			bowl.transform.position = new Vector3(0f, 0f, 0f);
 			bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled = false;

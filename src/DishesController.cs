@@ -242,7 +242,8 @@ public class DishesController : SingletonMonoBehaviour<DishesController>, ITFSMC
     }
 
     void Update(){   
-        if (Input.GetKeyDown(KeyCode.Escape)) {
+        // The summary keeps the gameIsPaused that End set, so Escape toggles pause only in a round.
+        if (Input.GetKeyDown(KeyCode.Escape) && !GameHasFinished) {
             if(!gameIsPaused){
                 OnPause();
             }else{

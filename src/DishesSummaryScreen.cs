@@ -349,6 +349,9 @@ public class DishesSummaryScreen : MonoBehaviour
             else
             {
                 isShowingPopup = true;
+
+                notificationText.text = Localization.Get("popupPostFailed");
+                notificationText.Commit();
             }
         }
 

@@ -83,6 +83,7 @@ public class PlateController : MonoBehaviour {
     public void ResetPlate(){
         isSponged = false;
         isWatered = false;
+        isFinished = false;
         dirtiness = dirtinessStart;
         dirtinessPhase = 3;
         int num = 0;

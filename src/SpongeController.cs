@@ -68,8 +68,9 @@ public class SpongeController : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider col){
-        // Any collider counts as a hit here, while only a Bowl collider clears the flag on exit.
-        isHittingBowl = true;
+        if(col.gameObject.CompareTag("Bowl")){
+            isHittingBowl = true;
+        }
     }
 
     void OnTriggerExit(Collider col){

@@ -135,6 +135,21 @@ public class DishesTests
 		Assert.Equal(1, dishes.cleanBowlNum);
 	}
 
+	[Fact]
+	public void TheReusedBowlCountsOnlyWhenDroppedOnTheStation()
+	{
+		Host.Reset();
+		DishesController dishes = StartRound();
+		WashBowl();
+		Swipe(Slot, Sink);
+		Scrub(9);
+
+		Swipe(Sink, Sink + new Vector2(0, 250));
+		Assert.Equal(1, dishes.cleanBowlNum);
+		Swipe(Sink, Station);
+		Assert.Equal(2, dishes.cleanBowlNum);
+	}
+
 	/// <summary>Goal 6 bowls (1,500) in chapter one: a star above a third and above two thirds, the third at the goal.</summary>
 	[Theory]
 	[InlineData(500, 0, 0, 0)]
