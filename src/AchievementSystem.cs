@@ -57,9 +57,9 @@ public class AchievementSystem  {
 
 	public static void addAchievement(GameAchievement AchievementToAdd){
 
-		// isPropertyExist(string[]) is true when any one of the names exists, so an achievement
-		// can be registered with some property names undefined. The stored achievement is a fresh
-		// copy, so later edits to the argument do not reach the registry.
+		// isPropertyExist(string[]) is true only when every one of the names exists, so an
+		// achievement is registered only once all its properties are defined. The stored
+		// achievement is a fresh copy, so later edits to the argument do not reach the registry.
 		if(isPropertyExist(AchievementToAdd.AchievementProperty) && !isAchievementExist(AchievementToAdd.AchievementName)){
 			AchievementsDictionary[AchievementToAdd.AchievementName] = new GameAchievement(AchievementToAdd.AchievementName, AchievementToAdd.AchievementProperty);
 		}
@@ -128,8 +128,7 @@ public class AchievementSystem  {
 			if(!tmpAchievement.isUnlocked){
 				satisfiedAmount = 0;
 				for(int j = 0; j < tmpAchievement.AchievementProperty.Length; j++){
-					// Throws if an achievement refers to a property that was never defined or has
-					// been removed.
+					// Throws if an achievement refers to a property that has been removed.
 					tmpProperty = PropsDictionary[tmpAchievement.AchievementProperty[j]];
 					if(tmpProperty.isPropertyActive()){
 						satisfiedAmount += 1;
@@ -183,10 +182,10 @@ public class AchievementSystem  {
 	}
 
 	private static bool isPropertyExist(string[] theProp){
-		isExist = false;
+		isExist = theProp.Length > 0;
 		for(int i = 0; i < theProp.Length; i++){
-			if(PropsDictionary.ContainsKey(theProp[i])){
-				isExist = true;
+			if(!PropsDictionary.ContainsKey(theProp[i])){
+				isExist = false;
 			}
 		}
 		return isExist;

@@ -25,7 +25,7 @@ public class AnimalController : MonoBehaviour {
     IEnumerator DoMovement() {
         // Walks to local x -1000 over 10 seconds, then the OnComplete callback starts the
         // reset-and-repeat coroutine, forming an endless loop.
-        cacheTransform.DOLocalMove(new Vector3(-1000,-cacheTransform.position.y,cacheTransform.position.z),10,false).OnComplete(() => StartCoroutine(OnCompleteMovement()));
+        cacheTransform.DOLocalMove(new Vector3(-1000,cacheTransform.position.y,cacheTransform.position.z),10,false).OnComplete(() => StartCoroutine(OnCompleteMovement()));
         // Integer Random.Range excludes its upper bound, so the sound plays after 1 or 2 seconds.
         yield return new WaitForSeconds(UnityEngine.Random.Range(1,3));
         AudioController.Play(animalName);

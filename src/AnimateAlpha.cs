@@ -4,7 +4,7 @@ using DG.Tweening;
 /// <summary>
 /// Tweens the alpha of a tk2d sprite, or a tk2d text mesh if there is no sprite, from its current
 /// value to alphaValue1; with isPingPong it then swaps the two targets and tweens back, looping
-/// forever.
+/// until the object is destroyed.
 /// </summary>
 public class AnimateAlpha : MonoBehaviour {
 	public float alphaValue1;
@@ -50,7 +50,7 @@ public class AnimateAlpha : MonoBehaviour {
 	}
 	
 	void OnTweenComplete(){
-		if (isPingPong){
+		if (isPingPong && this != null){
 			float temp = alphaValue1;
 			alphaValue1 = alphaValue2;
 			alphaValue2 = temp;

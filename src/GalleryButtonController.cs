@@ -44,9 +44,9 @@ public class GalleryButtonController : MonoBehaviour {
 	
 	// GALLERY CONTROLLER
 	void UpdateGallery() {
-		// isLocked is only ever set true by chapter and progress cases, so once unlocked here it
-		// stays until the object is rebuilt; purchase-based cases set it both ways and follow the
-		// saved data on each refresh.
+		// Each refresh starts unlocked, so every case follows the saved data: chapter and progress
+		// cases lock their entry while it is missing, purchase-based cases set it both ways.
+		isLocked = false;
 		switch (nama) {
 			// person
 			case "tourist":

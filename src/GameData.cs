@@ -180,6 +180,9 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 
 		//Shop stuff
 		unlockedMiniGames = new bool[7];
+		sisHasUnlocked = false;
+		johnHasUnlocked = false;
+		marioHasUnlocked = false;
 
 		unlockedItems = new List<bool[,]>(); 
 		purchasedItems = new List<bool[,]>();
@@ -263,6 +266,26 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 		for (int i = 0; i < minigameStarCollected.Length; i++) {
 			minigameStarCollected[i] = 0;
 		}
+
+		//bonus and gallery stuff
+		hasReceivedDailyBonus = false;
+		lastDayReceivedDailyBonus = 0;
+		hasReceivedFB9GAGBonus = false;
+		hasReceivedTwitter9GAGBonus = false;
+		hasReceivedInstagram9GAGBonus = false;
+		hasReceivedFBFentazaBonus = false;
+		hasReceivedTwitterFentazaBonus = false;
+		hasReceivedInstagramFentazaBonus = false;
+		hasReceivedRateBonus = false;
+		lastCheckedDay = 0;
+		lastCheckedMonth = 0;
+		dailyBonusCounter = 0;
+		isBonusAvailable = new bool[7];
+		isBonusClaimed = new bool[7];
+		finishedLevelCounter = 0;
+		isAlreadyRateUs = false;
+		GhostIsAppeared = false;
+		MJIsAppeared = false;
 	}
 
 	/// <summary>
@@ -1045,6 +1068,28 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 				if (ES2.Exists (idx + "purchasedItems" + i)) {
 					ES2.Delete (idx + "purchasedItems" + i);
 				}
+
+				if (ES2.Exists (idx + "unlockedIngredients" + i)) {
+					ES2.Delete (idx + "unlockedIngredients" + i);
+				}
+
+				if (ES2.Exists (idx + "purchasedIngredients" + i)) {
+					ES2.Delete (idx + "purchasedIngredients" + i);
+				}
+
+				if (ES2.Exists (idx + "unlockedDrinks" + i)) {
+					ES2.Delete (idx + "unlockedDrinks" + i);
+				}
+
+				if (ES2.Exists (idx + "purchasedDrinks" + i)) {
+					ES2.Delete (idx + "purchasedDrinks" + i);
+				}
+			}
+			if (ES2.Exists ("PurchasedArtists" + idx)) {
+				ES2.Delete ("PurchasedArtists" + idx);
+			}
+			if (ES2.Exists ("ItemPurchasedPerChapter" + idx)) {
+				ES2.Delete ("ItemPurchasedPerChapter" + idx);
 			}
 			if (ES2.Exists ("firstTimePlay" + idx)) {
 				ES2.Delete ("firstTimePlay" + idx);
@@ -1052,11 +1097,49 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 			if (ES2.Exists ("removedAds" + idx)) {
 				ES2.Delete ("removedAds" + idx);
 			}
-			// Writes "1.00", which System.Version treats as equal to 1.0. The next
-			// CheckVersionAndPerformTransfer will therefore try the transfer again, and it copies
-			// data only if an unsuffixed "money" key exists.
+			if (ES2.Exists ("lastCheckedDay" + idx)) {
+				ES2.Delete ("lastCheckedDay" + idx);
+			}
+			if (ES2.Exists ("lastCheckedMonth" + idx)) {
+				ES2.Delete ("lastCheckedMonth" + idx);
+			}
+			if (ES2.Exists ("dailyBonusCounter" + idx)) {
+				ES2.Delete ("dailyBonusCounter" + idx);
+			}
+			if (ES2.Exists ("isBonusAvailable" + idx)) {
+				ES2.Delete ("isBonusAvailable" + idx);
+			}
+			if (ES2.Exists ("isBonusClaimed" + idx)) {
+				ES2.Delete ("isBonusClaimed" + idx);
+			}
+			if (ES2.Exists ("finishedLevelCounter" + idx)) {
+				ES2.Delete ("finishedLevelCounter" + idx);
+			}
+			if (ES2.Exists ("isAlreadyRateUs" + idx)) {
+				ES2.Delete ("isAlreadyRateUs" + idx);
+			}
+			if (ES2.Exists ("GhostIsAppeared" + idx)) {
+				ES2.Delete ("GhostIsAppeared" + idx);
+			}
+			if (ES2.Exists ("MJIsAppeared" + idx)) {
+				ES2.Delete ("MJIsAppeared" + idx);
+			}
+			if (ES2.Exists ("servedCustomerCounter" + idx)) {
+				ES2.Delete ("servedCustomerCounter" + idx);
+			}
+			if (ES2.Exists ("OchaQuantity" + idx)) {
+				ES2.Delete ("OchaQuantity" + idx);
+			}
+			if (ES2.Exists ("UpgradeKeys" + idx)) {
+				ES2.Delete ("UpgradeKeys" + idx);
+			}
+			if (ES2.Exists ("UpgradeTime" + idx)) {
+				ES2.Delete ("UpgradeTime" + idx);
+			}
+			// Keeps the running version, so the next CheckVersionAndPerformTransfer does not copy
+			// the old unsuffixed data over profile 0 again.
 			if (ES2.Exists ("appVersion")) {
-				ES2.Save ("1.00", "appVersion");
+				ES2.Save (appVersion, "appVersion");
 			}
 			if(ES2.Exists("hasTransferredData")){
 				ES2.Delete("hasTransferredData");

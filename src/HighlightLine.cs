@@ -12,8 +12,8 @@ public class HighlightLine : MonoBehaviour {
         // The lines join consecutive path points, so with total 3 there are two lines and path
         // needs three points.
         lineRenderers = new LineRenderer[total - 1];
-        // Creates exactly two renderers, matching the array size only while total is 3.
-        for(int i = 0; i < 2; i++)
+        // One renderer per line.
+        for(int i = 0; i < lineRenderers.Length; i++)
         {
             GameObject lineRenderer = Instantiate(LineRendererPrefab, Vector3.zero, Quaternion.identity) as GameObject;
             lineRenderers[i] = lineRenderer.GetComponent<LineRenderer>();

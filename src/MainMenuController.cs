@@ -123,8 +123,8 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		// The boy is the default pick; this also unlocks OnSelectBoy and OnSelectGirl, whose
 		// guards need 1 or 2.
 		selectedChar = 1;
-		rotatingLight.DORotate(new Vector3 (rotatingLight.position.x, rotatingLight.position.y, -69), 10, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase (Ease.Linear);
-		rotatingLight2.DORotate(new Vector3 (rotatingLight2.position.x, rotatingLight2.position.y, 69), 10, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase (Ease.Linear);	
+		rotatingLight.DORotate(new Vector3 (rotatingLight.eulerAngles.x, rotatingLight.eulerAngles.y, -69), 10, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase (Ease.Linear);
+		rotatingLight2.DORotate(new Vector3 (rotatingLight2.eulerAngles.x, rotatingLight2.eulerAngles.y, 69), 10, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase (Ease.Linear);	
 		
 		yield return new WaitForEndOfFrame();
 		
@@ -277,8 +277,8 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		// faster. Anything at 45 or above is clamped to 45 and then reduced, so the most it keeps
 		// is 44.7. One press from rest gives 10, which drops by 0.1 a frame for about 50 frames to
 		// just under 5, then by 0.01 a frame for about 500 more. A negative value is reset to 0 on
-		// the next frame.
-		if (this.rotateAmount.z < 0) this.rotateAmount.z = 0;
+		// the next frame, and 0 stays at rest.
+		if (this.rotateAmount.z <= 0) this.rotateAmount.z = 0;
 		else if (this.rotateAmount.z < 5) this.rotateAmount.z -= 0.01F;
 		else if (this.rotateAmount.z < 30) this.rotateAmount.z -= 0.1F;
 		else if (this.rotateAmount.z < 45) this.rotateAmount.z -= 0.2F;

@@ -40,6 +40,7 @@ void OnNotification(string text, Dictionary<string, string> notifParams)
 		{
 			buttons[0].SetActive(false);
 			buttons[2].SetActive(false);
+			buttons[1].SetActive(true);
 
 			
 			foreach(string key in notifParams.Keys)
@@ -56,6 +57,8 @@ void OnNotification(string text, Dictionary<string, string> notifParams)
 			// With two entries the outer buttons 0 and 2 are used and the middle one is hidden.
 			// Their order follows the dictionary's key enumeration order.
 			buttons[1].SetActive(false);
+			buttons[0].SetActive(true);
+			buttons[2].SetActive(true);
 			
 			int count = 0;
 			
@@ -86,8 +89,8 @@ void OnNotification(string text, Dictionary<string, string> notifParams)
 		
 		else if(notifParams.Count == 3)
 		{
-			// Three entries fill buttons 0 to 2 in key enumeration order; no button is switched
-			// active or hidden here. Other counts leave the buttons and commands as they were.
+			// Three entries fill and show buttons 0 to 2 in key enumeration order. Other counts
+			// leave the buttons and commands as they were.
 			int count = 0;
 			
 			buttonCommands = new string[notifParams.Count];
@@ -95,6 +98,7 @@ void OnNotification(string text, Dictionary<string, string> notifParams)
 			foreach (string key in notifParams.Keys)
 			{
 				
+				buttons[count].SetActive(true);
 				buttons[count].GetComponentInChildren<tk2dTextMesh>().text = key;
 				buttons[count].GetComponentInChildren<tk2dTextMesh>().Commit();
 				

@@ -27,7 +27,7 @@ public class ScrollBarController : MonoBehaviour {
 		cacheTransform = transform;
 		scrollCameraCacheTransform = Scrollcamera.transform;
 	}
-	void Start () 
+	void OnEnable () 
 	{
 		ScrollBarSafeCoroutine = this.StartSafeCoroutine(ScrollbarUpdate());
 	}

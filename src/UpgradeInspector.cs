@@ -174,7 +174,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			} else {
 				ToggleButtonGold(false);
 			}
-			DiamondPurchaseButton.transform.position = new Vector3(115f, GoldPurchaseButton.transform.position.y, GoldPurchaseButton.transform.position.z);
+			DiamondPurchaseButton.transform.position = new Vector3(115f, DiamondPurchaseButton.transform.position.y, DiamondPurchaseButton.transform.position.z);
 			CelebrityDiamondPurchaseButton.transform.position = new Vector3(115f, CelebrityDiamondPurchaseButton.transform.position.y, CelebrityDiamondPurchaseButton.transform.position.z);
 			setGoldPriceText(ingredients.itemGoldPrice.ToString());
 		}

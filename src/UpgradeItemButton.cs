@@ -118,7 +118,7 @@ public class UpgradeItemButton : MonoBehaviour
 
 	private void DoCheckItem (System.Collections.Generic.List<bool[,]> purchaseData, int Prefix) {
 		// The first unlocked, unpurchased slot selects itself. If several qualify, each sends a
-		// selection, and the last to run decides what the window shows.
+		// selection, and the last to run decides what the window shows and which one buys.
 		if(!purchaseData[currentChapter][ingredients.itemCategory, ingredients.itemID] && !isLocked && !isPurchased) {
 			isSelected = true;
 			MessageDispatcher.SendMessage(this.gameObject,"UpdateSelectorPosition",itemIconSprite.transform,0f);
@@ -160,13 +160,13 @@ public class UpgradeItemButton : MonoBehaviour
 	}
 
 	void TryPurchaseItemGold(IMessage messageValue) {
-		if(isSelected == true && isLocked == false) {
+		if(isSelected == true && isLocked == false && ingredients == upgradeInspectorObject.ingredients) {
 			UpgradeInspector.Instance.PurchaseItemWithGold(ingredients);
 		}
 	}
 
 	void TryPurchaseItemDiamond(IMessage messageValue) {
-		if(isSelected == true && isLocked == false) {
+		if(isSelected == true && isLocked == false && ingredients == upgradeInspectorObject.ingredients) {
 			UpgradeInspector.Instance.PurchaseItemWithDiamond(ingredients);
 		}
 	}

@@ -53,8 +53,8 @@ public class UpgradeLoadingBar : MonoBehaviour {
 		}
 		if(remainingWaitDateTime.HasValue){
 			remainingTimeSpan = remainingWaitDateTime.Value - DateTime.Now;
-			if(remainingTimeSpan.Hours > 0){
-				remainingTime.text = remainingTimeSpan.Hours + "h";
+			if(remainingTimeSpan.TotalHours >= 1){
+				remainingTime.text = (int)remainingTimeSpan.TotalHours + "h";
 			}
 			else if(remainingTimeSpan.Minutes > 0){
 				remainingTime.text = remainingTimeSpan.Minutes + "m";

@@ -17,7 +17,7 @@ public class WindmillController : MonoBehaviour {
 	/// 0.01 below 5, then clamps at 0, so the last turns are very slow.
 	/// </summary>
 	void FixedUpdate () {
-		if(rotateAmount.z < 0){
+		if(rotateAmount.z <= 0){
 			rotateAmount.z = 0;
 		} else if (rotateAmount.z < 5){
 			rotateAmount.z -= 0.01f;

@@ -63,4 +63,17 @@ public class AchievementTests
 		Assert.DoesNotContain("rule_both", Update(inspector, "rule_hearts", 1));
 		Assert.True(AchievementSystem.AchievementsDictionary["rule_both"].isUnlocked);
 	}
+
+	[Fact]
+	public void AnAchievementWithAnUndefinedPropertyIsNotRegisteredAndUpdatesGoOn()
+	{
+		Host.Reset();
+		AchievementInspector inspector = Inspector(
+			new[] { new AchievementProperty("half_served", 0, AchievementProperty.ActivationCondition.ACTIVE_IF_GREATER_EQUAL_THAN, 1) },
+			new[] { new GameAchievement("half_broken", new[] { "half_served", "half_undefined" }) });
+
+		Assert.False(AchievementSystem.AchievementsDictionary.ContainsKey("half_broken"));
+		Assert.DoesNotContain("half_broken", Update(inspector, "half_served", 1));
+		Assert.Equal(1, AchievementSystem.getValue("half_served"));
+	}
 }

@@ -111,6 +111,14 @@ public class BookTests
 		scrollBar.Scrollcamera.transform.position = new Vector3(0, -300, 0);
 		EngineHost.RunSeconds(0.2f);
 		Assert.Equal(0f, scrollBar.transform.position.y, 1);
+
+		// Hidden and shown again, it goes on following.
+		scrollBar.gameObject.SetActive(false);
+		EngineHost.RunFrames(1);
+		scrollBar.gameObject.SetActive(true);
+		scrollBar.Scrollcamera.transform.position = new Vector3(0, -600, 0);
+		EngineHost.RunSeconds(0.2f);
+		Assert.Equal(-300f, scrollBar.transform.position.y, 1);
 		Assert.Empty(EngineHost.Errors);
 	}
 }

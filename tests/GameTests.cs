@@ -413,4 +413,25 @@ public class GameTests
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "RCWorldMap", 900));
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	[Fact]
+	public void AHighlightOfFourPointsDrawsItsThreeLines()
+	{
+		LoadDay(0, 2);
+		GameObject line = EngineHost.Prefab("HighlightLineRenderer");
+		line.AddComponent<LineRenderer>();
+		GameObject holder = new GameObject("Highlight");
+		holder.SetActive(false);
+		HighlightLine highlight = holder.AddComponent<HighlightLine>();
+		highlight.LineRendererPrefab = line;
+		highlight.total = 4;
+		highlight.path = new[] { new Vector3(0, 0, 0), new Vector3(100, 0, 0), new Vector3(100, 100, 0), new Vector3(0, 100, 0) };
+		holder.SetActive(true);
+		EngineHost.RunFrames(1);
+
+		highlight.DrawLines();
+		Assert.Equal(3, highlight.lineRenderers.Length);
+		Assert.Equal(new Vector3(0, 100, 0), highlight.lineRenderers[2].positions[1]);
+		Assert.Empty(EngineHost.Errors);
+	}
 }

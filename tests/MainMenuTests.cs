@@ -265,4 +265,99 @@ public class MainMenuTests
 		Assert.Equal("music-on-button", screen.musicButton.GetComponent<tk2dSprite>().CurrentSpriteName);
 		Assert.Equal(0f, ES2.Load<float>("soundVolume0"));
 	}
+
+	[Fact]
+	public void AnAnimalWalksLeftAtItsOwnHeight()
+	{
+		Host.Reset();
+		OpenMenu();
+		GameObject animal = new GameObject("Animal");
+		animal.transform.position = new Vector3(300, 120, 0);
+		animal.AddComponent<AnimalController>().animalName = "cow";
+		EngineHost.RunSeconds(5f);
+		Assert.True(animal.transform.position.x < 0);
+		Assert.Equal(120f, animal.transform.position.y, 1);
+	}
+
+	[Fact]
+	public void APopupShowsTheButtonsOfEachNotificationItGets()
+	{
+		Host.Reset();
+		OpenMenu();
+		PopUpController popup = (Object.Instantiate(Resources.Load("UI/PopUpScreen")) as GameObject).GetComponent<PopUpController>();
+		System.Func<bool[]> shown = () => System.Array.ConvertAll(popup.buttons, button => button.activeSelf);
+		System.Action<string[]> notify = labels =>
+		{
+			System.Collections.Generic.Dictionary<string, string> actions = new System.Collections.Generic.Dictionary<string, string>();
+			foreach (string label in labels) actions.Add(label, label.ToLower());
+			EventsManager.OnNotification("text", actions);
+		};
+
+		notify(new[] { "OK", "Cancel" });
+		Assert.Equal(new[] { true, false, true }, shown());
+		notify(new[] { "Close" });
+		Assert.Equal(new[] { false, true, false }, shown());
+		Assert.Equal("Close", popup.buttons[1].GetComponentInChildren<tk2dTextMesh>().text);
+		notify(new[] { "OK", "Cancel" });
+		Assert.Equal(new[] { true, false, true }, shown());
+		notify(new[] { "Close" });
+		notify(new[] { "Yes", "Later", "No" });
+		Assert.Equal(new[] { true, true, true }, shown());
+		Assert.Equal("Later", popup.buttons[1].GetComponentInChildren<tk2dTextMesh>().text);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ErasingAProfileClearsAllItsProgressAndKeepsTheSavedVersion()
+	{
+		Host.Reset();
+		SaveProfile(1, 3, 40000);
+		bool[,] bought = new bool[6, 4];
+		bought[0, 0] = true;
+		bought[0, 1] = true;
+		ES2.Save(bought, "1purchasedIngredients0");
+		ES2.Save(bought, "1purchasedDrinks2");
+		ES2.Save(new[] { false, true, false, false, false, false, false }, "PurchasedArtists1");
+		ES2.Save(new[] { 0, 4, 0, 0, 0, 0, 0 }, "ItemPurchasedPerChapter1");
+		ES2.Save(5, "dailyBonusCounter1");
+		MainMenuController menu = OpenMenu();
+		menu.gameObject.SendMessage("OnProfile");
+
+		ProfileController.Instance.gameObject.SendMessage("OnClearDataProfile1");
+		Popup().gameObject.SendMessage("OnButton0Press");
+		EngineHost.RunFrames(1);
+		// The erased slot is chosen and loads as a new game.
+		GameData data = GameData.Instance;
+		Assert.Equal("1", data.playerIndex);
+		Assert.False(data.purchasedIngredients[0][0, 0]);
+		Assert.False(data.purchasedDrinks[2][0, 1]);
+		Assert.False(data.PurchasedArtists[1]);
+		Assert.Equal(0, data.ItemPurchasedPerChapter[1]);
+		Assert.Equal(0, data.dailyBonusCounter);
+		Assert.False(ES2.Exists("PurchasedArtists1"));
+		Assert.Equal("v1.0.8", ES2.Load<string>("appVersion"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void ANewProfileKeepsNoneOfThePreviousProfilesUnlocksAndBonuses()
+	{
+		Host.Reset();
+		SaveProfile(0, 2, 30000);
+		ES2.Save(true, "sisHasUnlocked0");
+		ES2.Save(true, "MJIsAppeared0");
+		ES2.Save(true, "hasRateBonus0");
+		MainMenuController menu = OpenMenu();
+		Assert.True(GameData.Instance.sisHasUnlocked);
+		menu.gameObject.SendMessage("OnProfile");
+
+		ProfileController.Instance.gameObject.SendMessage("OnProfile2");
+		EngineHost.RunSeconds(0.6f);
+		GameData data = GameData.Instance;
+		Assert.Equal("2", data.playerIndex);
+		Assert.False(data.sisHasUnlocked);
+		Assert.False(data.MJIsAppeared);
+		Assert.False(data.hasReceivedRateBonus);
+		Assert.True(menu.newGameButton.activeSelf);
+	}
 }

@@ -193,4 +193,20 @@ public class UpgradeShopTests
 		Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == scene, 60));
 		Assert.Equal(nextLevel, LevelData.Instance.level);
 	}
+
+	[Fact]
+	public void WithTwoLevelsOpenAPressBuysOnlyTheLevelShown()
+	{
+		UpgradeInspector shop = OpenShop(0);
+		GameData data = GameData.Instance;
+		// A save in which the noodle's first two levels are open and neither is bought.
+		data.unlockedIngredients[0][0, 1] = true;
+		Open(CategoryButton(0, 0), "IngredientsButtonPressed");
+		int price = int.Parse(shop.PriceTextGold.text);
+
+		shop.gameObject.SendMessage("PurchaseButtonGoldPressed");
+		EngineHost.RunFrames(2);
+		Assert.Single(data.UpgradeKeys);
+		Assert.Equal(10000 - price, (int)data.money);
+	}
 }
