@@ -33,7 +33,7 @@ public class CameraAnimation : MonoBehaviour {
 	{
 		// Chapter 0 level 1 keeps the scene's authored sizes; every other level starts from the
 		// zoomed-out values before StartAnimation.
-		if(SingletonMonoBehaviour<LevelData>.Instance.chapter != 0 || SingletonMonoBehaviour<LevelData>.Instance.level != 1)
+		if(LevelData.Instance.chapter != 0 || LevelData.Instance.level != 1)
 		{
 			targetCamera.orthographicSize = startOrthoSizeValue;
 			Wall.transform.localScale = startWallSizeValue;
@@ -53,6 +53,6 @@ public class CameraAnimation : MonoBehaviour {
 		ServeTable.transform.DOScale(endTableSizeValue,duration);
 		// Only the trash can tween starts the game when it completes, so it must share the same
 		// duration as the others.
-		TrashCan.transform.DOScale(endTrashCanSizeValue,duration).OnComplete(SingletonMonoBehaviour<LevelController>.Instance.StartGame);
+		TrashCan.transform.DOScale(endTrashCanSizeValue,duration).OnComplete(LevelController.Instance.StartGame);
 	}
 }

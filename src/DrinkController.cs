@@ -24,23 +24,23 @@ public class DrinkController : MonoBehaviour {
 	/// is not paused, and closes only if this tray is showing; a paused game ignores the press.
 	/// </summary>
 	void OnDrinkButtonPress() {
-		if(!isShowing && !SingletonMonoBehaviour<LevelController>.Instance.trayIsOpened && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused){
+		if(!isShowing && !LevelController.Instance.trayIsOpened && !LevelController.Instance.gameIsPaused){
 			AudioController.Play("button_next");
-			if(SingletonMonoBehaviour<LevelData>.Instance.levelIndex == 0){
+			if(LevelData.Instance.levelIndex == 0){
 				// Opening the tray on level 0 advances the tutorial out of TapTray.
-				SingletonMonoBehaviour<TutorialController>.Instance.trayHasOpened = true;
+				TutorialController.Instance.trayHasOpened = true;
 			}
 			// The open position is y -151, z 180 and the closed position is y -485, z 200, each
 			// reached in 0.1 s. x is copied from the world position into a local move.
 			transform.DOLocalMove (new Vector3(transform.position.x,-151,180), 0.1f).SetEase(Ease.Linear);
 			isShowing = true;
-			SingletonMonoBehaviour<LevelController>.Instance.trayIsOpened = true;
+			LevelController.Instance.trayIsOpened = true;
 		}
-		else if(isShowing && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused){
+		else if(isShowing && !LevelController.Instance.gameIsPaused){
 			AudioController.Play("button_next");
 			transform.DOLocalMove (new Vector3(transform.position.x,-485,200), 0.1f).SetEase(Ease.Linear);
 			isShowing = false;
-			SingletonMonoBehaviour<LevelController>.Instance.trayIsOpened = false;
+			LevelController.Instance.trayIsOpened = false;
 		}
 	}
 	

@@ -43,11 +43,11 @@ public class DrinkSlots : MonoBehaviour {
 		bool isLocked = false;
 		// Slots above the chapter's limit are locked: above 3 in chapter 0, above 4 in chapter 1,
 		// above 5 in chapter 2. Later chapters lock none.
-		if(slotNumber>3 && SingletonMonoBehaviour<LevelData>.Instance.chapter == 0){
+		if(slotNumber>3 && LevelData.Instance.chapter == 0){
 			isLocked = true;
-		}else if(slotNumber>4 && SingletonMonoBehaviour<LevelData>.Instance.chapter == 1){
+		}else if(slotNumber>4 && LevelData.Instance.chapter == 1){
 			isLocked = true;
-		}else if(slotNumber>5 && SingletonMonoBehaviour<LevelData>.Instance.chapter == 2){
+		}else if(slotNumber>5 && LevelData.Instance.chapter == 2){
 			isLocked = true;
 		}
 		if(isLocked){
@@ -57,7 +57,7 @@ public class DrinkSlots : MonoBehaviour {
 			queueQuantityLabel.SetActive(false);
 			Lid.SetActive(true);
 		}else{
-			spriteName = "drink_"+SingletonMonoBehaviour<RecipeController>.Instance.drinkNameArray[slotNumber];
+			spriteName = "drink_"+RecipeController.Instance.drinkNameArray[slotNumber];
 			spriteName = spriteName.ToLower();
 			sprite = productImage.GetComponent<tk2dSprite>();
 			// Scans from the highest upgrade tier (3) down, so the best purchased tier sets
@@ -66,7 +66,7 @@ public class DrinkSlots : MonoBehaviour {
 			for(int i=3;i>=0;i--){
 				// purchasedDrinks rows are zero-based while slotNumber starts at 1, hence
 				// slotNumber-1.
-				if(SingletonMonoBehaviour<GameData>.Instance.purchasedDrinks[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber-1,i]){
+				if(GameData.Instance.purchasedDrinks[LevelData.Instance.chapter][slotNumber-1,i]){
 					drinkName = (slotNumber-1)+"_"+i;
 					sprite.spriteId = sprite.GetSpriteIdByName(drinkName);
 					MaxQuantity = UpgradeItemData.DrinkUpgradeQuantity[i];
@@ -104,7 +104,7 @@ public class DrinkSlots : MonoBehaviour {
 	}
 	
 	void On_TouchDown(Gesture gesture) {
-		if(gesture.pickedObject == gameObject && !ingredientIsCreated && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused) {
+		if(gesture.pickedObject == gameObject && !ingredientIsCreated && !LevelController.Instance.gameIsPaused) {
 			slotIsPressed = true;
 		}
 	}
@@ -112,7 +112,7 @@ public class DrinkSlots : MonoBehaviour {
 	void On_TouchUp(Gesture gesture) {
 		// Only queues when nothing is already queued and stock is below max, so drinkQueueLength
 		// stays at 0 or 1 from taps.
-		if(gesture.pickedObject == gameObject && !isDraggingIngredient && slotIsPressed && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused && drinkQueueLength==0){
+		if(gesture.pickedObject == gameObject && !isDraggingIngredient && slotIsPressed && !LevelController.Instance.gameIsPaused && drinkQueueLength==0){
 			ingredientIsCreated = false;
 			slotIsPressed = false;
 			if(ingredientQuantity<MaxQuantity){
@@ -123,7 +123,7 @@ public class DrinkSlots : MonoBehaviour {
 	
 	void On_DragStart(Gesture gesture) {
 		// Dragging is blocked while a refill is in progress and when stock is empty.
-		if(gesture.pickedObject == gameObject && !ingredientIsCreated && ingredientQuantity>0 && !isCreating && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused) {
+		if(gesture.pickedObject == gameObject && !ingredientIsCreated && ingredientQuantity>0 && !isCreating && !LevelController.Instance.gameIsPaused) {
 			//set path and position
 			DragPosition = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 175.0F));
 
@@ -183,7 +183,7 @@ public class DrinkSlots : MonoBehaviour {
 	/// </summary>
 	IEnumerator SetDrink() {
 		yield return new WaitForEndOfFrame();
-		DragDrink.drinkName = SingletonMonoBehaviour<RecipeController>.Instance.drinkNameArray[slotNumber];
+		DragDrink.drinkName = RecipeController.Instance.drinkNameArray[slotNumber];
 		// Uses the tier sprite name chosen in Start, e.g. "2_3" for slot 3 with tier 3 bought.
 		DragSprite.spriteId = DragSprite.GetSpriteIdByName(drinkName);
 		DragDrink.drinkSlot = gameObject;
@@ -214,8 +214,8 @@ public class DrinkSlots : MonoBehaviour {
 		ingredientQuantity = MaxQuantity;
 		drinkQueueLength--;
 		isCreating = false;
-		if(SingletonMonoBehaviour<LevelData>.Instance.levelIndex == 0){
-			SingletonMonoBehaviour<TutorialController>.Instance.drinkHasCreated = true;
+		if(LevelData.Instance.levelIndex == 0){
+			TutorialController.Instance.drinkHasCreated = true;
 		}
 	}
 	

@@ -27,10 +27,10 @@ public class EarningsView : MonoBehaviour {
 	IEnumerator StartEarningCheck(){
 		timerIsRunning = true;
 		while(timerIsRunning){
-			if(SingletonMonoBehaviour<LevelController>.Instance.isClosed){
+			if(LevelController.Instance.isClosed){
 				timerIsRunning = false;
 			}
-			timeText.text = (SingletonMonoBehaviour<LevelController>.Instance.moneyEarned).ToString();
+			timeText.text = (LevelController.Instance.moneyEarned).ToString();
 			timeText.Commit();
 			yield return new WaitForSeconds(0.5f);
 		}

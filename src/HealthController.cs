@@ -19,14 +19,14 @@ public class HealthController : SingletonMonoBehaviour<HealthController> {
 	void Start () {
 		// Chapter 0 starts the comparison baseline full at 1.0, while other chapters start it at
 		// 0.5.
-		if(SingletonMonoBehaviour<LevelData>.Instance.chapter == 0){
+		if(LevelData.Instance.chapter == 0){
 			currentRep = 1.0f;
 		}
 		else{
 			currentRep = 0.5f;
 		}
 		this.StartSafeCoroutine(CheckRep());
-		goalText.GetComponent<tk2dTextMesh>().text = SingletonMonoBehaviour<LevelData>.Instance.levelProfitRequirement[SingletonMonoBehaviour<LevelData>.Instance.levelIndex].ToString();
+		goalText.GetComponent<tk2dTextMesh>().text = LevelData.Instance.levelProfitRequirement[LevelData.Instance.levelIndex].ToString();
 		goalText.GetComponent<tk2dTextMesh>().Commit();
 		lastUpdate = Time.time;
 	}
@@ -34,8 +34,8 @@ public class HealthController : SingletonMonoBehaviour<HealthController> {
 	void FixedUpdate() {
 		// From chapter 5 on, reputation falls by 0.1 × level about once per second while the game
 		// runs. At level 3 that is 0.3 per second.
-		if((Time.time - lastUpdate) > 1 && SingletonMonoBehaviour<LevelData>.Instance.chapter > 4 && SingletonMonoBehaviour<LevelController>.Instance.gameIsStarted){
-			SingletonMonoBehaviour<LevelController>.Instance.reputation -= depletionRate * SingletonMonoBehaviour<LevelData>.Instance.level;
+		if((Time.time - lastUpdate) > 1 && LevelData.Instance.chapter > 4 && LevelController.Instance.gameIsStarted){
+			LevelController.Instance.reputation -= depletionRate * LevelData.Instance.level;
 			lastUpdate = Time.time;
 		}
 	}
@@ -50,12 +50,12 @@ public class HealthController : SingletonMonoBehaviour<HealthController> {
 	IEnumerator CheckRep(){
 		checkIsRunning = true;
 		while(checkIsRunning){
-			if(SingletonMonoBehaviour<LevelController>.Instance.reputation <= 0.0f){
+			if(LevelController.Instance.reputation <= 0.0f){
 				checkIsRunning = false;
 			}
 			// Reputation runs 0–100 and maps to a bar scale of 0–1. For example, 75 gives a scale
 			// of 0.75.
-			repBar.transform.localScale = new Vector3(SingletonMonoBehaviour<LevelController>.Instance.reputation/100.0f, 1, 1);
+			repBar.transform.localScale = new Vector3(LevelController.Instance.reputation/100.0f, 1, 1);
 			// Plays the heart animation only when the bar grew since the last pass.
 			if(repBar.transform.localScale.x > currentRep){
 				repChangeAnim.SetActive(true);
@@ -65,12 +65,12 @@ public class HealthController : SingletonMonoBehaviour<HealthController> {
 			currentRep = repBar.transform.localScale.x;
 			// The star is earned once reputation is within one bar segment of 100. With a segment
 			// of 20, reputation must exceed 80.
-			if(SingletonMonoBehaviour<LevelController>.Instance.reputation > 100.0f - SingletonMonoBehaviour<LevelData>.Instance.singleBarLength[SingletonMonoBehaviour<LevelData>.Instance.chapter]){
-				SingletonMonoBehaviour<LevelController>.Instance.repStarAcquired = true;
+			if(LevelController.Instance.reputation > 100.0f - LevelData.Instance.singleBarLength[LevelData.Instance.chapter]){
+				LevelController.Instance.repStarAcquired = true;
 				starBar.GetComponent<tk2dSprite>().spriteId = starBar.GetComponent<tk2dSprite>().GetSpriteIdByName("star-bar");
 			}
 			else{
-				SingletonMonoBehaviour<LevelController>.Instance.repStarAcquired = false;
+				LevelController.Instance.repStarAcquired = false;
 				starBar.GetComponent<tk2dSprite>().spriteId = starBar.GetComponent<tk2dSprite>().GetSpriteIdByName("star-bar2");
 			}
 			yield return new WaitForSeconds(0.1f);

@@ -74,7 +74,7 @@ public class IngredientSlots : MonoBehaviour {
 	}
 	
 	void On_TouchDown(Gesture gesture) {
-		if(gesture.pickedObject == gameObject && !ingredientIsCreated && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused && ingredientQuantity>0 && !SingletonMonoBehaviour<LevelController>.Instance.trayIsOpened) {
+		if(gesture.pickedObject == gameObject && !ingredientIsCreated && !LevelController.Instance.gameIsPaused && ingredientQuantity>0 && !LevelController.Instance.trayIsOpened) {
 
 			//使用新的 quick item 系统 将image放到物品池
 			ingredientObj = PathologicalGames.PoolManager.Pools["ingredients"].Spawn(ingredient, Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 240.0F)), transform.rotation);
@@ -83,7 +83,7 @@ public class IngredientSlots : MonoBehaviour {
 			ingredientScript.ingredientSlot = gameObject;
 			
 			// Price list values are scaled down by ten, e.g. 25 becomes 2.5.
-			unitPrice = SingletonMonoBehaviour<RecipeController>.Instance.ingredientPriceArray[ingredientID]/10f;
+			unitPrice = RecipeController.Instance.ingredientPriceArray[ingredientID]/10f;
 			ingredientScript.ingredientPrice = unitPrice;
 			ingredientIsCreated = true;
 			slotIsPressed = true;
@@ -162,10 +162,10 @@ public class IngredientSlots : MonoBehaviour {
 	
 	void OnStartGame(){
 		//if is soup station slot
-		if(slotNumber>5 && lid && SingletonMonoBehaviour<RecipeController>.Instance.ingredientList[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber]!=-1) {
+		if(slotNumber>5 && lid && RecipeController.Instance.ingredientList[LevelData.Instance.chapter][slotNumber]!=-1) {
 			lid.transform.DOMoveY(50.0f,0.5f);
 			DOTween.To(()=>AlphaValue, alpha=>AlphaValue=alpha, 0.0f, 0.5f).OnUpdate(()=>Fading(AlphaValue)).OnComplete(DeactivateSoupLid);
-		}else if(slotNumber>5 && lid && SingletonMonoBehaviour<RecipeController>.Instance.ingredientList[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber]==-1){
+		}else if(slotNumber>5 && lid && RecipeController.Instance.ingredientList[LevelData.Instance.chapter][slotNumber]==-1){
 			gameObject.collider.enabled = false;
 		}
 	}
@@ -173,15 +173,15 @@ public class IngredientSlots : MonoBehaviour {
 	void Start() {
 		// Rack slots 0–5 with no ingredient this chapter are hidden entirely.
 		if(slotNumber<6){
-			if(SingletonMonoBehaviour<RecipeController>.Instance.ingredientList[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber]==-1){
+			if(RecipeController.Instance.ingredientList[LevelData.Instance.chapter][slotNumber]==-1){
 				gameObject.SetActive(false);
 			}else{
-				ingredientID = SingletonMonoBehaviour<RecipeController>.Instance.ingredientList[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber];
+				ingredientID = RecipeController.Instance.ingredientList[LevelData.Instance.chapter][slotNumber];
 				// Tiers are scanned from highest down. If none is bought, stock falls back to 6
 				// with profit 1 and the slot art is hidden.
 				for(int i=3;i>=0;i--){
-					if(SingletonMonoBehaviour<GameData>.Instance.purchasedIngredients[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber,i]){
-						GetComponent<tk2dSprite>().SetSprite(SingletonMonoBehaviour<LevelData>.Instance.chapter+"_"+0+"_"+slotNumber+"_"+i);
+					if(GameData.Instance.purchasedIngredients[LevelData.Instance.chapter][slotNumber,i]){
+						GetComponent<tk2dSprite>().SetSprite(LevelData.Instance.chapter+"_"+0+"_"+slotNumber+"_"+i);
 						upgradeEffectQuantity = UpgradeItemData.IngredientUpgradeQuantity[i];
 						upgradeEffectProfit = UpgradeItemData.IngredientUpgradeProfit[i];
 						GetComponent<MeshRenderer>().enabled = true;
@@ -193,7 +193,7 @@ public class IngredientSlots : MonoBehaviour {
 					}
 				}
 				ingredientQuantity = upgradeEffectQuantity;
-				ingredientName = SingletonMonoBehaviour<RecipeController>.Instance.ingredientArray[ingredientID].ToLower();
+				ingredientName = RecipeController.Instance.ingredientArray[ingredientID].ToLower();
 				// The ingredient named "kobe" uses "kobe_beef" in its sprite names.
 				if(ingredientName=="kobe"){
 					ingredientName += "_beef";
@@ -204,7 +204,7 @@ public class IngredientSlots : MonoBehaviour {
 				spriteName = spriteName.ToLower();
 				ingredientsSprite.spriteId = ingredientsSprite.GetSpriteIdByName(spriteName+"10");
 			}
-		}else if(SingletonMonoBehaviour<RecipeController>.Instance.ingredientList[SingletonMonoBehaviour<LevelData>.Instance.chapter][slotNumber]==-1 && soupAnim){
+		}else if(RecipeController.Instance.ingredientList[LevelData.Instance.chapter][slotNumber]==-1 && soupAnim){
 				soupAnim.SetActive(false);
 				gameObject.collider.enabled = false;
 		}else{
@@ -213,7 +213,7 @@ public class IngredientSlots : MonoBehaviour {
 		}
 		
 		// Hidden or unused slots keep ingredientID at its Inspector value for this lookup.
-		ingredient = SingletonMonoBehaviour<RecipeController>.Instance.ingredientArray[ingredientID];
+		ingredient = RecipeController.Instance.ingredientArray[ingredientID];
 	}
 	
 	protected void Fading(float newAlpha) {

@@ -66,11 +66,11 @@ public class ServingTable : MonoBehaviour
         {
             // During the tutorial, touches on the bowl are ignored until soupHasDragged is set.
             // The other gesture handlers use the same guard.
-            if (SingletonMonoBehaviour<LevelController>.Instance.isTutorial && !SingletonMonoBehaviour<TutorialController>.Instance.soupHasDragged)
+            if (LevelController.Instance.isTutorial && !TutorialController.Instance.soupHasDragged)
             {
                 return;
             }
-            if (!SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused && gesture.pickedObject == this.theBowl && this.theBowl.GetComponent<Bowl>().bowlOnTable)
+            if (!LevelController.Instance.gameIsPaused && gesture.pickedObject == this.theBowl && this.theBowl.GetComponent<Bowl>().bowlOnTable)
             {
                 Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, (245f)));
                 this.theBowl.transform.position = position;
@@ -82,7 +82,7 @@ public class ServingTable : MonoBehaviour
     {
         if (gesture.pickedObject == this.theBowl && this.theBowl)
         {
-            if (SingletonMonoBehaviour<LevelController>.Instance.isTutorial && !SingletonMonoBehaviour<TutorialController>.Instance.soupHasDragged)
+            if (LevelController.Instance.isTutorial && !TutorialController.Instance.soupHasDragged)
             {
                 return;
             }
@@ -101,11 +101,11 @@ public class ServingTable : MonoBehaviour
     {
         if (this.theBowl)
         {
-            if (SingletonMonoBehaviour<LevelController>.Instance.isTutorial && !SingletonMonoBehaviour<TutorialController>.Instance.soupHasDragged)
+            if (LevelController.Instance.isTutorial && !TutorialController.Instance.soupHasDragged)
             {
                 return;
             }
-            if (!SingletonMonoBehaviour<LevelController>.Instance.trayIsOpened && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused && gesture.pickedObject == this.theBowl && this.theBowl.GetComponent<Bowl>().bowlOnTable)
+            if (!LevelController.Instance.trayIsOpened && !LevelController.Instance.gameIsPaused && gesture.pickedObject == this.theBowl && this.theBowl.GetComponent<Bowl>().bowlOnTable)
             {
                 ObjToCursor(gesture);
                 // The finger index is stored so that On_Drag and On_DragEnd can ignore gestures
@@ -119,15 +119,15 @@ public class ServingTable : MonoBehaviour
 
     private void On_Drag(Gesture gesture)
     {
-        if (gesture.pickedObject == this.theBowl && !SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused && this.theBowl)
+        if (gesture.pickedObject == this.theBowl && !LevelController.Instance.gameIsPaused && this.theBowl)
         {
-            if (SingletonMonoBehaviour<LevelController>.Instance.isTutorial && !SingletonMonoBehaviour<TutorialController>.Instance.soupHasDragged)
+            if (LevelController.Instance.isTutorial && !TutorialController.Instance.soupHasDragged)
             {
                 return;
             }
             // Only the finger that started the drag may move the bowl. A second finger dragging at
             // the same time is ignored.
-            if (!SingletonMonoBehaviour<LevelController>.Instance.trayIsOpened && this.isDraggingBowl && gesture.fingerIndex == bowlDragIndex && this.theBowl.GetComponent<Bowl>().bowlOnTable)
+            if (!LevelController.Instance.trayIsOpened && this.isDraggingBowl && gesture.fingerIndex == bowlDragIndex && this.theBowl.GetComponent<Bowl>().bowlOnTable)
             {
                 ObjToCursor(gesture);
                 ScaleObj(gesture);
@@ -139,7 +139,7 @@ public class ServingTable : MonoBehaviour
     {
         if (gesture.pickedObject == this.theBowl && this.theBowl)
         {
-            if (SingletonMonoBehaviour<LevelController>.Instance.isTutorial && !SingletonMonoBehaviour<TutorialController>.Instance.soupHasDragged)
+            if (LevelController.Instance.isTutorial && !TutorialController.Instance.soupHasDragged)
             {
                 return;
             }
@@ -177,7 +177,7 @@ public class ServingTable : MonoBehaviour
         // The chapter value indexes customerScale directly, so a chapter above 6 would throw
         // IndexOutOfRangeException. In chapter 2 the minimum is 0.5 * 0.9 = 0.45, so the bowl
         // ranges from 0.45 to 0.95.
-        this.minScale = 0.5f * customerScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+        this.minScale = 0.5f * customerScale[LevelData.Instance.chapter];
         this.theBowl.transform.localScale = new Vector3(minScale + newScale, minScale + newScale, 1f);
     }
 
@@ -185,9 +185,9 @@ public class ServingTable : MonoBehaviour
     {
         // The LevelController instance is checked before use, so this handler tolerates the
         // controller having been destroyed.
-        if (SingletonMonoBehaviour<LevelController>.Instance)
+        if (LevelController.Instance)
         {
-            SingletonMonoBehaviour<LevelController>.Instance.bowlIsReady = false;
+            LevelController.Instance.bowlIsReady = false;
         }
     }
 
@@ -195,9 +195,9 @@ public class ServingTable : MonoBehaviour
     {
         // The trash can works only on a ready bowl. Clearing bowlIsReady first means a second
         // press cannot refund the same bowl twice.
-        if (SingletonMonoBehaviour<LevelController>.Instance.bowlIsReady && this.theBowl)
+        if (LevelController.Instance.bowlIsReady && this.theBowl)
         {
-            SingletonMonoBehaviour<LevelController>.Instance.bowlIsReady = false;
+            LevelController.Instance.bowlIsReady = false;
             EventsManager.OnGiveRecycleMoney(this.theBowl.GetComponent<Bowl>().ingredientPriceInBowl);
             this.OnHideBowlShadow();
             // The bowl is despawned to the "bowls" pool only while it is active. An inactive bowl
@@ -230,9 +230,9 @@ public class ServingTable : MonoBehaviour
             this.tableTriggerEntered = false;
             this.bowlShadow.SetActive(true);
             // Level index 0 is the tutorial level, where placing the bowl advances the tutorial.
-            if (SingletonMonoBehaviour<LevelData>.Instance.levelIndex == 0)
+            if (LevelData.Instance.levelIndex == 0)
             {
-                SingletonMonoBehaviour<TutorialController>.Instance.bowlHasDragged = true;
+                TutorialController.Instance.bowlHasDragged = true;
             }
         }
     }

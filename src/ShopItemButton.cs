@@ -31,7 +31,7 @@ public class ShopItemButton : MonoBehaviour {
 	private void Start(){		
 		// The item is looked up once at Start, so a chapter change while this is alive does not
 		// refresh it.
-		item = SingletonMonoBehaviour<ShopItemData>.Instance.GetItemByCategoryAndId(SingletonMonoBehaviour<LevelData>.Instance.chapter, category, itemId);
+		item = ShopItemData.Instance.GetItemByCategoryAndId(LevelData.Instance.chapter, category, itemId);
 		
 		// The slot at category 0, itemId 0 starts selected, so the description panel and selector
 		// are filled before any click.
@@ -50,7 +50,7 @@ public class ShopItemButton : MonoBehaviour {
 		
 		// Locked slots ignore clicks apart from the sound. The clear event also reaches this
 		// button, so isSelected must be set after it fires.
-		if(SingletonMonoBehaviour<GameData>.Instance.unlockedItems[SingletonMonoBehaviour<LevelData>.Instance.chapter][category, itemId]){
+		if(GameData.Instance.unlockedItems[LevelData.Instance.chapter][category, itemId]){
 			EventsManager.OnLevelShopSelector(this.gameObject.transform.position.x, this.gameObject.transform.position.y);
 			EventsManager.OnClearItemSelection();
 			this.isSelected = true;
@@ -82,7 +82,7 @@ public class ShopItemButton : MonoBehaviour {
 	
 	private void UpdateItemButton(){
 		
-		if(SingletonMonoBehaviour<GameData>.Instance.unlockedItems[SingletonMonoBehaviour<LevelData>.Instance.chapter][category, itemId]){
+		if(GameData.Instance.unlockedItems[LevelData.Instance.chapter][category, itemId]){
 			this.sprite.GetComponent<tk2dSprite>().spriteId = this.sprite.GetComponent<tk2dSprite>().GetSpriteIdByName("shop_box_item");
 			this.icon.SetActive(true);
 			this.icon.GetComponent<tk2dSprite>().spriteId = this.icon.GetComponent<tk2dSprite>().GetSpriteIdByName(item.itemSpriteID);
@@ -97,7 +97,7 @@ public class ShopItemButton : MonoBehaviour {
 			this.isLocked = true;
 		}
 		
-		if(SingletonMonoBehaviour<GameData>.Instance.purchasedItems[SingletonMonoBehaviour<LevelData>.Instance.chapter][category, itemId]){
+		if(GameData.Instance.purchasedItems[LevelData.Instance.chapter][category, itemId]){
 			this.icon.GetComponent<tk2dSprite>().color = Color.white;
 		}
 		

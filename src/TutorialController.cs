@@ -83,7 +83,7 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>, IT
 	/// scene and no state machine starts.
 	/// </summary>
 	void Start(){
-		if(SingletonMonoBehaviour<LevelData>.Instance.levelIndex == 0){
+		if(LevelData.Instance.levelIndex == 0){
 			DisableAllColliders();
 			StartFSM();
 		}
@@ -185,8 +185,8 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>, IT
 	public class CustomerEnter : TFSMState {
 		public override void PrepareToExecute(ITFSMClient obj){
 			TutorialController _this = obj as TutorialController;
-			SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused = false;
-			SingletonMonoBehaviour<LevelController>.Instance.isTutorial = true;
+			LevelController.Instance.gameIsPaused = false;
+			LevelController.Instance.isTutorial = true;
 			_this.chefImage.SetActive(true);
 			EventsManager.OnTutorialStart();
 			AudioController.Play("oyaji_here_is");
@@ -454,7 +454,7 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController>, IT
 			tutorialBowl.isUsed = true;
 			tutorialBowl.bowlOnTable = true;
 			tutorialBowl.bowlPositionOnTable = pos;
-			SingletonMonoBehaviour<LevelController>.Instance.bowlIsReady = true;
+			LevelController.Instance.bowlIsReady = true;
 			tutorialBowl.ramenAnimation.SetActive(true);
 			tutorialBowl.ramenAnimation.GetComponent<tk2dAnimatedSprite>().Play("fail");
 			yield return new WaitForEndOfFrame();
