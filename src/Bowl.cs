@@ -483,7 +483,7 @@ public class Bowl : MonoBehaviour
         // Needs a sprite named after spriteName with a "_dirty" suffix in the same collection.
         // BowlSlots sets spriteName when it creates the bowl.
         ramenSprite.spriteId = ramenSprite.GetSpriteIdByName (spriteName + "_dirty");
-        BowlCoroutine = Edelweiss.Coroutine.SafeCoroutineExtension.StartSafeCoroutine (this, DirtyBowlAttention ());
+        BowlCoroutine = this.StartSafeCoroutine (DirtyBowlAttention ());
     }
 
     IEnumerator DirtyBowlAttention ()

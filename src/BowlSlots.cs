@@ -140,7 +140,7 @@ public class BowlSlots : MonoBehaviour
         {
             if (isDraggingBowl && gesture.fingerIndex == bowlDragIndex)
             { 
-                Edelweiss.Coroutine.SafeCoroutineExtension.StartSafeCoroutine(this, DragEnded());
+                this.StartSafeCoroutine(DragEnded());
                 isDraggingBowl = false;
                 bowlDragIndex = -1;
             }
