@@ -139,7 +139,7 @@ public class Bowl : MonoBehaviour
         // stay on screen after the bowl is reused.
         if (attentionObject != null && attentionObject.gameObject.activeSelf == true)
         {
-            PathologicalGames.PoolManager.Pools["thumbs"].Despawn(attentionObject);
+            PoolManager.Pools["thumbs"].Despawn(attentionObject);
         }
 
         // Reset again on despawn so an inactive pooled bowl keeps no order or owner from its last

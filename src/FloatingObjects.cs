@@ -10,7 +10,7 @@ public class FloatingObjects : MonoBehaviour {
 	/// </summary>
 	void OnSpawned(){
 		if(duration > 0.0f){
-			PathologicalGames.PoolManager.Pools["thumbs"].Despawn(transform, duration);
+			PoolManager.Pools["thumbs"].Despawn(transform, duration);
 		}
 	}
 }

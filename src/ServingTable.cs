@@ -204,7 +204,7 @@ public class ServingTable : MonoBehaviour
             // still gets its refund but is not despawned.
             if (this.theBowl.activeSelf)
             {
-                PathologicalGames.PoolManager.Pools["bowls"].Despawn(this.theBowl.transform);
+                PoolManager.Pools["bowls"].Despawn(this.theBowl.transform);
             }
         }
     }
