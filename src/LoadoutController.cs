@@ -73,14 +73,14 @@ public class LoadoutController : MonoBehaviour {
 		
 				AudioController.Play("button_select");
 				LevelController.Instance.ochaBoostEnabled = true;
-				selectors[0].SetActive(true);
+				selectors[OCHAINDEX].SetActive(true);
 				GameData.Instance.AddDiamond(-1);
 				
 			}
 		}else if(LevelController.Instance.ochaBoostEnabled == true) {
 			AudioController.Play("button_select");
             LevelController.Instance.ochaBoostEnabled = false;
-			selectors[0].SetActive(false);
+			selectors[OCHAINDEX].SetActive(false);
 			GameData.Instance.AddDiamond(1);
 			
 		}
@@ -102,14 +102,14 @@ public class LoadoutController : MonoBehaviour {
 			}else{
 				AudioController.Play("button_select");
 				LevelController.Instance.repBoostEnabled = true;
-				selectors[1].SetActive(true);
+				selectors[REPINDEX].SetActive(true);
 				GameData.Instance.AddMoney(-5000);
 				
 			}
 		}else if(LevelController.Instance.repBoostEnabled == true) {
 			AudioController.Play("button_select");
 			LevelController.Instance.repBoostEnabled = false;
-			selectors[1].SetActive(false);
+			selectors[REPINDEX].SetActive(false);
 			GameData.Instance.AddMoney(5000);
 			
 		}
@@ -129,14 +129,14 @@ public class LoadoutController : MonoBehaviour {
 			}else{
 				AudioController.Play("button_select");
 				LevelController.Instance.coinBoostEnabled = true;
-				selectors[2].SetActive(true);
+				selectors[COININDEX].SetActive(true);
 				GameData.Instance.AddDiamond(-2);
 				
 			}
 		}else if(LevelController.Instance.coinBoostEnabled == true) {
 			AudioController.Play("button_select");
 			LevelController.Instance.coinBoostEnabled = false;
-			selectors[2].SetActive(false);
+			selectors[COININDEX].SetActive(false);
 			GameData.Instance.AddDiamond(2);
 			
 		}
