@@ -29,7 +29,7 @@ public class LevelData : SingletonMonoBehaviour<LevelData> {
 	
 	private void InitializeArrays(){
 		// One entry per chapter, seven in all, matching RecipeController.NUMOFCHAPTERS.
-		singleBarLength = new float[7];
+		singleBarLength = new float[RecipeController.NUMOFCHAPTERS];
 		
 		singleBarLength[0] = 33.35f;
 		singleBarLength[1] = 33.35f;
@@ -41,7 +41,7 @@ public class LevelData : SingletonMonoBehaviour<LevelData> {
 		
 		// Twenty days for each of seven chapters, laid out chapter by chapter, so day d of chapter
 		// c (both zero-based) sits at c*20 + d; for example chapter 2, day 4 is index 44.
-		levelProfitRequirement = new int[20*7];
+		levelProfitRequirement = new int[20*RecipeController.NUMOFCHAPTERS];
 		
 		//easy mode
 		levelProfitRequirement[0] = 1000; //1 
