@@ -46,7 +46,7 @@ public class Line : MonoBehaviour
 
             // Every fifth step, counting WinStep, while money is at most 3000, the winning tile
             // gets WinIndex and the others stay random.
-            if (((SlotMachineInspector.Instance.PlayStep + SlotMachineInspector.Instance.WinStep) % 5) == 0 && (int)GameData.Instance.money <= 3000)
+            if (((SlotMachineInspector.Instance.PlayStep + SlotMachineInspector.Instance.WinStep) % 5) == 0 && GameData.Instance.money <= 3000)
 			{
 				if(items[i].name == ("Tile00" + PayData.WinCombination[tempPlayStep - 1, idx]))
 				{
