@@ -30,7 +30,7 @@ public class EarningsView : MonoBehaviour {
 			if(LevelController.Instance.isClosed){
 				timerIsRunning = false;
 			}
-			timeText.text = (LevelController.Instance.moneyEarned).ToString();
+			timeText.text = LevelController.Instance.moneyEarned.ToString();
 			timeText.Commit();
 			yield return new WaitForSeconds(0.5f);
 		}

@@ -72,7 +72,7 @@ public class ServingTable : MonoBehaviour
             }
             if (!LevelController.Instance.gameIsPaused && gesture.pickedObject == this.theBowl && this.theBowl.GetComponent<Bowl>().bowlOnTable)
             {
-                Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, (245f)));
+                Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 245f));
                 this.theBowl.transform.position = position;
             }
         }
