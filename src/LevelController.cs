@@ -1074,7 +1074,6 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
     {
         public override void PrepareToExecute(ITFSMClient obj)
         {
-            LevelController thisObj = obj as LevelController;
         }
 
         public override Type ExecuteStateLogic(ITFSMClient obj)
