@@ -12,7 +12,6 @@ public class LoadXmlData : SingletonMonoBehaviour<LoadXmlData> {
 
 	public List<List<Dictionary<string, string>>> dialogData;
 
-	List<Dictionary<string, string>> _data;
 
 
 	protected override void  Awake ()
