@@ -6,13 +6,13 @@ public class EarningsView : MonoBehaviour {
 
 	private const int SECONDSINAMINUTE = 60;
 	private bool timerIsRunning = false;
-	tk2dTextMesh timeText;
+	tk2dTextMesh earningsText;
 
 	// Use this for initialization
 	void Start () {
-		timeText = GetComponent<tk2dTextMesh>();
-		timeText.text = "0";
-		timeText.Commit();
+		earningsText = GetComponent<tk2dTextMesh>();
+		earningsText.text = "0";
+		earningsText.Commit();
 		this.StartSafeCoroutine(StartEarningCheck());
 	}
 	
@@ -30,8 +30,8 @@ public class EarningsView : MonoBehaviour {
 			if(LevelController.Instance.isClosed){
 				timerIsRunning = false;
 			}
-			timeText.text = LevelController.Instance.moneyEarned.ToString();
-			timeText.Commit();
+			earningsText.text = LevelController.Instance.moneyEarned.ToString();
+			earningsText.Commit();
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
