@@ -470,7 +470,7 @@ public class Cameraman : CustomerController, ITFSMClient
 		patienceTimerIsRunning = true;
 		// Ends when the idol is destroyed. The idol's remaining time is divided by this guest's
 		// own patienceTime, so the bar can go over 1 or under 1 even at equal values.
-		while (patienceTimerIsRunning && currPatienceTime > 0f && (bool)idol)
+		while (patienceTimerIsRunning && currPatienceTime > 0f && idol)
 		{
 			currPatienceTime = idol.GetComponent<Kardashian>().currPatienceTime;
 			PatienceProgress.ClipRect = new Rect(PatienceProgress._clipBottomLeft.x, PatienceProgress._clipBottomLeft.y, currPatienceTime / patienceTime, 1f);

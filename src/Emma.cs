@@ -57,7 +57,7 @@ public class Emma : CustomerController, ITFSMClient
 		public override Type ExecuteStateLogic(ITFSMClient obj)
 		{
 			Emma customer = obj as Emma;
-			if ((bool)customer.orderBaloon)
+			if (customer.orderBaloon)
 			{
 				customer.baloonSprite = customer.orderBaloon.GetComponent<tk2dSprite>();
 			}
@@ -67,7 +67,7 @@ public class Emma : CustomerController, ITFSMClient
 			{
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 				customer.SteamEffectState(false);
-				if ((bool)customer.orderBaloon)
+				if (customer.orderBaloon)
 				{
 					customer.baloonSprite.spriteId = customer.baloonSprite.GetSpriteIdByName("baloon1");
 				}
@@ -77,7 +77,7 @@ public class Emma : CustomerController, ITFSMClient
 				customer.earningMultiplier = 2;
 				customer.SteamEffectState(false);
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_bored");
-				if ((bool)customer.orderBaloon)
+				if (customer.orderBaloon)
 				{
 					customer.baloonSprite.spriteId = customer.baloonSprite.GetSpriteIdByName("baloon2");
 				}
@@ -87,7 +87,7 @@ public class Emma : CustomerController, ITFSMClient
 				customer.earningMultiplier = 1;
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_angry");
 				customer.SteamEffectState(true);
-				if ((bool)customer.orderBaloon)
+				if (customer.orderBaloon)
 				{
 					customer.baloonSprite.spriteId = customer.baloonSprite.GetSpriteIdByName("baloon3");
 				}
