@@ -341,7 +341,7 @@ public class Freddie : CustomerController, ITFSMClient
 			
 			customer.eatingOverlay.SetActive(true);
 			
-			int chapter = (int)SingletonMonoBehaviour<LevelData>.Instance.chapter;
+			int chapter = SingletonMonoBehaviour<LevelData>.Instance.chapter;
 			float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[chapter];
 			float bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[chapter];
 			

@@ -318,7 +318,7 @@ public class Kardashian : CustomerController, ITFSMClient
 			
 			customer.eatingOverlay.SetActive(true);
 			
-			int chapter = (int)SingletonMonoBehaviour<LevelData>.Instance.chapter;
+			int chapter = SingletonMonoBehaviour<LevelData>.Instance.chapter;
 			float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[chapter];
 			float bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[chapter];
 			
