@@ -258,7 +258,6 @@ public class Cage : CustomerController, ITFSMClient {
 		}
 		
 		public override void ExecutionDone(ITFSMClient obj) {
-			Cage customer = obj as Cage;
 
 		}
 	}
