@@ -338,11 +338,11 @@ public class Bodyguard : CustomerController, ITFSMClient
             customer.eatingOverlay.SetActive(true);
 
             // Scale and offset are indexed by the current chapter and must have an entry for it.
-            var s = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-            var y = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+            var bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+            var bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
 
-            customer.ramen.transform.localScale = new Vector3(s, s, 1);
-            customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - y, customer.transform.position.z - 1);
+            customer.ramen.transform.localScale = new Vector3(bowlScale, bowlScale, 1);
+            customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - bowlOffsetY, customer.transform.position.z - 1);
             customer.ramen.GetComponent<Bowl>().customerSeatNumber = customer.seatNumber;
             customer.ramen.GetComponent<Bowl>().ramenOwner = customer.gameObject;
 

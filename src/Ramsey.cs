@@ -293,14 +293,14 @@ public class Ramsey : CustomerController, ITFSMClient
                         customer.selected = false;
 
                         int index = customer.ramen.GetComponent<Bowl>().recipeIndex;
-                        float temp = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[index];
+                        float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[index];
                         // The bowl's revenue is doubled for this customer, and the tip uses the
                         // same doubled amount.
-                        customer.Pay(temp * 2);
+                        customer.Pay(amountToPay * 2);
                         SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 
                         // Moving to the current X is a half-second delay before the tip is paid.
-                        customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(temp * 2));
+                        customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay * 2));
 
                         return typeof(Eating);
                     }

@@ -227,8 +227,8 @@ public class Sumo : CustomerController, ITFSMClient {
 					if (customer.customerOrder == customer.bowlOrder && customer.orderBowlSize == customer.lastCollidingRamen.GetComponent<Bowl>().size) {
 
 						customer.selected = false;
-						int indexToSend = customer.ramen.GetComponent<Bowl> ().recipeIndex;
-						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray [indexToSend];
+						int recipeIndex = customer.ramen.GetComponent<Bowl> ().recipeIndex;
+						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray [recipeIndex];
 						customer.Pay (amountToPay);
 						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 						// The tween moves to the current x, so nothing moves. It acts as a 0.5s
