@@ -237,8 +237,7 @@ public class Kardashian : CustomerController, ITFSMClient
 
 			if (customer.hasDoneEating)
 			{
-				// activeSelf is read before the null check, so orderDrink has to exist when
-				// hasDoneEating is true.
+				// A missing or hidden drink icon means no drink is still pending.
 				if(!customer.orderDrink || !customer.orderDrink.activeSelf)
 				{
 					return typeof(Outro);
