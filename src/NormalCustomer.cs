@@ -125,8 +125,8 @@ public class NormalCustomer : CustomerController, ITFSMClient
 					recipeName += SingletonMonoBehaviour<RecipeController>.Instance.recipeNameArray[orderIndex];
 					recipeName += "_" + orderBowlSize;
 										
-					tk2dSprite tempSprite = orderFood.GetComponent<tk2dSprite>();
-					tempSprite.spriteId = tempSprite.GetSpriteIdByName(recipeName);
+					tk2dSprite foodSprite = orderFood.GetComponent<tk2dSprite>();
+					foodSprite.spriteId = foodSprite.GetSpriteIdByName(recipeName);
 				}
 			}
 			
