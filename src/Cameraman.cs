@@ -17,13 +17,13 @@ public class Cameraman : CustomerController, ITFSMClient
 			Cameraman customer = obj as Cameraman;
 			// Fades alpha from its current value to 1 over 0.5 s. Fading is reapplied on every
 			// tween update, because changing alphaValue alone does not redraw the sprite.
-			TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 1f, 0.5f), delegate
+			}, 1f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
 			});
@@ -164,7 +164,7 @@ public class Cameraman : CustomerController, ITFSMClient
 							SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 							// Tweening X to its own value is a 0.5 s delay, so the tip is paid
 							// after the base payment.
-							TweenSettingsExtensions.OnComplete(ShortcutExtensions.DOMoveX(customer.transform, customer.transform.position.x, 0.5f), delegate
+							customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(delegate
 							{
 								customer.PayTipsBonus(amountToPay);
 							});
@@ -354,16 +354,16 @@ public class Cameraman : CustomerController, ITFSMClient
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 			}
 			// After a 0.5 s fade to alpha 0, DestroyThis frees the seat and removes the object.
-			TweenSettingsExtensions.OnComplete(TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 0f, 0.5f), delegate
+			}, 0f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
-			}), customer.DestroyThis);
+			}).OnComplete(customer.DestroyThis);
 			customer.isFadingOut = true;
 		}
 

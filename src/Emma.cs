@@ -15,13 +15,13 @@ public class Emma : CustomerController, ITFSMClient
 		public override void PrepareToExecute(ITFSMClient obj)
 		{
 			Emma customer = obj as Emma;
-			TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 1f, 0.5f), delegate
+			}, 1f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
 			});
@@ -126,7 +126,7 @@ public class Emma : CustomerController, ITFSMClient
 						// doubled amount too.
 						customer.Pay(2f * amountToPay);
 						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
-						TweenSettingsExtensions.OnComplete(ShortcutExtensions.DOMoveX(customer.transform, customer.transform.position.x, 0.5f), delegate
+						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(delegate
 						{
 							customer.PayTipsBonus(2f * amountToPay);
 						});
@@ -292,16 +292,16 @@ public class Emma : CustomerController, ITFSMClient
 			}
 			// Pairs with OnMonkEnter from Intro. It fires even when patience has run out.
 			EventsManager.OnMonkExit(customer.seatNumber);
-			TweenSettingsExtensions.OnComplete(TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 0f, 0.5f), delegate
+			}, 0f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
-			}), customer.DestroyThis);
+			}).OnComplete(customer.DestroyThis);
 			customer.isFadingOut = true;
 		}
 

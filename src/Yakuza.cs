@@ -49,7 +49,7 @@ public class Yakuza : CustomerController, ITFSMClient {
             Yakuza yakuza = obj as Yakuza;
             // A fresh patience coroutine starts on every entry into Waiting. The one paused by
             // Menu is never resumed here; a new instance replaces it.
-            yakuza.patienceCoroutine = SafeCoroutineExtension.StartSafeCoroutine(yakuza, yakuza.PatienceTimer());
+            yakuza.patienceCoroutine = yakuza.StartSafeCoroutine(yakuza.PatienceTimer());
             if (yakuza.patienceCoroutine.IsPaused)
                 yakuza.patienceCoroutine.Resume();
         }
@@ -194,7 +194,7 @@ public class Yakuza : CustomerController, ITFSMClient {
             AudioController.Play("slurp_ramen");
 
             // Eating ends when EatingTimer brings eatingTime to 0, one unit per second.
-            SafeCoroutineExtension.StartSafeCoroutine(customer, customer.EatingTimer());
+            customer.StartSafeCoroutine(customer.EatingTimer());
         }
 
         public override System.Type ExecuteStateLogic(ITFSMClient obj) {
@@ -234,7 +234,7 @@ public class Yakuza : CustomerController, ITFSMClient {
             customer.GetComponent<tk2dSpriteAnimator>().Play("menu");
             AudioController.Play("menu_boy");
 
-            SafeCoroutineExtension.StartSafeCoroutine(customer, customer.MenuTimer());
+            customer.StartSafeCoroutine(customer.MenuTimer());
         }
 
         public override System.Type ExecuteStateLogic(ITFSMClient obj) {
@@ -380,7 +380,7 @@ public class Yakuza : CustomerController, ITFSMClient {
 
         // All six states must be registered before SetState and the first Execute.
         TFSM.Instance.SetState(this, typeof(Intro));
-        SafeCoroutineExtension.StartSafeCoroutine(this, ExecuteFSM());
+        this.StartSafeCoroutine(ExecuteFSM());
     }
 
     IEnumerator ExecuteFSM() {
