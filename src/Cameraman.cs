@@ -429,7 +429,7 @@ public class Cameraman : CustomerController, ITFSMClient
 	public override void Start()
 	{
 		base.Start();
-		customerSprite = base.gameObject.GetComponent<tk2dSprite>();
+		customerSprite = gameObject.GetComponent<tk2dSprite>();
 		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0f)
@@ -505,6 +505,6 @@ public class Cameraman : CustomerController, ITFSMClient
 		EventsManager.OnModifyRep(earningMultiplier);
 		EventsManager.RemoveCustomerFromSeat(seatNumber);
 		DestroyBaloon();
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }
