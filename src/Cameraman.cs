@@ -204,7 +204,7 @@ public class Cameraman : CustomerController, ITFSMClient
 			Cameraman customer = obj as Cameraman;
 			customer.SteamEffectState(false);
 			// Counts the bowl on the seat before the ramen is repositioned onto it.
-			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat = customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat + 1;
+			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat++;
 			customer.patienceTimerIsRunning = false;
 			customer.GetComponent<tk2dSpriteAnimator>().Play("eating");
 			customer.eatingOverlay.SetActive(true);

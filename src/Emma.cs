@@ -164,7 +164,7 @@ public class Emma : CustomerController, ITFSMClient
 		{
 			Emma customer = obj as Emma;
 			customer.SteamEffectState(false);
-			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat = customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat + 1;
+			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat++;
 			customer.patienceTimerIsRunning = false;
 			customer.GetComponent<tk2dSpriteAnimator>().Play("eating");
 			customer.eatingOverlay.SetActive(true);
