@@ -17,13 +17,13 @@ public class Cameraman : CustomerController, ITFSMClient
 			Cameraman customer = obj as Cameraman;
 			// Fades alpha from its current value to 1 over 0.5 s. Fading is reapplied on every
 			// tween update, because changing alphaValue alone does not redraw the sprite.
-			TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 1f, 0.5f), delegate
+			}, 1f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
 			});
@@ -164,7 +164,7 @@ public class Cameraman : CustomerController, ITFSMClient
 							SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
 							// Tweening X to its own value is a 0.5 s delay, so the tip is paid
 							// after the base payment.
-							TweenSettingsExtensions.OnComplete(ShortcutExtensions.DOMoveX(customer.transform, customer.transform.position.x, 0.5f), delegate
+							customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(delegate
 							{
 								customer.PayTipsBonus(amountToPay);
 							});
@@ -204,7 +204,7 @@ public class Cameraman : CustomerController, ITFSMClient
 			Cameraman customer = obj as Cameraman;
 			customer.SteamEffectState(false);
 			// Counts the bowl on the seat before the ramen is repositioned onto it.
-			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat = customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat + 1;
+			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat++;
 			customer.patienceTimerIsRunning = false;
 			customer.GetComponent<tk2dSpriteAnimator>().Play("eating");
 			customer.eatingOverlay.SetActive(true);
@@ -354,16 +354,16 @@ public class Cameraman : CustomerController, ITFSMClient
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 			}
 			// After a 0.5 s fade to alpha 0, DestroyThis frees the seat and removes the object.
-			TweenSettingsExtensions.OnComplete(TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 0f, 0.5f), delegate
+			}, 0f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
-			}), customer.DestroyThis);
+			}).OnComplete(customer.DestroyThis);
 			customer.isFadingOut = true;
 		}
 
@@ -429,7 +429,7 @@ public class Cameraman : CustomerController, ITFSMClient
 	public override void Start()
 	{
 		base.Start();
-		customerSprite = base.gameObject.GetComponent<tk2dSprite>();
+		customerSprite = gameObject.GetComponent<tk2dSprite>();
 		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0f)
@@ -470,7 +470,7 @@ public class Cameraman : CustomerController, ITFSMClient
 		patienceTimerIsRunning = true;
 		// Ends when the idol is destroyed. The idol's remaining time is divided by this guest's
 		// own patienceTime, so the bar can go over 1 or under 1 even at equal values.
-		while (patienceTimerIsRunning && currPatienceTime > 0f && (bool)idol)
+		while (patienceTimerIsRunning && currPatienceTime > 0f && idol)
 		{
 			currPatienceTime = idol.GetComponent<Kardashian>().currPatienceTime;
 			PatienceProgress.ClipRect = new Rect(PatienceProgress._clipBottomLeft.x, PatienceProgress._clipBottomLeft.y, currPatienceTime / patienceTime, 1f);
@@ -505,6 +505,6 @@ public class Cameraman : CustomerController, ITFSMClient
 		EventsManager.OnModifyRep(earningMultiplier);
 		EventsManager.RemoveCustomerFromSeat(seatNumber);
 		DestroyBaloon();
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

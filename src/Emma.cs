@@ -15,13 +15,13 @@ public class Emma : CustomerController, ITFSMClient
 		public override void PrepareToExecute(ITFSMClient obj)
 		{
 			Emma customer = obj as Emma;
-			TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 1f, 0.5f), delegate
+			}, 1f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
 			});
@@ -57,7 +57,7 @@ public class Emma : CustomerController, ITFSMClient
 		public override Type ExecuteStateLogic(ITFSMClient obj)
 		{
 			Emma customer = obj as Emma;
-			if ((bool)customer.orderBaloon)
+			if (customer.orderBaloon)
 			{
 				customer.baloonSprite = customer.orderBaloon.GetComponent<tk2dSprite>();
 			}
@@ -67,7 +67,7 @@ public class Emma : CustomerController, ITFSMClient
 			{
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 				customer.SteamEffectState(false);
-				if ((bool)customer.orderBaloon)
+				if (customer.orderBaloon)
 				{
 					customer.baloonSprite.spriteId = customer.baloonSprite.GetSpriteIdByName("baloon1");
 				}
@@ -77,7 +77,7 @@ public class Emma : CustomerController, ITFSMClient
 				customer.earningMultiplier = 2;
 				customer.SteamEffectState(false);
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_bored");
-				if ((bool)customer.orderBaloon)
+				if (customer.orderBaloon)
 				{
 					customer.baloonSprite.spriteId = customer.baloonSprite.GetSpriteIdByName("baloon2");
 				}
@@ -87,7 +87,7 @@ public class Emma : CustomerController, ITFSMClient
 				customer.earningMultiplier = 1;
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_angry");
 				customer.SteamEffectState(true);
-				if ((bool)customer.orderBaloon)
+				if (customer.orderBaloon)
 				{
 					customer.baloonSprite.spriteId = customer.baloonSprite.GetSpriteIdByName("baloon3");
 				}
@@ -126,7 +126,7 @@ public class Emma : CustomerController, ITFSMClient
 						// doubled amount too.
 						customer.Pay(2f * amountToPay);
 						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
-						TweenSettingsExtensions.OnComplete(ShortcutExtensions.DOMoveX(customer.transform, customer.transform.position.x, 0.5f), delegate
+						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(delegate
 						{
 							customer.PayTipsBonus(2f * amountToPay);
 						});
@@ -164,7 +164,7 @@ public class Emma : CustomerController, ITFSMClient
 		{
 			Emma customer = obj as Emma;
 			customer.SteamEffectState(false);
-			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat = customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat + 1;
+			customer.theSeat.GetComponent<CustomerSeat>().bowlInSeat++;
 			customer.patienceTimerIsRunning = false;
 			customer.GetComponent<tk2dSpriteAnimator>().Play("eating");
 			customer.eatingOverlay.SetActive(true);
@@ -292,16 +292,16 @@ public class Emma : CustomerController, ITFSMClient
 			}
 			// Pairs with OnMonkEnter from Intro. It fires even when patience has run out.
 			EventsManager.OnMonkExit(customer.seatNumber);
-			TweenSettingsExtensions.OnComplete(TweenSettingsExtensions.OnUpdate(DOTween.To(() =>
+			DOTween.To(() =>
 			{
 				return customer.alphaValue;
 			}, delegate(float alpha)
 			{
 				customer.alphaValue = alpha;
-			}, 0f, 0.5f), delegate
+			}, 0f, 0.5f).OnUpdate(delegate
 			{
 				customer.Fading(customer.alphaValue);
-			}), customer.DestroyThis);
+			}).OnComplete(customer.DestroyThis);
 			customer.isFadingOut = true;
 		}
 
@@ -356,7 +356,7 @@ public class Emma : CustomerController, ITFSMClient
 	public override void Start()
 	{
 		base.Start();
-		customerSprite = base.gameObject.GetComponent<tk2dSprite>();
+		customerSprite = gameObject.GetComponent<tk2dSprite>();
 		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0f)
@@ -431,6 +431,6 @@ public class Emma : CustomerController, ITFSMClient
 		EventsManager.OnModifyRep(earningMultiplier);
 		EventsManager.RemoveCustomerFromSeat(seatNumber);
 		DestroyBaloon();
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }
