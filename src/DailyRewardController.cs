@@ -28,7 +28,7 @@ public class DailyRewardController : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	void Awake(){
-		gameData = SingletonMonoBehaviour<GameData>.Instance;
+		gameData = GameData.Instance;
 	}
 	IEnumerator Start () {
 		todayDay = System.DateTime.Now.Day;

@@ -21,7 +21,7 @@ public GameObject endingText;
 	void Start(){
 		endingText.GetComponent<tk2dTextMesh>().text = Localization.Get("EndingText");
 		endingText.GetComponent<tk2dTextMesh>().Commit();
-		if(SingletonMonoBehaviour<GameData>.Instance.charGender == "boy"){
+		if(GameData.Instance.charGender == "boy"){
 			mainChar.GetComponent<tk2dSprite>().spriteId = mainChar.GetComponent<tk2dSprite>().GetSpriteIdByName("ending-main-1");
 		}else{
 			mainChar.GetComponent<tk2dSprite>().spriteId = mainChar.GetComponent<tk2dSprite>().GetSpriteIdByName("ending-main-2");

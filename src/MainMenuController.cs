@@ -75,9 +75,9 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		base.Awake(); //Call SingletonMonoBehaviour.Awake
 
 		//THEN GET ALL THE SINGLETONS
-		gameData = SingletonMonoBehaviour<GameData>.Instance;
-		socialController = SingletonMonoBehaviour<SocialPlatformController>.Instance;
-		notifController = SingletonMonoBehaviour<NotificationManager>.Instance;
+		gameData = GameData.Instance;
+		socialController = SocialPlatformController.Instance;
+		notifController = NotificationManager.Instance;
 	}
 
 	// Use this for initialization
@@ -87,7 +87,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		versionText.Commit();
 
 		// Back in the main menu, a competition day is over.
-		SingletonMonoBehaviour<LevelData>.Instance.isCompetition = false;
+		LevelData.Instance.isCompetition = false;
 
 		//CREATE THE 2 DAYS NOTIFICATIONS
 		notifController.CreateNotifEvery2Days();
@@ -424,7 +424,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 
 		if(!premiumShopIsShowing && !popupIsShowing)
 		{					
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();			
+			ProfileController.Instance.InitializeProfiles();			
 
 			menuPanel.transform.DOMoveY (2000, .5f);
 			selectedPage = 5;
@@ -622,10 +622,10 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		
 		// The first level is chapter 0, level 1, index 0. The loading screen then opens the scene
 		// named in TargetScene.
-		SingletonMonoBehaviour<LevelData>.Instance.chapter = 0;
-		SingletonMonoBehaviour<LevelData>.Instance.level = 1;
-		SingletonMonoBehaviour<LevelData>.Instance.levelIndex =0;
-		SingletonMonoBehaviour<LevelData>.Instance.TargetScene="RCGame";
+		LevelData.Instance.chapter = 0;
+		LevelData.Instance.level = 1;
+		LevelData.Instance.levelIndex =0;
+		LevelData.Instance.TargetScene="RCGame";
 		
 		
 		/// Load Loading Scene for game first
@@ -633,22 +633,22 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 	}
 
 	void OnCompetition(){
-		SingletonMonoBehaviour<LevelData>.Instance.chapter = 2;
-		SingletonMonoBehaviour<LevelData>.Instance.level = 2; 
+		LevelData.Instance.chapter = 2;
+		LevelData.Instance.level = 2; 
 		// Competition entry goes through the same loading screen, with isCompetition set.
-		SingletonMonoBehaviour<LevelData>.Instance.levelIndex = 21;   
-		SingletonMonoBehaviour<LevelData>.Instance.isCompetition = true;
-		SingletonMonoBehaviour<LevelData>.Instance.TargetScene = "RCGame";
+		LevelData.Instance.levelIndex = 21;   
+		LevelData.Instance.isCompetition = true;
+		LevelData.Instance.TargetScene = "RCGame";
 		Application.LoadLevel("RCLoadingScreen");
 	}
 
 
 	void OnCompetitionTutorial(){
-		SingletonMonoBehaviour<LevelData>.Instance.chapter = 0;
-		SingletonMonoBehaviour<LevelData>.Instance.level = 1; 
-		SingletonMonoBehaviour<LevelData>.Instance.levelIndex = 0;   
-		SingletonMonoBehaviour<LevelData>.Instance.isCompetition = true;
-		SingletonMonoBehaviour<LevelData>.Instance.TargetScene = "RCGame";
+		LevelData.Instance.chapter = 0;
+		LevelData.Instance.level = 1; 
+		LevelData.Instance.levelIndex = 0;   
+		LevelData.Instance.isCompetition = true;
+		LevelData.Instance.TargetScene = "RCGame";
 		Application.LoadLevel("RCLoadingScreen");
 	}
 	
@@ -761,7 +761,7 @@ public class MainMenuController : SingletonMonoBehaviour<MainMenuController>
 		Debug.Log("posting to twitter");
 
 		string tweeterShareText = "Just made ¥(score) playing Ramen Chain by @fentazagames support me to get an iPhone guys! #RamenChainIBOXcompetition";
-		SingletonMonoBehaviour<SocialController>.Instance.PostToTwitter(tweeterShareText);
+		SocialController.Instance.PostToTwitter(tweeterShareText);
 	}
 	
 	void OnReceivePostNotification(int type, bool isSuccess){

@@ -28,24 +28,24 @@ public class Profile : MonoBehaviour {
 			case 0:
 				// An empty custom name falls back to a one-based label, so slot 0 shows "Profile
 				// 1".
-				if(SingletonMonoBehaviour<GameData>.Instance.playerCustomName1 != string.Empty){
-					name.text =  SingletonMonoBehaviour<GameData>.Instance.playerCustomName1;
+				if(GameData.Instance.playerCustomName1 != string.Empty){
+					name.text =  GameData.Instance.playerCustomName1;
 				}
 				else {
 					name.text ="Profile "+(id+ 1).ToString();	
 				}
 				break;
 			case 1:
-				if(SingletonMonoBehaviour<GameData>.Instance.playerCustomName2 != string.Empty){
-					name.text =  SingletonMonoBehaviour<GameData>.Instance.playerCustomName2;
+				if(GameData.Instance.playerCustomName2 != string.Empty){
+					name.text =  GameData.Instance.playerCustomName2;
 				}
 				else {
 					name.text ="Profile "+(id+ 1).ToString();	
 				}
 				break;
 			case 2:
-				if(SingletonMonoBehaviour<GameData>.Instance.playerCustomName3 != string.Empty){
-					name.text =  SingletonMonoBehaviour<GameData>.Instance.playerCustomName3;
+				if(GameData.Instance.playerCustomName3 != string.Empty){
+					name.text =  GameData.Instance.playerCustomName3;
 				}
 				else {
 					name.text ="Profile "+(id+ 1).ToString();	

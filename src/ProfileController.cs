@@ -29,24 +29,24 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 	private void OnNotificationAction(string actionName) {
 		switch(actionName){
 			case "clearData":
-			SingletonMonoBehaviour<GameData>.Instance.EraseGame(0);
+			GameData.Instance.EraseGame(0);
 			EventsManager.OnChooseProfile(0);
 
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();
+			ProfileController.Instance.InitializeProfiles();
 			break;
 
 		case "clearData1":
-			SingletonMonoBehaviour<GameData>.Instance.EraseGame(1);
+			GameData.Instance.EraseGame(1);
 			EventsManager.OnChooseProfile(1);
 
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();
+			ProfileController.Instance.InitializeProfiles();
 			break;
 
 		case "clearData2":
-			SingletonMonoBehaviour<GameData>.Instance.EraseGame(2);
+			GameData.Instance.EraseGame(2);
 			EventsManager.OnChooseProfile(2);
 			
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();
+			ProfileController.Instance.InitializeProfiles();
 			break;
 
 		case "closePopup":
@@ -71,7 +71,7 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 			// The id must be set before SetText, which uses it to find the text objects.
 			btnProfile[i].GetComponent<Profile>().id = i;
 			
-			Dictionary<string,string> datas = SingletonMonoBehaviour<GameData>.Instance.GetDataForSaveScreen(i);
+			Dictionary<string,string> datas = GameData.Instance.GetDataForSaveScreen(i);
 			
 			btnProfile[i].GetComponent<Profile>().chapter = datas["chapter"];
 			btnProfile[i].GetComponent<Profile>().money = datas["money"];

@@ -23,7 +23,7 @@ public class RamenRecipeButton : MonoBehaviour {
 		// Unlock thresholds are cumulative. Indices 0 to 3 are always open. Chapter 1 opens up to
 		// 6, chapter 2 up to 12, chapter 3 up to 17, chapter 4 up to 23 and chapter 5 up to 26.
 		// Chapter 6 opens everything. unlockedChapters needs at least seven entries.
-		if(index < 4 || (SingletonMonoBehaviour<GameData>.Instance.unlockedChapters[1] && index < 7) || (SingletonMonoBehaviour<GameData>.Instance.unlockedChapters[2] && index < 13) || (SingletonMonoBehaviour<GameData>.Instance.unlockedChapters[3] && index < 18) || (SingletonMonoBehaviour<GameData>.Instance.unlockedChapters[4] && index < 24) || (SingletonMonoBehaviour<GameData>.Instance.unlockedChapters[5] && index < 27) || SingletonMonoBehaviour<GameData>.Instance.unlockedChapters[6]){
+		if(index < 4 || (GameData.Instance.unlockedChapters[1] && index < 7) || (GameData.Instance.unlockedChapters[2] && index < 13) || (GameData.Instance.unlockedChapters[3] && index < 18) || (GameData.Instance.unlockedChapters[4] && index < 24) || (GameData.Instance.unlockedChapters[5] && index < 27) || GameData.Instance.unlockedChapters[6]){
 			isLocked = false;
 		}
 
@@ -44,7 +44,7 @@ public class RamenRecipeButton : MonoBehaviour {
 		
 		// The sprite name is built as "ramen_<recipe>_<size>". For example, index 4 with recipe
 		// "x" gives "ramen_x_small". The index must be within recipeNameArray.
-		string getCharThumbnail = "ramen_"+SingletonMonoBehaviour<RecipeController>.Instance.recipeNameArray[index]+"_"+bowlSize;
+		string getCharThumbnail = "ramen_"+RecipeController.Instance.recipeNameArray[index]+"_"+bowlSize;
 		tk2dSprite ts = thumbnail.GetComponent<tk2dSprite>();
 		ts.spriteId = ts.GetSpriteIdByName(getCharThumbnail);
 		
@@ -62,7 +62,7 @@ public class RamenRecipeButton : MonoBehaviour {
 			ws = overlay.GetComponent<tk2dSprite>();
 			ws.spriteId = ws.GetSpriteIdByName("bowl_"+bowlSize+"_overlay");
 
-			ramen.GetComponent<tk2dAnimatedSprite>().Play(SingletonMonoBehaviour<RecipeController>.Instance.recipeNameArray[index]);
+			ramen.GetComponent<tk2dAnimatedSprite>().Play(RecipeController.Instance.recipeNameArray[index]);
 
 			textName.GetComponent<tk2dTextMesh>().text = Localization.Get("ramen"+index+"Name").Replace("\\n","\n");
 			textName.GetComponent<tk2dTextMesh>().Commit();
@@ -87,7 +87,7 @@ public class RamenRecipeButton : MonoBehaviour {
 			ws = overlay.GetComponent<tk2dSprite>();
 			ws.spriteId = ws.GetSpriteIdByName("bowl_"+bowlSize+"_overlay");
 
-			ramen.GetComponent<tk2dAnimatedSprite>().Play(SingletonMonoBehaviour<RecipeController>.Instance.recipeNameArray[index]);
+			ramen.GetComponent<tk2dAnimatedSprite>().Play(RecipeController.Instance.recipeNameArray[index]);
 
 			// The 0.25-second move keeps the selector's z so its draw order is unchanged.
 			selector.transform.DOMove(new Vector3(transform.position.x,transform.position.y,selector.transform.position.z),0.25f);
@@ -104,7 +104,7 @@ public class RamenRecipeButton : MonoBehaviour {
 			ws = overlay.GetComponent<tk2dSprite>();
 			ws.spriteId = ws.GetSpriteIdByName("bowl_"+bowlSize+"_overlay");
 
-			ramen.GetComponent<tk2dAnimatedSprite>().Play(SingletonMonoBehaviour<RecipeController>.Instance.recipeNameArray[index]);
+			ramen.GetComponent<tk2dAnimatedSprite>().Play(RecipeController.Instance.recipeNameArray[index]);
 
 			selector.transform.DOMove(new Vector3(transform.position.x,transform.position.y,selector.transform.position.z),0.25f);
 			textName.GetComponent<tk2dTextMesh>().text = Localization.Get("ramen"+index+"Name").Replace("\\n","\n");

@@ -83,7 +83,7 @@ public class SlotMachineInspector : SingletonMonoBehaviour<SlotMachineInspector>
 	private void OnBackPressed()
 	{
 		AudioController.Play("button_back");
-		SingletonMonoBehaviour<LevelData>.Instance.TargetScene = "RCWorldMap";
+		LevelData.Instance.TargetScene = "RCWorldMap";
 		Application.LoadLevel("RCLoadingScreen");
 	}
 }
