@@ -106,7 +106,7 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 	public void SaveOcha()
 	{
 		try {
-			ES2.Save ((int)OchaQuantity, "OchaQuantity" + playerIndex);
+			ES2.Save (OchaQuantity, "OchaQuantity" + playerIndex);
 		} catch (ES2InvalidDataException ex) {
 			Debug.LogError (ex.Message);
 		}
@@ -117,12 +117,12 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 	/// </summary>
 	public void SaveServedCustomer()
 	{
-		ES2.Save ((int)servedCustomerCounter, "servedCustomerCounter" + playerIndex);
+		ES2.Save (servedCustomerCounter, "servedCustomerCounter" + playerIndex);
 	}
 	public void LoadOcha()
 	{
 		if (ES2.Exists ("OchaQuantity" + playerIndex)) {
-			OchaQuantity = (int)ES2.Load<int> ("OchaQuantity" + playerIndex);
+			OchaQuantity = ES2.Load<int> ("OchaQuantity" + playerIndex);
 		}
 	}
 
@@ -409,8 +409,8 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 		ES2.Save(playerCustomName3, "playerCustomName3");
 
 
-		ES2.Save((int)chapter, "chapter" + playerIndex);
-		ES2.Save((int)level, "level" + playerIndex);
+		ES2.Save(chapter, "chapter" + playerIndex);
+		ES2.Save(level, "level" + playerIndex);
 	
 		/////////////////////////////////////
 		// money & diamond & star
