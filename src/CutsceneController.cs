@@ -112,7 +112,7 @@ public class CutsceneController : SingletonMonoBehaviour<CutsceneController> {
             skipButton.SetActive(false);
             gestureObj.SetActive(false);
             Vector3 inputPosition = new Vector3(0, 0, -5);
-            inputNameScreen = Instantiate(inputNamePrefab, inputPosition, base.gameObject.transform.rotation) as GameObject;
+            inputNameScreen = Instantiate(inputNamePrefab, inputPosition, gameObject.transform.rotation) as GameObject;
         }
         else {
             SetDialog(dialogOrder);
@@ -236,7 +236,7 @@ public class CutsceneController : SingletonMonoBehaviour<CutsceneController> {
             character2Sprite.color = Color.grey;
         }
         
-        SafeCoroutineExtension.StartSafeCoroutine(this, TextType());
+        this.StartSafeCoroutine(TextType());
     }
 
     IEnumerator TextType() {
