@@ -38,10 +38,10 @@ public class AirportController : MonoBehaviour {
 			return;
 		}
 		AudioController.Play("button_next");
-		GameObject obstacle = Resources.Load("WorldMap/ExtraLevelDialog") as GameObject;		
+		GameObject dialogPrefab = Resources.Load("WorldMap/ExtraLevelDialog") as GameObject;		
 		
 		Vector3 pos = new Vector3(0, 0, 100.0f);
-		GameObject levelSelect = Instantiate(obstacle, pos, gameObject.transform.rotation) as GameObject;		
+		GameObject levelSelect = Instantiate(dialogPrefab, pos, gameObject.transform.rotation) as GameObject;		
 		buttonIsPressed = false;
 		// Raised after spawning so further clicks are ignored until a dialog reports closing.
 		EventsManager.OnLevelDialogOpen();
