@@ -41,7 +41,7 @@ public class AirportController : MonoBehaviour {
 		GameObject dialogPrefab = Resources.Load("WorldMap/ExtraLevelDialog") as GameObject;		
 		
 		Vector3 pos = new Vector3(0, 0, 100.0f);
-		GameObject levelSelect = Instantiate(dialogPrefab, pos, gameObject.transform.rotation) as GameObject;		
+		Instantiate(dialogPrefab, pos, gameObject.transform.rotation);		
 		buttonIsPressed = false;
 		// Raised after spawning so further clicks are ignored until a dialog reports closing.
 		EventsManager.OnLevelDialogOpen();
