@@ -100,9 +100,9 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 	/// </summary>
 	void OnClearDataProfile0(){
 		Debug.Log("OnClearDataProfile0");
-		Vector3 temppos= new Vector3(0f,0f,-5f);
-		GameObject temp = Resources.Load("UI/PopUpScreen") as GameObject;
-		popupScreen = Instantiate(temp,temppos,gameObject.transform.rotation) as GameObject;
+		Vector3 pos= new Vector3(0f,0f,-5f);
+		GameObject prefab = Resources.Load("UI/PopUpScreen") as GameObject;
+		popupScreen = Instantiate(prefab,pos,gameObject.transform.rotation) as GameObject;
 		
 		Dictionary<string,string> buttonNames = new Dictionary<string, string>();
 		buttonNames.Add("OK","clearData");
@@ -113,9 +113,9 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 
 	void OnClearDataProfile1(){
 		Debug.Log("OnClearDataProfile1");
-		Vector3 temppos= new Vector3(0f,0f,-5f);
-		GameObject temp = Resources.Load("UI/PopUpScreen") as GameObject;
-		popupScreen = Instantiate(temp,temppos,gameObject.transform.rotation) as GameObject;
+		Vector3 pos= new Vector3(0f,0f,-5f);
+		GameObject prefab = Resources.Load("UI/PopUpScreen") as GameObject;
+		popupScreen = Instantiate(prefab,pos,gameObject.transform.rotation) as GameObject;
 		
 		Dictionary<string,string> buttonNames = new Dictionary<string, string>();
 		buttonNames.Add("OK","clearData1");
@@ -126,9 +126,9 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 
 	void OnClearDataProfile2(){
 		Debug.Log("OnClearDataProfile2");
-		Vector3 temppos= new Vector3(0f,0f,-5f);
-		GameObject temp = Resources.Load("UI/PopUpScreen") as GameObject;
-		popupScreen = Instantiate(temp,temppos,gameObject.transform.rotation) as GameObject;
+		Vector3 pos= new Vector3(0f,0f,-5f);
+		GameObject prefab = Resources.Load("UI/PopUpScreen") as GameObject;
+		popupScreen = Instantiate(prefab,pos,gameObject.transform.rotation) as GameObject;
 		
 		Dictionary<string,string> buttonNames = new Dictionary<string, string>();
 		buttonNames.Add("OK","clearData2");
