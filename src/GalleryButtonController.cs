@@ -14,7 +14,7 @@ public class GalleryButtonController : MonoBehaviour {
 	private bool isSelected = false;
 	private GameData gameDataInstance;
 	
-	private tk2dSprite tempSprite;
+	private tk2dSprite buttonSprite;
 	private tk2dSprite detailImageSprite;
 	private tk2dTextMesh descriptionTextMesh;
 	private tk2dTextMesh nameTextMesh;
@@ -22,7 +22,7 @@ public class GalleryButtonController : MonoBehaviour {
 	private RaycastHit hit;
 	
 	void Awake(){
-		tempSprite = GetComponent<tk2dSprite>();
+		buttonSprite = GetComponent<tk2dSprite>();
 		detailImageSprite = detailImage.GetComponent<tk2dSprite>();
 		gameDataInstance = GameData.Instance;
 		descriptionTextMesh = descriptionText.GetComponent<tk2dTextMesh>();
@@ -245,10 +245,10 @@ public class GalleryButtonController : MonoBehaviour {
 		}
 		// locked spriteId is 'thumbnail'
 		if (isLocked && category != "shop") {// is locked
-			tempSprite.spriteId = detailImageSprite.GetSpriteIdByName("thumbnail");
+			buttonSprite.spriteId = detailImageSprite.GetSpriteIdByName("thumbnail");
 		}
 		else if (category != "shop") {
-			tempSprite.spriteId = detailImageSprite.GetSpriteIdByName(nama);
+			buttonSprite.spriteId = detailImageSprite.GetSpriteIdByName(nama);
 		}
 		
 		// After a return from pause, this refreshes the panel for the selected item if it has
