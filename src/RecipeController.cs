@@ -55,7 +55,7 @@ public class RecipeController : SingletonMonoBehaviour<RecipeController> {
 	
 	private void initializeIngredientList() {
 		// One row per chapter.
-		ingredientList = new int[7][];
+		ingredientList = new int[NUMOFCHAPTERS][];
 		
 		ingredientList[0] = new int[] { 0, 1, 5, -1, -1, -1, -1, 0, -1};
 		ingredientList[1] = new int[] { 0, 1, 5, 7, -1, -1, 0, 0, -1};
@@ -323,7 +323,7 @@ public class RecipeController : SingletonMonoBehaviour<RecipeController> {
 	
 	private void initializeBowlOffsetY() {
 		// Per chapter, falls by 2.25 each chapter until chapter 5, then stays at 36.
-		bowlOffsetY = new float[7];
+		bowlOffsetY = new float[NUMOFCHAPTERS];
 		bowlOffsetY[0] = 45;
 		bowlOffsetY[1] = 42.75f;
 		bowlOffsetY[2] = 40.5f;
@@ -336,7 +336,7 @@ public class RecipeController : SingletonMonoBehaviour<RecipeController> {
 	private void initializeBowlScale() {
 		// Per chapter, shrinks by 0.0175 each chapter from 0.35 to 0.28, then stays; for example
 		// 0.35 - 0.0175 = 0.3325.
-		bowlScale = new float[7];
+		bowlScale = new float[NUMOFCHAPTERS];
 		bowlScale[0] = 0.35f;
 		bowlScale[1] = 0.3325f;
 		bowlScale[2] = 0.315f;
