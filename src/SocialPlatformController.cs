@@ -178,7 +178,6 @@ public class SocialPlatformController : SingletonMonoBehaviour<SocialPlatformCon
 
 	public bool CheckLoginStatus(){
 		Debug.Log("CheckLoginStatus");
-		bool status = Social.localUser.authenticated;
-		return status;
+		return Social.localUser.authenticated;
 	}
 }
