@@ -14,10 +14,6 @@ public GameObject endingText;
 	private bool canSkipEnding = false;
 #endregion
 
-		public EndingController()
-		{
-		}
-	
 	void Start(){
 		endingText.GetComponent<tk2dTextMesh>().text = Localization.Get("EndingText");
 		endingText.GetComponent<tk2dTextMesh>().Commit();
