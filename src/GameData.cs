@@ -18,7 +18,7 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 	/// makes the next version check run the transfer from the old unsuffixed keys.
 	/// </summary>
 	public string appVersion;
-	public string charGender; // male/female
+	public string charGender; // boy/girl
 	public string playerCustomName1;
 	public string playerCustomName2;
 	public string playerCustomName3;
