@@ -29,24 +29,24 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 	private void OnNotificationAction(string actionName) {
 		switch(actionName){
 			case "clearData":
-			SingletonMonoBehaviour<GameData>.Instance.EraseGame(0);
+			GameData.Instance.EraseGame(0);
 			EventsManager.OnChooseProfile(0);
 
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();
+			ProfileController.Instance.InitializeProfiles();
 			break;
 
 		case "clearData1":
-			SingletonMonoBehaviour<GameData>.Instance.EraseGame(1);
+			GameData.Instance.EraseGame(1);
 			EventsManager.OnChooseProfile(1);
 
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();
+			ProfileController.Instance.InitializeProfiles();
 			break;
 
 		case "clearData2":
-			SingletonMonoBehaviour<GameData>.Instance.EraseGame(2);
+			GameData.Instance.EraseGame(2);
 			EventsManager.OnChooseProfile(2);
 			
-			SingletonMonoBehaviour<ProfileController>.Instance.InitializeProfiles();
+			ProfileController.Instance.InitializeProfiles();
 			break;
 
 		case "closePopup":
@@ -71,7 +71,7 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 			// The id must be set before SetText, which uses it to find the text objects.
 			btnProfile[i].GetComponent<Profile>().id = i;
 			
-			Dictionary<string,string> datas = SingletonMonoBehaviour<GameData>.Instance.GetDataForSaveScreen(i);
+			Dictionary<string,string> datas = GameData.Instance.GetDataForSaveScreen(i);
 			
 			btnProfile[i].GetComponent<Profile>().chapter = datas["chapter"];
 			btnProfile[i].GetComponent<Profile>().money = datas["money"];
@@ -100,9 +100,9 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 	/// </summary>
 	void OnClearDataProfile0(){
 		Debug.Log("OnClearDataProfile0");
-		Vector3 temppos= new Vector3(0f,0f,-5f);
-		GameObject temp = Resources.Load("UI/PopUpScreen") as GameObject;
-		popupScreen = Instantiate(temp,temppos,gameObject.transform.rotation) as GameObject;
+		Vector3 pos= new Vector3(0f,0f,-5f);
+		GameObject prefab = Resources.Load("UI/PopUpScreen") as GameObject;
+		popupScreen = Instantiate(prefab,pos,gameObject.transform.rotation) as GameObject;
 		
 		Dictionary<string,string> buttonNames = new Dictionary<string, string>();
 		buttonNames.Add("OK","clearData");
@@ -113,9 +113,9 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 
 	void OnClearDataProfile1(){
 		Debug.Log("OnClearDataProfile1");
-		Vector3 temppos= new Vector3(0f,0f,-5f);
-		GameObject temp = Resources.Load("UI/PopUpScreen") as GameObject;
-		popupScreen = Instantiate(temp,temppos,gameObject.transform.rotation) as GameObject;
+		Vector3 pos= new Vector3(0f,0f,-5f);
+		GameObject prefab = Resources.Load("UI/PopUpScreen") as GameObject;
+		popupScreen = Instantiate(prefab,pos,gameObject.transform.rotation) as GameObject;
 		
 		Dictionary<string,string> buttonNames = new Dictionary<string, string>();
 		buttonNames.Add("OK","clearData1");
@@ -126,9 +126,9 @@ public class ProfileController : SingletonMonoBehaviour<ProfileController> {
 
 	void OnClearDataProfile2(){
 		Debug.Log("OnClearDataProfile2");
-		Vector3 temppos= new Vector3(0f,0f,-5f);
-		GameObject temp = Resources.Load("UI/PopUpScreen") as GameObject;
-		popupScreen = Instantiate(temp,temppos,gameObject.transform.rotation) as GameObject;
+		Vector3 pos= new Vector3(0f,0f,-5f);
+		GameObject prefab = Resources.Load("UI/PopUpScreen") as GameObject;
+		popupScreen = Instantiate(prefab,pos,gameObject.transform.rotation) as GameObject;
 		
 		Dictionary<string,string> buttonNames = new Dictionary<string, string>();
 		buttonNames.Add("OK","clearData2");
