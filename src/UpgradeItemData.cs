@@ -172,7 +172,7 @@ public class UpgradeItemData : SingletonMonoBehaviour<UpgradeItemData> {
 	/// </summary>
 	private void initializeDrinkItemName()
 	{
-		DrinkName = new string[7];
+		DrinkName = new string[NUMOFDRINKS];
 		DrinkName[0] = "Coffee";
 		DrinkName[1] = "Coke";
 		DrinkName[2] = "Sake";
@@ -191,7 +191,7 @@ public class UpgradeItemData : SingletonMonoBehaviour<UpgradeItemData> {
 	{
 		// Seven rows, one per chapter, indexed with the same chapter value that
 		// InitializeItemDetails uses.
-		IngredientList = new int[7][];
+		IngredientList = new int[NUMOFCHAPTERS][];
 		//chapter1
 		IngredientList[0] = new int[]{0,1,5,-1,-1,-1,-1,0,-1};
 		//chapter2
@@ -213,7 +213,7 @@ public class UpgradeItemData : SingletonMonoBehaviour<UpgradeItemData> {
 	/// </summary>
 	private void initializeCelebrityName()
 	{
-		DrinkName = new string[7];
+		DrinkName = new string[NUMOFDRINKS];
 		DrinkName[0] = "Coffee";
 		DrinkName[1] = "Coke";
 		DrinkName[2] = "Sake";
