@@ -40,17 +40,17 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 	void SetUpgradeTime(IMessage message){
 		// The key is the whole serialized item, so any field change, price or name included, makes
 		// it a different key.
-		if(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemWaitChecked))){
-			remainingTime = DateTime.Parse(SingletonMonoBehaviour<GameData>.Instance.UpgradeTime[SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemWaitChecked))]);
+		if(GameData.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemWaitChecked))){
+			remainingTime = DateTime.Parse(GameData.Instance.UpgradeTime[GameData.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemWaitChecked))]);
 
 		}
 		else{
 			// Wait data is in minutes; 5 gives an end time 300 seconds from now.
 			remainingTime = DateTime.Now.AddSeconds(UpgradeTimeFromData * 60);
-			SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Add(JsonConvert.SerializeObject(itemWaitChecked));
-			SingletonMonoBehaviour<GameData>.Instance.UpgradeTime.Add(remainingTime.ToString());
+			GameData.Instance.UpgradeKeys.Add(JsonConvert.SerializeObject(itemWaitChecked));
+			GameData.Instance.UpgradeTime.Add(remainingTime.ToString());
 		}
-		SingletonMonoBehaviour<GameData>.Instance.SaveItemRecord();
+		GameData.Instance.SaveItemRecord();
 		SetLoadingTime();
 	}
 	/// <summary>
@@ -66,19 +66,19 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 		// Types 0, 1, 2 read per-chapter tables; 99 uses the single celebrity time. Other types
 		// keep the previous wait time.
 		if(itemType == 0){
-			UpgradeTimeFromData = SingletonMonoBehaviour<GameData>.Instance.WaitIngredients[itemWaitChecked.itemChapter, itemID];
+			UpgradeTimeFromData = GameData.Instance.WaitIngredients[itemWaitChecked.itemChapter, itemID];
 		}
 		else if(itemType == 1){
-			UpgradeTimeFromData = SingletonMonoBehaviour<GameData>.Instance.WaitDrinks[itemWaitChecked.itemChapter, itemID];
+			UpgradeTimeFromData = GameData.Instance.WaitDrinks[itemWaitChecked.itemChapter, itemID];
 		}
 		else if(itemType == 2){
-			UpgradeTimeFromData = SingletonMonoBehaviour<GameData>.Instance.WaitItems[itemWaitChecked.itemChapter, itemID];
+			UpgradeTimeFromData = GameData.Instance.WaitItems[itemWaitChecked.itemChapter, itemID];
 		}	
 		else if(itemType == 99){
-			UpgradeTimeFromData = SingletonMonoBehaviour<UpgradeItemData>.Instance.CelebrityUpgradeTime;
+			UpgradeTimeFromData = UpgradeItemData.Instance.CelebrityUpgradeTime;
 		}
-		if(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemWaitChecked))){
-			UpgradeTimeSystem.remainingTime = DateTime.Parse(SingletonMonoBehaviour<GameData>.Instance.UpgradeTime[SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemWaitChecked))]);
+		if(GameData.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemWaitChecked))){
+			UpgradeTimeSystem.remainingTime = DateTime.Parse(GameData.Instance.UpgradeTime[GameData.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemWaitChecked))]);
 
 		}
 		else{
@@ -90,8 +90,8 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 	/// Also pushes the finish-now price text, looked up by item ID only, when the item is waiting.
 	/// </summary>
 	public bool CheckIsItemStillWaiting(UpgradeItemDetails item){
-		if(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(item))){
-			MessageDispatcher.SendMessage(gameObject, "UpdateFinishNowPriceText", SingletonMonoBehaviour<GameData>.Instance.FinishNowPrice[item.itemID].ToString(), 0f);
+		if(GameData.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(item))){
+			MessageDispatcher.SendMessage(gameObject, "UpdateFinishNowPriceText", GameData.Instance.FinishNowPrice[item.itemID].ToString(), 0f);
 
 			return true;
 		}
@@ -127,13 +127,13 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 	/// </summary>
 	IEnumerator CheckItemRecord(){
 		while(true){
-			if(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Count > 0){
-				for(int i = 0; i < SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Count; i++){
-					if(DateTime.Now > DateTime.Parse(SingletonMonoBehaviour<GameData>.Instance.UpgradeTime.ElementAt(i))){
-						if(Application.loadedLevelName != "RCGame" || Application.loadedLevelName == "RCGame" && SingletonMonoBehaviour<LevelController>.Instance.isClosed){
+			if(GameData.Instance.UpgradeKeys.Count > 0){
+				for(int i = 0; i < GameData.Instance.UpgradeKeys.Count; i++){
+					if(DateTime.Now > DateTime.Parse(GameData.Instance.UpgradeTime.ElementAt(i))){
+						if(Application.loadedLevelName != "RCGame" || Application.loadedLevelName == "RCGame" && LevelController.Instance.isClosed){
 							// Removing shifts later entries down by one, so the next index skips
 							// one entry until the next pass.
-							RemoveRecord(JsonConvert.DeserializeObject<UpgradeItemDetails>(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.ElementAt(i)));
+							RemoveRecord(JsonConvert.DeserializeObject<UpgradeItemDetails>(GameData.Instance.UpgradeKeys.ElementAt(i)));
 						}
 					}
 					// Spreads the check over frames, one record each.
@@ -144,64 +144,64 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 		}
 	}
 	void RemoveRecord(UpgradeItemDetails itemToRemove){
-		if(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemToRemove))){
+		if(GameData.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemToRemove))){
 			OpenNextItem(itemToRemove);
 		}
 	}
 	public void OpenNextItem(UpgradeItemDetails itemCompleted){
 
 		if(itemCompleted.itemType == 0){
-			SingletonMonoBehaviour<GameData>.Instance.purchasedIngredients[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID] = true;
+			GameData.Instance.purchasedIngredients[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID] = true;
 			// Item IDs go up to 3 per category; finishing one unlocks the next, the last unlocks
 			// nothing.
 			if(itemCompleted.itemID < 3){
-				SingletonMonoBehaviour<GameData>.Instance.unlockedIngredients[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID + 1] = true;
+				GameData.Instance.unlockedIngredients[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID + 1] = true;
 			}
 		}
 		else if(itemCompleted.itemType == 1){
-			SingletonMonoBehaviour<GameData>.Instance.purchasedDrinks[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID] = true;
+			GameData.Instance.purchasedDrinks[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID] = true;
 			if(itemCompleted.itemID < 3){
-				SingletonMonoBehaviour<GameData>.Instance.unlockedDrinks[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID + 1] = true;
+				GameData.Instance.unlockedDrinks[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID + 1] = true;
 			}
 		}
 		else if(itemCompleted.itemType == 2){
-			SingletonMonoBehaviour<GameData>.Instance.purchasedItems[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID] = true;
+			GameData.Instance.purchasedItems[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID] = true;
 			if(itemCompleted.itemID < 3){
-				SingletonMonoBehaviour<GameData>.Instance.unlockedItems[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID + 1] = true;
+				GameData.Instance.unlockedItems[itemCompleted.itemChapter][itemCompleted.itemCategory, itemCompleted.itemID + 1] = true;
 			}
 		}
 		else if(itemCompleted.itemType == 99){
-			SingletonMonoBehaviour<GameData>.Instance.PurchasedArtists[itemCompleted.itemChapter] = true;
+			GameData.Instance.PurchasedArtists[itemCompleted.itemChapter] = true;
 			// Chapter is zero-based, so chapter 0 reports the first celebrity.
 			switch(itemCompleted.itemChapter + 1){
 			case 1:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "1Ramsey");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "1Ramsey");
 				break;
 			case 2:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "2Emma");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "2Emma");
 				break;
 			case 3:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "3Cage");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "3Cage");
 				break;
 			case 4:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "4KimJongUn");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "4KimJongUn");
 				break;
 			case 5:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "5Leo");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "5Leo");
 				break;
 			case 6:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "6Freddie");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "6Freddie");
 				break;
 			case 7:
-				EventsManager.OnAnalyticsCelebrityUnlock(SingletonMonoBehaviour<LevelData>.Instance.level, "7KimKardashian");
+				EventsManager.OnAnalyticsCelebrityUnlock(LevelData.Instance.level, "7KimKardashian");
 				break;
 
 			}
 		}
 		// Counts against the current level's chapter, not the item's chapter.
-		SingletonMonoBehaviour<GameData>.Instance.ItemPurchasedPerChapter[SingletonMonoBehaviour<LevelData>.Instance.chapter] ++;
+		GameData.Instance.ItemPurchasedPerChapter[LevelData.Instance.chapter] ++;
 
-		if(SingletonMonoBehaviour<GameData>.Instance.ItemPurchasedPerChapter[SingletonMonoBehaviour<LevelData>.Instance.chapter] == 97){
+		if(GameData.Instance.ItemPurchasedPerChapter[LevelData.Instance.chapter] == 97){
 		}
 
 		if(Application.loadedLevelName == "RCIngredientUpgrade"){
@@ -209,20 +209,20 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 		}
 
 		// Time goes first because its index is found through the key, which is removed next.
-		SingletonMonoBehaviour<GameData>.Instance.UpgradeTime.RemoveAt(SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemCompleted)));
-		SingletonMonoBehaviour<GameData>.Instance.UpgradeKeys.Remove(JsonConvert.SerializeObject(itemCompleted));
-		SingletonMonoBehaviour<GameData>.Instance.SaveProgress();
-		SingletonMonoBehaviour<GameData>.Instance.SaveItemRecord();
+		GameData.Instance.UpgradeTime.RemoveAt(GameData.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemCompleted)));
+		GameData.Instance.UpgradeKeys.Remove(JsonConvert.SerializeObject(itemCompleted));
+		GameData.Instance.SaveProgress();
+		GameData.Instance.SaveItemRecord();
 
 	}
 
 	void FinishUpgrade(IMessage message){
-		FinishNowPrice = SingletonMonoBehaviour<GameData>.Instance.FinishNowPrice[itemWaitChecked.itemID];
+		FinishNowPrice = GameData.Instance.FinishNowPrice[itemWaitChecked.itemID];
 		// Price comes from the item ID alone; without enough gems only a sound plays and the wait
 		// goes on.
-		if(SingletonMonoBehaviour<GameData>.Instance.diamond > 0 && SingletonMonoBehaviour<GameData>.Instance.diamond >= FinishNowPrice){
-			SingletonMonoBehaviour<GameData>.Instance.AddDiamond(-FinishNowPrice);
-			SingletonMonoBehaviour<GameData>.Instance.SaveProgress();
+		if(GameData.Instance.diamond > 0 && GameData.Instance.diamond >= FinishNowPrice){
+			GameData.Instance.AddDiamond(-FinishNowPrice);
+			GameData.Instance.SaveProgress();
 			EventsManager.OnUpdateWealth();
 			
 			RemoveRecord(itemWaitChecked);
