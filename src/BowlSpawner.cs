@@ -35,7 +35,7 @@ public class BowlSpawner : MonoBehaviour {
 	}
 
 	void On_TouchDown(Gesture gesture){
-		if(gesture.pickedObject == gameObject && !SingletonMonoBehaviour<DishesController>.Instance.gameIsPaused){
+		if(gesture.pickedObject == gameObject && !DishesController.Instance.gameIsPaused){
 			// 210 is the depth from the camera at which the screen point becomes a world point.
 			p = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
 			slotIsPressed = true;
@@ -47,7 +47,7 @@ public class BowlSpawner : MonoBehaviour {
 		// Only the touch that began on this slot ends here; if it ends outside the sink, the bowl
 		// goes back to the origin and is hidden.
 		if(gesture.pickedObject != gameObject){ return; }
-		if(!SingletonMonoBehaviour<SinkController>.Instance.bowlEnteredSink){
+		if(!SinkController.Instance.bowlEnteredSink){
 			bowl.transform.position = new Vector3(0f, 0f, 0f);
 			bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled = false;
 			
@@ -84,13 +84,13 @@ public class BowlSpawner : MonoBehaviour {
 	void OnDraggingEnd(Gesture gesture){
 		if(isDraggingBowl && gesture.fingerIndex == bowlDragIndex ){
 			Vector3 posInSink;
-			if(SingletonMonoBehaviour<SinkController>.Instance.bowlEnteredSink){
+			if(SinkController.Instance.bowlEnteredSink){
 				// A bowl dropped in the sink sits at a fixed spot and is handed to the sink and
 				// dish controllers.
 				posInSink = new Vector3(0f, -80f, 200f);
 				bowl.transform.position = posInSink;
-				SingletonMonoBehaviour<DishesController>.Instance.bowlInSink = true;
-				SingletonMonoBehaviour<SinkController>.Instance.bowl = bowl;
+				DishesController.Instance.bowlInSink = true;
+				SinkController.Instance.bowl = bowl;
 				AudioController.Play("place_bowl");
 			}
 			else{

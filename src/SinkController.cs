@@ -43,7 +43,7 @@ public class SinkController : SingletonMonoBehaviour<SinkController> {
     }
 
     void On_TouchDown(Gesture gesture) {
-        if ((gesture.pickedObject == gameObject) && (!SingletonMonoBehaviour<DishesController>.Instance.gameIsPaused)) {
+        if ((gesture.pickedObject == gameObject) && (!DishesController.Instance.gameIsPaused)) {
             slotIsPressed = true;
         }
     }
@@ -55,7 +55,7 @@ public class SinkController : SingletonMonoBehaviour<SinkController> {
     }
 
     void On_DragStart(Gesture gesture) {
-        if (slotIsPressed && (SingletonMonoBehaviour<DishesController>.Instance.bowlIsClean)) {
+        if (slotIsPressed && (DishesController.Instance.bowlIsClean)) {
             ObjToCursor(gesture);
             // The finger index is recorded so other fingers cannot move or drop the bowl mid-drag.
             bowlDragIndex = gesture.fingerIndex;
@@ -65,7 +65,7 @@ public class SinkController : SingletonMonoBehaviour<SinkController> {
     }
 
     void On_Drag(Gesture gesture) {
-        if (isDraggingBowl && (gesture.fingerIndex == bowlDragIndex) && SingletonMonoBehaviour<DishesController>.Instance.bowlIsClean) {
+        if (isDraggingBowl && (gesture.fingerIndex == bowlDragIndex) && DishesController.Instance.bowlIsClean) {
             ObjToCursor(gesture);
         }
     }
@@ -79,14 +79,14 @@ public class SinkController : SingletonMonoBehaviour<SinkController> {
     }
 
     void On_DragEnd(Gesture gesture){
-        if(isDraggingBowl && gesture.fingerIndex == bowlDragIndex && SingletonMonoBehaviour<DishesController>.Instance.bowlIsClean){
+        if(isDraggingBowl && gesture.fingerIndex == bowlDragIndex && DishesController.Instance.bowlIsClean){
             // A finished drop scores the bowl, hides its sprite and resets it for the next round.
             // Any other drop snaps the bowl back to the sink position.
             if(bowl.GetComponent<PlateController>().isFinished){
                 bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled = false;
                 EventsManager.OnAddCleanBowl(bowl.GetComponent<PlateController>().bowlSize);
-                SingletonMonoBehaviour<DishesController>.Instance.bowlInSink = false;
-                SingletonMonoBehaviour<DishesController>.Instance.bowlIsClean = false;
+                DishesController.Instance.bowlInSink = false;
+                DishesController.Instance.bowlIsClean = false;
                 bowl.GetComponent<PlateController>().ResetPlate();
             }else{
                 bowl.transform.position = new Vector3(0, -80, 200);

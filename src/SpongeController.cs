@@ -57,7 +57,7 @@ public class SpongeController : MonoBehaviour {
         if (DishesController.Instance.gameIsPaused) { return; }
 
         if(DishesController.Instance.bowlInSink){
-	        if (SingletonMonoBehaviour<SinkController>.Instance.bowl.GetComponent<PlateController>().dirtinessPhase == 0) {
+	        if (SinkController.Instance.bowl.GetComponent<PlateController>().dirtinessPhase == 0) {
 	            DishesController.Instance.bowlIsClean = true;
 	        }
 	        gameObject.GetComponent<TrailRenderer>().enabled = false;
