@@ -78,11 +78,11 @@ public class UpgradeTimeSystem : SingletonMonoBehaviour<UpgradeTimeSystem> {
 			UpgradeTimeFromData = UpgradeItemData.Instance.CelebrityUpgradeTime;
 		}
 		if(GameData.Instance.UpgradeKeys.Contains(JsonConvert.SerializeObject(itemWaitChecked))){
-			UpgradeTimeSystem.remainingTime = DateTime.Parse(GameData.Instance.UpgradeTime[GameData.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemWaitChecked))]);
+			remainingTime = DateTime.Parse(GameData.Instance.UpgradeTime[GameData.Instance.UpgradeKeys.IndexOf(JsonConvert.SerializeObject(itemWaitChecked))]);
 
 		}
 		else{
-			UpgradeTimeSystem.remainingTime = null;
+			remainingTime = null;
 		}
 		SetLoadingTime();
 	}
