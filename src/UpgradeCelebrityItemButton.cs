@@ -14,7 +14,7 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 	public bool isLocked;							// item locked or not?
 	public bool isSelected;							// item builded or not?
 	public bool isPurchased;
-	UpgradeItemDetails ingredients;
+	UpgradeItemDetails item;
 	int[] objectData;
 	int currentChapter;
 	
@@ -60,7 +60,7 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 		isSelected = false;
 
 		// gets the item info
-		ingredients = UpgradeItemData.Instance.GetItemByCategoryAndId(currentChapter, thisItemCategory, thisItemType, itemId);
+		item = UpgradeItemData.Instance.GetItemByCategoryAndId(currentChapter, thisItemCategory, thisItemType, itemId);
 
 		// set the button icon image
 		StartCoroutine(SetItemIcon(thisItemType));
@@ -71,11 +71,11 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 
 	IEnumerator SetItemIcon(int type)
 	{
-		// Both coroutines read the ingredients field after the wait, so they use the item from the
+		// Both coroutines read the item field after the wait, so they use the item from the
 		// latest TryUpdateItemList.
 		yield return new WaitForEndOfFrame();
 		// Only itemType 99 is handled; other types leave the icon and flags unchanged.
-		switch(ingredients.itemType)
+		switch(item.itemType)
 		{
 			// if the item is a celebrity
 			case 99:
@@ -100,7 +100,7 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 	IEnumerator CheckItemSelected(int type)
 	{
 		yield return new WaitForEndOfFrame();
-		switch(ingredients.itemType)
+		switch(item.itemType)
 		{
 			// if the item is a celebrity
 			case 99:
@@ -112,13 +112,13 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 				// Only an unbought celebrity becomes selected, which the purchase handlers
 				// require.
 				isSelected = true;  
-				UpgradeInspector.Instance.UpdateItemPrice(ingredients.itemCategory, ingredients.itemType, itemId);
+				UpgradeInspector.Instance.UpdateItemPrice(item.itemCategory, item.itemType, itemId);
 			}
 			else
 			if (isPurchased)
 			{
 				isSelected = false;  
-				UpgradeInspector.Instance.UpdateItemPrice(ingredients.itemCategory, ingredients.itemType, itemId);
+				UpgradeInspector.Instance.UpdateItemPrice(item.itemCategory, item.itemType, itemId);
 				// This needs an UpgradeInspector on the root object; a bought celebrity shows no
 				// price.
 				transform.root.GetComponent<UpgradeInspector>().PriceTextDiamondCelebrity.transform.parent.gameObject.SetActive(false);
@@ -135,7 +135,7 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 		// Every enabled item receives this message; only the selected, unlocked one buys.
 		if (isSelected && !isLocked)
 		{
-			UpgradeInspector.Instance.PurchaseItemWithGold(ingredients);
+			UpgradeInspector.Instance.PurchaseItemWithGold(item);
 		}
 	}
 
@@ -143,7 +143,7 @@ public class UpgradeCelebrityItemButton : MonoBehaviour {
 	{
 		if (isSelected && !isLocked)
 		{
-			UpgradeInspector.Instance.PurchaseItemWithDiamond(ingredients);
+			UpgradeInspector.Instance.PurchaseItemWithDiamond(item);
 		}
 	}
 }

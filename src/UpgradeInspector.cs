@@ -32,7 +32,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 	public tk2dTextMesh ItemNameCelebrity;
 	public tk2dTextMesh ItemDescCelebrity;
 	
-	public UpgradeItemDetails ingredients;
+	public UpgradeItemDetails selectedItem;
 
 	public GameObject FurnitureGroup;
 	public GameObject IngredientsGroup;
@@ -139,15 +139,15 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 	/// </summary>
 	public void UpdateItemPrice(int ItemCategory, int ItemType, int itemId)
 	{
-		ingredients = UpgradeItemData.Instance.GetItemByCategoryAndId(LevelData.Instance.chapter,ItemCategory,ItemType,itemId);
+		selectedItem = UpgradeItemData.Instance.GetItemByCategoryAndId(LevelData.Instance.chapter,ItemCategory,ItemType,itemId);
 
 		// True while the item's upgrade timer is running; the purchase buttons are then hidden and
 		// only "finish now" shows.
-		bool isItemWaitCompleted = UpgradeTimeSystem.Instance.CheckIsItemStillWaiting(ingredients);
+		bool isItemWaitCompleted = UpgradeTimeSystem.Instance.CheckIsItemStillWaiting(selectedItem);
 
 		// A price of zero or less means that currency is not offered: its button is hidden and the
 		// other button is centred at x = 0.
-		if(ingredients.itemDiamondPrice <= 0) {
+		if(selectedItem.itemDiamondPrice <= 0) {
 			ToggleButtonDiamond(false);
 			GoldPurchaseButton.transform.position = new Vector3(0f, GoldPurchaseButton.transform.position.y, GoldPurchaseButton.transform.position.z);
 			CelebrityGoldPurchaseButton.transform.position = new Vector3(0f, CelebrityGoldPurchaseButton.transform.position.y, CelebrityGoldPurchaseButton.transform.position.z);
@@ -161,10 +161,10 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			// = 115.
 			GoldPurchaseButton.transform.position = new Vector3(-95f, GoldPurchaseButton.transform.position.y, GoldPurchaseButton.transform.position.z);
 			CelebrityGoldPurchaseButton.transform.position = new Vector3(-95f, CelebrityGoldPurchaseButton.transform.position.y, CelebrityGoldPurchaseButton.transform.position.z);
-			setDiamondPriceText(ingredients.itemDiamondPrice.ToString());
+			setDiamondPriceText(selectedItem.itemDiamondPrice.ToString());
 		}
 
-		if(ingredients.itemGoldPrice <= 0) {
+		if(selectedItem.itemGoldPrice <= 0) {
 			ToggleButtonGold(false);
 			DiamondPurchaseButton.transform.position = new Vector3(0f, DiamondPurchaseButton.transform.position.y, DiamondPurchaseButton.transform.position.z);
 			CelebrityDiamondPurchaseButton.transform.position = new Vector3(0f, CelebrityDiamondPurchaseButton.transform.position.y, CelebrityDiamondPurchaseButton.transform.position.z);
@@ -176,7 +176,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			}
 			DiamondPurchaseButton.transform.position = new Vector3(115f, DiamondPurchaseButton.transform.position.y, DiamondPurchaseButton.transform.position.z);
 			CelebrityDiamondPurchaseButton.transform.position = new Vector3(115f, CelebrityDiamondPurchaseButton.transform.position.y, CelebrityDiamondPurchaseButton.transform.position.z);
-			setGoldPriceText(ingredients.itemGoldPrice.ToString());
+			setGoldPriceText(selectedItem.itemGoldPrice.ToString());
 		}
 
 		if(!isItemWaitCompleted) {
@@ -189,9 +189,9 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 
 		// Must be set before the name and description are localized, because OnLocalize reads
 		// windowItem.itemType for the description layout.
-		windowItem = ingredients;
-		setNameText(ingredients.ItemName);
-		setDescText(ingredients.ItemDesc);
+		windowItem = selectedItem;
+		setNameText(selectedItem.ItemName);
+		setDescText(selectedItem.ItemDesc);
 
 		Debug.Log ("Window Item are : " + windowItem.ItemName);
 

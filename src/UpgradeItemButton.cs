@@ -22,7 +22,7 @@ public class UpgradeItemButton : MonoBehaviour
 	public bool isSelected = false;
 	public bool isPurchased = false;
 
-	private UpgradeItemDetails ingredients;
+	private UpgradeItemDetails item;
 	private UpgradeItemData upgradeItemDataObject;
 	private UpgradeInspector upgradeInspectorObject;
 	private GameData gameDataObject;
@@ -63,9 +63,9 @@ public class UpgradeItemButton : MonoBehaviour
 		this.thisItemCategory = objectData[0];
 		this.thisItemType = objectData[1];
 
-		ingredients = upgradeItemDataObject.GetItemByCategoryAndId(currentChapter,thisItemCategory, thisItemType, itemId);
+		item = upgradeItemDataObject.GetItemByCategoryAndId(currentChapter,thisItemCategory, thisItemType, itemId);
 
-		// Both coroutines wait for the end of the frame, so they run after ingredients is set.
+		// Both coroutines wait for the end of the frame, so they run after item is set.
 		// Both need a non-null lookup result.
 		StartCoroutine(SetItemIcon(thisItemCategory));
 
@@ -75,7 +75,7 @@ public class UpgradeItemButton : MonoBehaviour
 	private void UpdateIcon (System.Collections.Generic.List<bool[,]> unlockData, System.Collections.Generic.List<bool[,]> purchaseData, int Prefix) {
 		// Indexed [chapter][category, itemID]. An unlocked icon is drawn black until it is
 		// purchased, then turned white.
-		if(unlockData[currentChapter][ingredients.itemCategory, ingredients.itemID]) {
+		if(unlockData[currentChapter][item.itemCategory, item.itemID]) {
 			itemBGSprite.SetSprite("shop_box_item");
 			itemIcon.SetActive(true);
 			// Prefix is the chapter for ingredients and interior and always 0 for drinks, so drink
@@ -92,7 +92,7 @@ public class UpgradeItemButton : MonoBehaviour
 			isLocked = true;
 		}
 
-		if(purchaseData[currentChapter][ingredients.itemCategory, ingredients.itemID]) {
+		if(purchaseData[currentChapter][item.itemCategory, item.itemID]) {
 			isPurchased = true;
 			itemIconSprite.color = Color.white;
 		} else {
@@ -103,7 +103,7 @@ public class UpgradeItemButton : MonoBehaviour
 	IEnumerator SetItemIcon (int type) {
 		yield return new WaitForEndOfFrame();
 
-		switch(ingredients.itemType) {
+		switch(item.itemType) {
 			case 0:
 			UpdateIcon(gameDataObject.unlockedIngredients, gameDataObject.purchasedIngredients, currentChapter);
 			break;
@@ -119,18 +119,18 @@ public class UpgradeItemButton : MonoBehaviour
 	private void DoCheckItem (System.Collections.Generic.List<bool[,]> purchaseData, int Prefix) {
 		// The first unlocked, unpurchased slot selects itself. If several qualify, each sends a
 		// selection, and the last to run decides what the window shows and which one buys.
-		if(!purchaseData[currentChapter][ingredients.itemCategory, ingredients.itemID] && !isLocked && !isPurchased) {
+		if(!purchaseData[currentChapter][item.itemCategory, item.itemID] && !isLocked && !isPurchased) {
 			isSelected = true;
 			MessageDispatcher.SendMessage(this.gameObject,"UpdateSelectorPosition",itemIconSprite.transform,0f);
-			upgradeInspectorObject.SetTargetItem(Prefix+"_"+thisItemType+"_"+ingredients.itemCategory+ "_" + itemId);
-			upgradeInspectorObject.UpdateItemPrice(ingredients.itemCategory, ingredients.itemType, itemId);
+			upgradeInspectorObject.SetTargetItem(Prefix+"_"+thisItemType+"_"+item.itemCategory+ "_" + itemId);
+			upgradeInspectorObject.UpdateItemPrice(item.itemCategory, item.itemType, itemId);
 		} else if(isPurchased) {
 			isSelected = false;
 			// Only item 3 re-selects once purchased, with both purchase buttons hidden afterwards.
 			if(itemId==3)
 			{
-				upgradeInspectorObject.UpdateItemPrice(ingredients.itemCategory, ingredients.itemType, itemId);
-				upgradeInspectorObject.SetTargetItem(Prefix+"_"+thisItemType+"_"+ingredients.itemCategory+ "_" + itemId);
+				upgradeInspectorObject.UpdateItemPrice(item.itemCategory, item.itemType, itemId);
+				upgradeInspectorObject.SetTargetItem(Prefix+"_"+thisItemType+"_"+item.itemCategory+ "_" + itemId);
 				MessageDispatcher.SendMessage(this.gameObject,"UpdateSelectorPosition",itemIconSprite.transform,0f);
 				upgradeInspectorObject.DiamondPurchaseButton.SetActive(false);
 				upgradeInspectorObject.GoldPurchaseButton.SetActive(false);
@@ -144,7 +144,7 @@ public class UpgradeItemButton : MonoBehaviour
 
 		// id is always this slot's own itemId, so this check always passes.
 		if(id == itemId) {
-			switch(ingredients.itemType) {
+			switch(item.itemType) {
 				case 0:
 				DoCheckItem(gameDataObject.purchasedIngredients, currentChapter);
 				Debug.Log("Ingredients Check");
@@ -160,14 +160,14 @@ public class UpgradeItemButton : MonoBehaviour
 	}
 
 	void TryPurchaseItemGold(IMessage messageValue) {
-		if(isSelected == true && isLocked == false && ingredients == upgradeInspectorObject.ingredients) {
-			UpgradeInspector.Instance.PurchaseItemWithGold(ingredients);
+		if(isSelected == true && isLocked == false && item == upgradeInspectorObject.selectedItem) {
+			UpgradeInspector.Instance.PurchaseItemWithGold(item);
 		}
 	}
 
 	void TryPurchaseItemDiamond(IMessage messageValue) {
-		if(isSelected == true && isLocked == false && ingredients == upgradeInspectorObject.ingredients) {
-			UpgradeInspector.Instance.PurchaseItemWithDiamond(ingredients);
+		if(isSelected == true && isLocked == false && item == upgradeInspectorObject.selectedItem) {
+			UpgradeInspector.Instance.PurchaseItemWithDiamond(item);
 		}
 	}
 }
