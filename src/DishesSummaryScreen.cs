@@ -232,7 +232,7 @@ public class DishesSummaryScreen : MonoBehaviour
             }
 
             // Scale score bar.
-            float barScale = (float)currentScore / (float)goalScore;
+            float barScale = (float)currentScore / goalScore;
             barScale = Mathf.Clamp01(barScale);
             scoreBar.transform.localScale = new Vector3(barScale, 1, 1);
 
