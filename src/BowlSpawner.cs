@@ -13,7 +13,7 @@ public class BowlSpawner : MonoBehaviour {
 	private bool slotIsPressed = false;
 	private bool isDraggingBowl = false;
 	private bool bowlIsCreated = false;
-	private Vector3 p;
+	private Vector3 touchPosition;
 
 	void Start(){
 		bowl = GameObject.FindGameObjectWithTag("Bowl");
@@ -37,7 +37,7 @@ public class BowlSpawner : MonoBehaviour {
 	void On_TouchDown(Gesture gesture){
 		if(gesture.pickedObject == gameObject && !DishesController.Instance.gameIsPaused){
 			// 210 is the depth from the camera at which the screen point becomes a world point.
-			p = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
+			touchPosition = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
 			slotIsPressed = true;
 			bowlIsCreated = true;
 			SpawnBowl();
@@ -75,9 +75,9 @@ public class BowlSpawner : MonoBehaviour {
 		}
 	}
 	void ObjToCursor(Gesture gesture){
-		p = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
+		touchPosition = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
 		if(bowl != null){
-			bowl.transform.position = p;
+			bowl.transform.position = touchPosition;
 		}
 	}
 
@@ -108,7 +108,7 @@ public class BowlSpawner : MonoBehaviour {
 	void SpawnBowl(){
 		// Visibility marks an active bowl, so a second touch does not move a bowl already shown.
 		if(!bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled){
-			bowl.transform.position = p;
+			bowl.transform.position = touchPosition;
 			bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled = true;
 		}
 	}
