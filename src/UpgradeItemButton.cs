@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using com.ootii.Messages;
 
 /// <summary>
@@ -72,7 +73,7 @@ public class UpgradeItemButton : MonoBehaviour
 		StartCoroutine(CheckItemSelected(thisItemType, itemId));
 	}
 
-	private void UpdateIcon (System.Collections.Generic.List<bool[,]> unlockData, System.Collections.Generic.List<bool[,]> purchaseData, int Prefix) {
+	private void UpdateIcon (List<bool[,]> unlockData, List<bool[,]> purchaseData, int Prefix) {
 		// Indexed [chapter][category, itemID]. An unlocked icon is drawn black until it is
 		// purchased, then turned white.
 		if(unlockData[currentChapter][item.itemCategory, item.itemID]) {
@@ -116,7 +117,7 @@ public class UpgradeItemButton : MonoBehaviour
 		}
 	}
 
-	private void DoCheckItem (System.Collections.Generic.List<bool[,]> purchaseData, int Prefix) {
+	private void DoCheckItem (List<bool[,]> purchaseData, int Prefix) {
 		// The first unlocked, unpurchased slot selects itself. If several qualify, each sends a
 		// selection, and the last to run decides what the window shows and which one buys.
 		if(!purchaseData[currentChapter][item.itemCategory, item.itemID] && !isLocked && !isPurchased) {
