@@ -143,7 +143,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 
 		// True while the item's upgrade timer is running; the purchase buttons are then hidden and
 		// only "finish now" shows.
-		bool isItemWaitCompleted = UpgradeTimeSystem.Instance.CheckIsItemStillWaiting(selectedItem);
+		bool isItemStillWaiting = UpgradeTimeSystem.Instance.CheckIsItemStillWaiting(selectedItem);
 
 		// A price of zero or less means that currency is not offered: its button is hidden and the
 		// other button is centred at x = 0.
@@ -152,7 +152,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			GoldPurchaseButton.transform.position = new Vector3(0f, GoldPurchaseButton.transform.position.y, GoldPurchaseButton.transform.position.z);
 			CelebrityGoldPurchaseButton.transform.position = new Vector3(0f, CelebrityGoldPurchaseButton.transform.position.y, CelebrityGoldPurchaseButton.transform.position.z);
 		} else {
-			if(!isItemWaitCompleted) {
+			if(!isItemStillWaiting) {
 				ToggleButtonDiamond(true);
 			} else {
 				ToggleButtonDiamond(false);
@@ -169,7 +169,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			DiamondPurchaseButton.transform.position = new Vector3(0f, DiamondPurchaseButton.transform.position.y, DiamondPurchaseButton.transform.position.z);
 			CelebrityDiamondPurchaseButton.transform.position = new Vector3(0f, CelebrityDiamondPurchaseButton.transform.position.y, CelebrityDiamondPurchaseButton.transform.position.z);
 		} else {
-			if(!isItemWaitCompleted) {
+			if(!isItemStillWaiting) {
 				ToggleButtonGold(true);
 			} else {
 				ToggleButtonGold(false);
@@ -179,7 +179,7 @@ public class UpgradeInspector : SingletonMonoBehaviour<UpgradeInspector>
 			setGoldPriceText(selectedItem.itemGoldPrice.ToString());
 		}
 
-		if(!isItemWaitCompleted) {
+		if(!isItemStillWaiting) {
 			NormalFinishNowButton.SetActive(false);
 			CelebrityFinishNowButton.SetActive(false);
 		} else {
