@@ -13,7 +13,7 @@ public class BowlSpawner : MonoBehaviour {
 	private bool slotIsPressed = false;
 	private bool isDraggingBowl = false;
 	private bool bowlIsCreated = false;
-	private Vector3 p;
+	private Vector3 touchPosition;
 
 	void Start(){
 		bowl = GameObject.FindGameObjectWithTag("Bowl");
@@ -35,9 +35,9 @@ public class BowlSpawner : MonoBehaviour {
 	}
 
 	void On_TouchDown(Gesture gesture){
-		if(gesture.pickedObject == gameObject && !SingletonMonoBehaviour<DishesController>.Instance.gameIsPaused){
+		if(gesture.pickedObject == gameObject && !DishesController.Instance.gameIsPaused){
 			// 210 is the depth from the camera at which the screen point becomes a world point.
-			p = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
+			touchPosition = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
 			slotIsPressed = true;
 			bowlIsCreated = true;
 			SpawnBowl();
@@ -47,7 +47,7 @@ public class BowlSpawner : MonoBehaviour {
 		// Only the touch that began on this slot ends here; if it ends outside the sink, the bowl
 		// goes back to the origin and is hidden.
 		if(gesture.pickedObject != gameObject){ return; }
-		if(!SingletonMonoBehaviour<SinkController>.Instance.bowlEnteredSink){
+		if(!SinkController.Instance.bowlEnteredSink){
 			bowl.transform.position = new Vector3(0f, 0f, 0f);
 			bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled = false;
 			
@@ -75,22 +75,22 @@ public class BowlSpawner : MonoBehaviour {
 		}
 	}
 	void ObjToCursor(Gesture gesture){
-		p = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
+		touchPosition = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 210f));
 		if(bowl != null){
-			bowl.transform.position = p;
+			bowl.transform.position = touchPosition;
 		}
 	}
 
 	void OnDraggingEnd(Gesture gesture){
 		if(isDraggingBowl && gesture.fingerIndex == bowlDragIndex ){
 			Vector3 posInSink;
-			if(SingletonMonoBehaviour<SinkController>.Instance.bowlEnteredSink){
+			if(SinkController.Instance.bowlEnteredSink){
 				// A bowl dropped in the sink sits at a fixed spot and is handed to the sink and
 				// dish controllers.
 				posInSink = new Vector3(0f, -80f, 200f);
 				bowl.transform.position = posInSink;
-				SingletonMonoBehaviour<DishesController>.Instance.bowlInSink = true;
-				SingletonMonoBehaviour<SinkController>.Instance.bowl = bowl;
+				DishesController.Instance.bowlInSink = true;
+				SinkController.Instance.bowl = bowl;
 				AudioController.Play("place_bowl");
 			}
 			else{
@@ -108,7 +108,7 @@ public class BowlSpawner : MonoBehaviour {
 	void SpawnBowl(){
 		// Visibility marks an active bowl, so a second touch does not move a bowl already shown.
 		if(!bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled){
-			bowl.transform.position = p;
+			bowl.transform.position = touchPosition;
 			bowl.GetComponent<PlateController>().objSprite.GetComponent<MeshRenderer>().enabled = true;
 		}
 	}
