@@ -43,9 +43,9 @@ public class Bodyguard : CustomerController, ITFSMClient
 
         // customerCode must index customerPatience, and patienceTime must be nonzero because it is
         // the divisor for the patience bar.
-        patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+        patienceTime = CustomerData.Instance.customerPatience[customerCode];
         currPatienceTime = patienceTime;
-        if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+        if (LevelController.Instance.powerupPatience > 0)
         {
             // The powerup bonus lives only in currPatienceTime, so the band thresholds measured
             // against patienceTime start higher.
@@ -282,9 +282,9 @@ public class Bodyguard : CustomerController, ITFSMClient
                         // Revenue is looked up from ramen, not lastCollidingRamen, so ramen must
                         // already point at the served bowl.
                         int recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
-                        float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
+                        float amountToPay = RecipeController.Instance.ramenRevenueArray[recipeIndex];
                         customer.Pay(amountToPay);
-                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+                        GameData.Instance.servedCustomerCounter++;
                         // A zero-distance move used as a half-second delay before paying the tip.
                         customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() =>
                             customer.PayTipsBonus(amountToPay));
@@ -338,8 +338,8 @@ public class Bodyguard : CustomerController, ITFSMClient
             customer.eatingOverlay.SetActive(true);
 
             // Scale and offset are indexed by the current chapter and must have an entry for it.
-            var bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-            var bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+            var bowlScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+            var bowlOffsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 
             customer.ramen.transform.localScale = new Vector3(bowlScale, bowlScale, 1);
             customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - bowlOffsetY, customer.transform.position.z - 1);

@@ -17,11 +17,11 @@ public class Cage : CustomerController, ITFSMClient {
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
 
 		// customerCode must be a valid index into customerPatience.
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		// Any active patience powerup adds a flat 10 to currPatienceTime only, so the bar ratio
 		// currPatienceTime/patienceTime can start above 1.
-		if(SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+		if(LevelController.Instance.powerupPatience > 0)
 			currPatienceTime += 10;
 		eatingOverlay.SetActive(false);
 		startFSM();
@@ -222,11 +222,11 @@ public class Cage : CustomerController, ITFSMClient {
 						
 						customer.selected = false;
 						int recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
-						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
+						float amountToPay = RecipeController.Instance.ramenRevenueArray[recipeIndex];
 						// Pays twice the recipe revenue. The zero-distance DOMoveX tween only
 						// delays the tip bonus by 0.5s.
 						customer.Pay(2*amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						customer.transform.DOMoveX(customer.transform.position.x,0.5f).OnComplete(() => customer.PayTipsBonus(2*amountToPay));
 						return typeof(Eating);
 					} else {
@@ -274,8 +274,8 @@ public class Cage : CustomerController, ITFSMClient {
 			customer.GetComponent<tk2dSpriteAnimator>().Play("eating");
 			customer.eatingOverlay.SetActive(true);
 			
-			float bowlEatingScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float eatingOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float bowlEatingScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+			float eatingOffsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 			
 			customer.ramen.transform.localScale = new Vector3(bowlEatingScale,bowlEatingScale,1);
 			
@@ -408,7 +408,7 @@ public class Cage : CustomerController, ITFSMClient {
 			
 			if(customer.currPatienceTime > 0){
 				// Any exit with patience left sets reputation to 100.
-				SingletonMonoBehaviour<LevelController>.Instance.reputation = 100;
+				LevelController.Instance.reputation = 100;
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 			}
 			

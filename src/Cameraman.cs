@@ -159,9 +159,9 @@ public class Cameraman : CustomerController, ITFSMClient
 							customer.selected = false;
 							customer.hasBeenServed = true;
 							int recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
-							float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
+							float amountToPay = RecipeController.Instance.ramenRevenueArray[recipeIndex];
 							customer.Pay(amountToPay);
-							SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+							GameData.Instance.servedCustomerCounter++;
 							// Tweening X to its own value is a 0.5 s delay, so the tip is paid
 							// after the base payment.
 							customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(delegate
@@ -210,8 +210,8 @@ public class Cameraman : CustomerController, ITFSMClient
 			customer.eatingOverlay.SetActive(true);
 			// Bowl scale and Y offset are indexed by the current chapter, so both arrays need an
 			// entry for every chapter.
-			float fitScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float offsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float fitScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+			float offsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 			customer.ramen.transform.localScale = new Vector3(fitScale, fitScale, 1f);
 			// z minus 1 draws the bowl in front of the guest.
 			customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - offsetY, customer.transform.position.z - 1f);
@@ -430,9 +430,9 @@ public class Cameraman : CustomerController, ITFSMClient
 	{
 		base.Start();
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0f)
+		if (LevelController.Instance.powerupPatience > 0f)
 		{
 			currPatienceTime += 10f;
 		}

@@ -112,9 +112,9 @@ public class CustomerController : MonoBehaviour
 		// When the tracker stops detecting this customer, the highlight tint and any pending bowl
 		// order are cleared.
 		customerTargetable.AddOnNotDetectedDelegate(setWhite);
-		levelDataInstance = SingletonMonoBehaviour<LevelData>.Instance;
-		gameDataInstance = SingletonMonoBehaviour<GameData>.Instance;
-		recipeControllerInstance = SingletonMonoBehaviour<RecipeController>.Instance;
+		levelDataInstance = LevelData.Instance;
+		gameDataInstance = GameData.Instance;
+		recipeControllerInstance = RecipeController.Instance;
 
 		SteamEffectState(false);
 
@@ -218,7 +218,7 @@ public class CustomerController : MonoBehaviour
 	{
 		if(gesture.pickedObject == gameObject)
 		{
-			if(!SingletonMonoBehaviour<LevelController>.Instance.gameIsPaused)
+			if(!LevelController.Instance.gameIsPaused)
 			{
 				hasReceivedMenu = true;
 
@@ -417,12 +417,12 @@ public class CustomerController : MonoBehaviour
 	{
 		AudioController.Play("money");
 
-		if(SingletonMonoBehaviour<LevelController>.Instance.coinBoostEnabled)
+		if(LevelController.Instance.coinBoostEnabled)
 		{
 			price *= 2;
 		}
 
-		SingletonMonoBehaviour<LevelController>.Instance.moneyEarned += price;
+		LevelController.Instance.moneyEarned += price;
 
 		string stringPrefabName;
 
@@ -467,7 +467,7 @@ public class CustomerController : MonoBehaviour
 			Pay(money * 0.2f);
 		}
 
-		if(SingletonMonoBehaviour<LevelController>.Instance.powerupProfit > 0.0f)
+		if(LevelController.Instance.powerupProfit > 0.0f)
 		{
 			// Moving to the current position is a no-op tween used only as a 0.3 second delay, so
 			// each bonus popup appears after the one before it.
@@ -485,7 +485,7 @@ public class CustomerController : MonoBehaviour
 	/// </summary>
 	protected void PayPowerupBonus(float money)
 	{
-		Pay(money * SingletonMonoBehaviour<LevelController>.Instance.powerupProfit);
+		Pay(money * LevelController.Instance.powerupProfit);
 
 		if(customerCode == 15)
 		{
@@ -555,7 +555,7 @@ public class CustomerController : MonoBehaviour
 			{
 				if(isTutorial)
 				{
-					SingletonMonoBehaviour<TutorialController>.Instance.drinkHasServed = true;
+					TutorialController.Instance.drinkHasServed = true;
 				}
 
 				orderDrink.SetActive(false);

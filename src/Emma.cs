@@ -121,11 +121,11 @@ public class Emma : CustomerController, ITFSMClient
 					{
 						customer.selected = false;
 						int recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
-						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
+						float amountToPay = RecipeController.Instance.ramenRevenueArray[recipeIndex];
 						// Pays twice the recipe revenue, and the delayed tip is based on that
 						// doubled amount too.
 						customer.Pay(2f * amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(delegate
 						{
 							customer.PayTipsBonus(2f * amountToPay);
@@ -168,8 +168,8 @@ public class Emma : CustomerController, ITFSMClient
 			customer.patienceTimerIsRunning = false;
 			customer.GetComponent<tk2dSpriteAnimator>().Play("eating");
 			customer.eatingOverlay.SetActive(true);
-			float fitScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float offsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float fitScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+			float offsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 			customer.ramen.transform.localScale = new Vector3(fitScale, fitScale, 1f);
 			customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - offsetY, customer.transform.position.z - 1f);
 			customer.ramen.GetComponent<Bowl>().customerSeatNumber = customer.seatNumber;
@@ -287,7 +287,7 @@ public class Emma : CustomerController, ITFSMClient
 			if (customer.currPatienceTime > 0f)
 			{
 				// Sets reputation to full only when the guest leaves with patience left.
-				SingletonMonoBehaviour<LevelController>.Instance.reputation = 100f;
+				LevelController.Instance.reputation = 100f;
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 			}
 			// Pairs with OnMonkEnter from Intro. It fires even when patience has run out.
@@ -357,9 +357,9 @@ public class Emma : CustomerController, ITFSMClient
 	{
 		base.Start();
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0f)
+		if (LevelController.Instance.powerupPatience > 0f)
 		{
 			currPatienceTime += 10f;
 		}

@@ -48,11 +48,11 @@ public class Freddie : CustomerController, ITFSMClient
 		customerSprite = this.gameObject.GetComponent<tk2dSprite>();
 		// customerCode must be a valid index into customerPatience, or Start throws before the FSM
 		// is started.
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		// The patience powerup raises only the current value, not patienceTime. So
 		// currPatienceTime / patienceTime can exceed 1, and the mood thresholds are reached later.
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+		if (LevelController.Instance.powerupPatience > 0)
 		{
 			currPatienceTime += 10;
 		}
@@ -196,7 +196,7 @@ public class Freddie : CustomerController, ITFSMClient
 			
 			if(customer.isTutorial)
 			{
-				SingletonMonoBehaviour<TutorialController>.Instance.customerHasEntered = true;
+				TutorialController.Instance.customerHasEntered = true;
 			}
 		}
 		
@@ -284,9 +284,9 @@ public class Freddie : CustomerController, ITFSMClient
 						customer.selected = false;
 						
 						int currentRecipe = customer.ramen.GetComponent<Bowl>().recipeIndex;
-						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[currentRecipe];
+						float amountToPay = RecipeController.Instance.ramenRevenueArray[currentRecipe];
 						customer.Pay(3.0f*amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						// DOMoveX to the current x is a 0.5 s no-op move, used only to delay the
 						// tip payment.
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(()=>
@@ -341,9 +341,9 @@ public class Freddie : CustomerController, ITFSMClient
 			
 			customer.eatingOverlay.SetActive(true);
 			
-			int chapter = SingletonMonoBehaviour<LevelData>.Instance.chapter;
-			float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[chapter];
-			float bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[chapter];
+			int chapter = LevelData.Instance.chapter;
+			float bowlScale = RecipeController.Instance.bowlScale[chapter];
+			float bowlOffsetY = RecipeController.Instance.bowlOffsetY[chapter];
 			
 			customer.ramen.transform.localScale = new Vector3(bowlScale, bowlScale, 1);
 			// The bowl is drawn at z - 1 so it appears in front of the customer, lowered by the
@@ -365,7 +365,7 @@ public class Freddie : CustomerController, ITFSMClient
 			
 			if(customer.isTutorial)
 			{
-				SingletonMonoBehaviour<TutorialController>.Instance.ramenHasDragged = true;
+				TutorialController.Instance.ramenHasDragged = true;
 			}
 			
 			customer.StartSafeCoroutine(customer.EatingTimer());
@@ -464,7 +464,7 @@ public class Freddie : CustomerController, ITFSMClient
 
 			if(customer.isTutorial)
 			{
-				SingletonMonoBehaviour<TutorialController>.Instance.customerHasOrdered = true;
+				TutorialController.Instance.customerHasOrdered = true;
 			}
 			
 			customer.CreateOrderIndicator();

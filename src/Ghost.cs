@@ -55,7 +55,7 @@ public class Ghost : CustomerController, ITFSMClient {
 
         // Patience is looked up by customerCode, so that key must exist in customerPatience or
         // Start throws.
-        patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[this.customerCode];
+        patienceTime = CustomerData.Instance.customerPatience[this.customerCode];
         currPatienceTime = patienceTime;
 
         // The ghost always wants three bowls; Eating lowers this by one per served bowl.
@@ -63,12 +63,12 @@ public class Ghost : CustomerController, ITFSMClient {
 
         // The appearance is saved right away, so it is recorded even if the level ends before the
         // ghost leaves.
-        SingletonMonoBehaviour<GameData>.Instance.GhostIsAppeared = true;
-        SingletonMonoBehaviour<GameData>.Instance.SaveProgress();
+        GameData.Instance.GhostIsAppeared = true;
+        GameData.Instance.SaveProgress();
 
         // The powerup only raises the current value, not patienceTime, so the bar ratio can start
         // above 1. For example, 30 patience plus 10 gives 40/30.
-        if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+        if (LevelController.Instance.powerupPatience > 0)
         {
             currPatienceTime += 10f;
         }
@@ -292,9 +292,9 @@ public class Ghost : CustomerController, ITFSMClient {
                         // The price comes from the bowl's recipeIndex into ramenRevenueArray. The
                         // tip is paid only when the 0.5 s tween finishes.
                         var recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
-                        float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
+                        float amountToPay = RecipeController.Instance.ramenRevenueArray[recipeIndex];
                         customer.Pay(amountToPay);
-                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+                        GameData.Instance.servedCustomerCounter++;
                         // The tween moves to the current x, so it does not move the ghost; it only
                         // delays the tip payment by 0.5 s.
                         customer.gameObject.transform.DOMoveX(customer.gameObject.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));
@@ -351,8 +351,8 @@ public class Ghost : CustomerController, ITFSMClient {
 
             customer.eatingOverlay.SetActive(true);
 
-            float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-            float bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+            float bowlScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+            float bowlOffsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 
             customer.ramen.transform.localScale = new Vector3(bowlScale, bowlScale, 1f);
             customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - bowlOffsetY, customer.transform.position.z - 1f);

@@ -51,11 +51,11 @@ public class Idol : CustomerController, ITFSMClient {
         base.Start();
         customerSprite = gameObject.GetComponent<tk2dSprite>();
 
-        patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[this.customerCode];
+        patienceTime = CustomerData.Instance.customerPatience[this.customerCode];
         currPatienceTime = patienceTime;
 
         // The powerup raises only the current patience, so the bar can start wider than full.
-        if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+        if (LevelController.Instance.powerupPatience > 0)
         {
             currPatienceTime += 10f;
         }
@@ -252,9 +252,9 @@ public class Idol : CustomerController, ITFSMClient {
                         customer.selected = false;
                         customer.hasBeenServed = true;
                         var recipeIndex = customer.ramen.GetComponent<Bowl>().recipeIndex;
-                        float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[recipeIndex];
+                        float amountToPay = RecipeController.Instance.ramenRevenueArray[recipeIndex];
                         customer.Pay(amountToPay);
-                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+                        GameData.Instance.servedCustomerCounter++;
                         // The tween does not move the idol; it only delays the tip payment.
                         customer.gameObject.transform.DOMoveX(customer.gameObject.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));
 
@@ -311,8 +311,8 @@ public class Idol : CustomerController, ITFSMClient {
 
             customer.eatingOverlay.SetActive(true);
 
-            float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-            float bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+            float bowlScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+            float bowlOffsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
             customer.ramen.transform.localScale = new Vector3(bowlScale, bowlScale, 1f);
             customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - bowlOffsetY, customer.transform.position.z - 1f);
 

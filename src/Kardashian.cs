@@ -45,9 +45,9 @@ public class Kardashian : CustomerController, ITFSMClient
 		base.Start();
 		
 		customerSprite = this.gameObject.GetComponent<tk2dSprite>();
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+		if (LevelController.Instance.powerupPatience > 0)
 		{
 			currPatienceTime += 10;
 		}
@@ -262,9 +262,9 @@ public class Kardashian : CustomerController, ITFSMClient
 						customer.hasBeenServed = true;
 						
 						int currentRecipe = customer.ramen.GetComponent<Bowl>().recipeIndex;
-						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[currentRecipe];
+						float amountToPay = RecipeController.Instance.ramenRevenueArray[currentRecipe];
 						customer.Pay(amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(()=>
 							{
 								customer.PayTipsBonus(amountToPay);
@@ -317,9 +317,9 @@ public class Kardashian : CustomerController, ITFSMClient
 			
 			customer.eatingOverlay.SetActive(true);
 			
-			int chapter = SingletonMonoBehaviour<LevelData>.Instance.chapter;
-			float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[chapter];
-			float bowlOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[chapter];
+			int chapter = LevelData.Instance.chapter;
+			float bowlScale = RecipeController.Instance.bowlScale[chapter];
+			float bowlOffsetY = RecipeController.Instance.bowlOffsetY[chapter];
 			
 			customer.ramen.transform.localScale = new Vector3(bowlScale, bowlScale, 1);
 			customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y-bowlOffsetY, customer.transform.position.z-1);

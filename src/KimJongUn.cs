@@ -139,7 +139,7 @@ public class KimJongUn : CustomerController, ITFSMClient
                         // A correct bowl pays three times the recipe revenue. For example, a
                         // revenue of 10 pays 30, and the tip is then computed from 30.
                         customer.Pay(3 * amountToPay);
-                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+                        GameData.Instance.servedCustomerCounter++;
                         // DOMoveX to the current x is a 0.5 second tween that moves nothing. It
                         // only delays the tip payout after the base payment.
                         customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(3 * amountToPay));
@@ -356,7 +356,7 @@ public class KimJongUn : CustomerController, ITFSMClient
             // calm idle animation. A customer who leaves after a smash keeps the angry look.
             if (customer.currPatienceTime > 0) {
                 customer.SteamEffectState(false);
-                SingletonMonoBehaviour<LevelController>.Instance.reputation = 100;                
+                LevelController.Instance.reputation = 100;                
                 customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
             }
 

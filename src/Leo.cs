@@ -155,7 +155,7 @@ public class Leo : CustomerController, ITFSMClient
 						// This customer pays double. With a recipe revenue of 5, Pay receives 10,
 						// and the tip bonus receives 10 again after the half-second tween.
 						customer.Pay(2*amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						// Moving to the current x only acts as a 0.5 s delay before the tip is
 						// paid.
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => {

@@ -164,7 +164,7 @@ public class MJ : CustomerController, ITFSMClient
 						// This customer pays the recipe revenue once, plus the same amount again
 						// as a tip bonus.
 						customer.Pay(amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => {
 							customer.PayTipsBonus(amountToPay);
 						});

@@ -48,11 +48,11 @@ public class Monk : CustomerController, ITFSMClient
 	{
 		base.Start();
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		// A patience power-up adds 10 only to the current patience, not to patienceTime. The ratio
 		// can therefore start above 1, for example 40/30.
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0) {
+		if (LevelController.Instance.powerupPatience > 0) {
 			currPatienceTime += 10f;
 		}
 		eatingOverlay.SetActive(false);
@@ -161,9 +161,9 @@ public class Monk : CustomerController, ITFSMClient
 			if (customer.lastCollidingRamen && customer.selected) {
 				customer.selected = false;
 				if (customer.hasOrdered && customer.ramen && customer.customerOrder == customer.bowlOrder && customer.orderBowlSize == customer.lastCollidingRamen.GetComponent<Bowl>().size) {
-					float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[customer.ramen.GetComponent<Bowl>().recipeIndex];
+					float amountToPay = RecipeController.Instance.ramenRevenueArray[customer.ramen.GetComponent<Bowl>().recipeIndex];
 					customer.Pay(amountToPay);
-					SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+					GameData.Instance.servedCustomerCounter++;
 					customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay));
 					return typeof(Monk.Eating);
 				}
@@ -206,8 +206,8 @@ public class Monk : CustomerController, ITFSMClient
 
 			// Bowl scale and offset are looked up by the current chapter, so both arrays need an
 			// entry for every chapter.
-			float newScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float offsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float newScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+			float offsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 			customer.ramen.transform.localScale = new Vector3(newScale, newScale, 1f);
 			customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - offsetY, customer.transform.position.z - 1f);
 			customer.ramen.GetComponent<Bowl>().customerSeatNumber = customer.seatNumber;

@@ -51,10 +51,10 @@ public class NormalCustomer : CustomerController, ITFSMClient
 	{
 		base.Start();
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 	
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0) currPatienceTime += 10;
+		if (LevelController.Instance.powerupPatience > 0) currPatienceTime += 10;
 
 		eatingOverlay.SetActive(false);
 
@@ -86,8 +86,8 @@ public class NormalCustomer : CustomerController, ITFSMClient
 			orderIndex        = kim.orderIndex;
 			drinkIndex        = kim.drinkIndex;
 			orderBowlSize 	  = kim.orderBowlSize;
-			drinkOrderName    = SingletonMonoBehaviour<RecipeController>.Instance.drinkNameArray[drinkIndex];
-			customerOrder     = SingletonMonoBehaviour<RecipeController>.Instance.recipeArray[orderIndex];
+			drinkOrderName    = RecipeController.Instance.drinkNameArray[drinkIndex];
+			customerOrder     = RecipeController.Instance.recipeArray[orderIndex];
 
 			// A balloon is spawned only if there is none or the diner has not ordered yet;
 			// otherwise the existing balloon and its food and drink icons are reused.
@@ -122,7 +122,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 				else
 				{
 					string recipeName = "ramen_";
-					recipeName += SingletonMonoBehaviour<RecipeController>.Instance.recipeNameArray[orderIndex];
+					recipeName += RecipeController.Instance.recipeNameArray[orderIndex];
 					recipeName += "_" + orderBowlSize;
 										
 					tk2dSprite foodSprite = orderFood.GetComponent<tk2dSprite>();
@@ -142,7 +142,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 					// this chapter; if none is purchased the sprite stays as it was.
 					for (int i=3; i>=0; i--) // check to see the latest unlocked drink
 					{
-						if (SingletonMonoBehaviour<GameData>.Instance.purchasedDrinks[SingletonMonoBehaviour<LevelData>.Instance.chapter][drinkIndex-1, i])
+						if (GameData.Instance.purchasedDrinks[LevelData.Instance.chapter][drinkIndex-1, i])
 						{
 							// The sprite name is built from the drink row (drinkIndex - 1) and the
 							// tier, so drinkIndex 2 with tier 3 gives "0_1_1_3".
@@ -388,7 +388,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 			// When the diner comes back from Menu, the coroutine paused there is resumed.
 			if (customer.patienceCoroutine != null && customer.patienceCoroutine.IsPaused) customer.patienceCoroutine.Resume();
 			
-			if (customer.isTutorial) SingletonMonoBehaviour<TutorialController>.Instance.customerHasEntered = true;
+			if (customer.isTutorial) TutorialController.Instance.customerHasEntered = true;
 		}
 
 		public override System.Type ExecuteStateLogic(ITFSMClient obj)
@@ -457,10 +457,10 @@ public class NormalCustomer : CustomerController, ITFSMClient
 						{
 							customer.selected = false;
 							int index = customer.ramen.GetComponent<Bowl>().recipeIndex;
-							float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[index];
+							float amountToPay = RecipeController.Instance.ramenRevenueArray[index];
 							
 							customer.Pay(amountToPay);
-							SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+							GameData.Instance.servedCustomerCounter++;
 							// The zero-length move serves as a 0.5 second delay before the tip is
 							// paid.
 							customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(()=> customer.PayTipsBonus(amountToPay)); // wait 0.5f in case the player splash the ramen randmoly and keep paying the customers
@@ -512,8 +512,8 @@ public class NormalCustomer : CustomerController, ITFSMClient
 			customer.eatingOverlay.SetActive(true);
 			
 			// make the bowl stay on table
-			float finalScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float finalOffsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float finalScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+			float finalOffsetY = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 			
 			customer.ramen.transform.localScale = new Vector3(finalScale, finalScale, 1);
 			customer.ramen.transform.position = new Vector3(customer.transform.position.x, customer.transform.position.y - finalOffsetY, customer.transform.position.z - 1);
@@ -533,7 +533,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 
 			AudioController.Play("slurp_ramen");
 
-			if (customer.isTutorial) SingletonMonoBehaviour<TutorialController>.Instance.ramenHasDragged = true;
+			if (customer.isTutorial) TutorialController.Instance.ramenHasDragged = true;
 
 			// start eating timer
 			customer.StartSafeCoroutine(customer.EatingTimer());
@@ -620,7 +620,7 @@ public class NormalCustomer : CustomerController, ITFSMClient
 		public override void ExecutionDone(ITFSMClient obj)
 		{
 			NormalCustomer customer = obj as NormalCustomer;
-			if (customer.isTutorial) SingletonMonoBehaviour<TutorialController>.Instance.customerHasOrdered = true;
+			if (customer.isTutorial) TutorialController.Instance.customerHasOrdered = true;
 			
 			// Leaving the menu places the order and sets patience running again.
 			customer.CreateOrderIndicator();

@@ -61,7 +61,7 @@ public class Ramsey : CustomerController, ITFSMClient
 		base.Start();
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
 		
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 		
 		// Two bowls per visit; Eating decrements this and Waiting leaves once it reaches zero with
@@ -70,7 +70,7 @@ public class Ramsey : CustomerController, ITFSMClient
 		
 		// The patience powerup adds 10 seconds on top of the full bar without raising
 		// patienceTime, so the bar ratio can start above 1.
-		if(SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0)
+		if(LevelController.Instance.powerupPatience > 0)
 		{
 			currPatienceTime += 10f;
 		}
@@ -293,11 +293,11 @@ public class Ramsey : CustomerController, ITFSMClient
                         customer.selected = false;
 
                         int index = customer.ramen.GetComponent<Bowl>().recipeIndex;
-                        float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray[index];
+                        float amountToPay = RecipeController.Instance.ramenRevenueArray[index];
                         // The bowl's revenue is doubled for this customer, and the tip uses the
                         // same doubled amount.
                         customer.Pay(amountToPay * 2);
-                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+                        GameData.Instance.servedCustomerCounter++;
 
                         // Moving to the current X is a half-second delay before the tip is paid.
                         customer.transform.DOMoveX(customer.transform.position.x, 0.5f).OnComplete(() => customer.PayTipsBonus(amountToPay * 2));
@@ -357,8 +357,8 @@ public class Ramsey : CustomerController, ITFSMClient
 			
 			customer.eatingOverlay.SetActive(true);
 			
-			float bowlScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale[SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float bowlOffset = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY[SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float bowlScale = RecipeController.Instance.bowlScale[LevelData.Instance.chapter];
+			float bowlOffset = RecipeController.Instance.bowlOffsetY[LevelData.Instance.chapter];
 			customer.ramen.transform.localScale = new Vector3(bowlScale,bowlScale,1f);
 			
 			customer.ramen.transform.position = new Vector3(customer.transform.position.x,customer.transform.position.y - bowlOffset, customer.transform.position.z - 1f);
@@ -536,7 +536,7 @@ public class Ramsey : CustomerController, ITFSMClient
 			{
 				
 				// Leaving with any patience left sets reputation straight to 100.
-				SingletonMonoBehaviour<LevelController>.Instance.reputation = 100f;
+				LevelController.Instance.reputation = 100f;
 				
 				customer.GetComponent<tk2dSpriteAnimator>().Play("idle_normal");
 			}

@@ -37,7 +37,7 @@ public class Sumo : CustomerController, ITFSMClient {
 	public override void Start() {
 		base.Start();
 		customerSprite = gameObject.GetComponent<tk2dSprite>();
-		patienceTime = SingletonMonoBehaviour<CustomerData>.Instance.customerPatience[customerCode];
+		patienceTime = CustomerData.Instance.customerPatience[customerCode];
 		currPatienceTime = patienceTime;
 
 		if (customerCode == 11) {
@@ -47,7 +47,7 @@ public class Sumo : CustomerController, ITFSMClient {
 			orderAmount = 3;
 		}
 
-		if (SingletonMonoBehaviour<LevelController>.Instance.powerupPatience > 0) {
+		if (LevelController.Instance.powerupPatience > 0) {
 			currPatienceTime += 10f;
 		}
 
@@ -228,9 +228,9 @@ public class Sumo : CustomerController, ITFSMClient {
 
 						customer.selected = false;
 						int recipeIndex = customer.ramen.GetComponent<Bowl> ().recipeIndex;
-						float amountToPay = SingletonMonoBehaviour<RecipeController>.Instance.ramenRevenueArray [recipeIndex];
+						float amountToPay = RecipeController.Instance.ramenRevenueArray [recipeIndex];
 						customer.Pay (amountToPay);
-						SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+						GameData.Instance.servedCustomerCounter++;
 						// The tween moves to the current x, so nothing moves. It acts as a 0.5s
 						// delay, so the tip is paid after the base payment.
 						customer.transform.DOMoveX (customer.transform.position.x, 0.5f).OnComplete (() => {customer.PayTipsBonus (amountToPay);});
@@ -278,8 +278,8 @@ public class Sumo : CustomerController, ITFSMClient {
 			customer.GetComponent<tk2dSpriteAnimator> ().Play ("eating");
 			customer.eatingOverlay.SetActive (true);
 			// Scale Ramen
-			float newScale = SingletonMonoBehaviour<RecipeController>.Instance.bowlScale [SingletonMonoBehaviour<LevelData>.Instance.chapter];
-			float offsetY = SingletonMonoBehaviour<RecipeController>.Instance.bowlOffsetY [SingletonMonoBehaviour<LevelData>.Instance.chapter];
+			float newScale = RecipeController.Instance.bowlScale [LevelData.Instance.chapter];
+			float offsetY = RecipeController.Instance.bowlOffsetY [LevelData.Instance.chapter];
 
 			customer.ramen.transform.localScale = new Vector3 (newScale, newScale, 1f);
 			customer.ramen.transform.position = new Vector3 (customer.transform.position.x, customer.transform.position.y - (offsetY), customer.transform.position.z - 1);

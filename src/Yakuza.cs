@@ -120,7 +120,7 @@ public class Yakuza : CustomerController, ITFSMClient {
                         float amountToPay = RecipeController.Instance.ramenRevenueArray[bowlRecipe];
 
                         customer.Pay(amountToPay);
-                        SingletonMonoBehaviour<GameData>.Instance.servedCustomerCounter++;
+                        GameData.Instance.servedCustomerCounter++;
                                                 
                         // Tweening X to its own value changes nothing visibly; it only delays the
                         // tip payout by half a second after the base payment.
