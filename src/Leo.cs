@@ -14,7 +14,7 @@ public class Leo : CustomerController, ITFSMClient
 	/// <summary>
 	/// Kept so Menu can pause the patience countdown and Waiting can resume it.
 	/// </summary>
-	Edelweiss.Coroutine.SafeCoroutine patienceCoroutine;
+	SafeCoroutine patienceCoroutine;
 
 	private string collidingBowlSize;
 	

@@ -11,7 +11,7 @@ using DG.Tweening;
 /// </summary>
 public class MJ : CustomerController, ITFSMClient
 {
-	Edelweiss.Coroutine.SafeCoroutine patienceCoroutine;
+	SafeCoroutine patienceCoroutine;
 	/// <summary>
 	/// Set while eating once the balloon is gone and bowls remain; Waiting consumes it to show the
 	/// next order.
