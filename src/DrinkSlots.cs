@@ -162,12 +162,12 @@ public class DrinkSlots : MonoBehaviour {
 		}
 	}
 	
-	Vector3 p;
+	Vector3 touchPosition;
 	void ObjToCursor(Gesture gesture) {
 		// Update object position, add a Z offset for a 3D camera
-		p = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 175.0F));
+		touchPosition = Camera.main.ScreenToWorldPoint(new Vector3(gesture.position.x, gesture.position.y, 175.0F));
 		if(drinkObj != null) {
-			drinkObj.transform.position = p;
+			drinkObj.transform.position = touchPosition;
 		}
 	}
 	
